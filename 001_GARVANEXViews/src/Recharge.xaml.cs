@@ -1,0 +1,128 @@
+using GARVANEX.ViewModel;
+using GARVANEX.ViewModels;
+using jalleLio.Common;
+using jalleLio.CustomRenderer;
+using jalleLio.Domain;
+using jalleLio.Domain.Entities;
+using jalleLio.Domain.Enum;
+using jalleLio.Resources.LabelResources;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Zendabex.Logger;
+using Zendabex.MessageHandler;
+using Zendabex.Resources.CommonResourcesEntities;
+
+namespace GARVANEX.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Recharge : TabbedPage
+    {
+        string StrClassName = string.Empty;
+        public Recharge(object data = null)
+        {
+            StrClassName = GetType().Name;
+            try
+            {
+                this.InitializeComponent();
+                NavigationPage.SetBackButtonTitle(this, "Back");
+                // Runs on every tab switch, so the form is cleared each time the user comes back
+                // to a recharge tab.
+                CurrentPageChanged += (sender, e) =>
+                  {
+                      // Stored before anything else because the branches below read it. The index
+                      // follows the XAML order: 0 is Mobile, 1 is DTH and 2 is Transactions.
+                      Constant.IndexOfRechargeTab = this.Children.IndexOf(this.CurrentPage);
+                      try
+                      {
+                          // This is an exact type match, so a subclass of History would not take
+                          // this branch.
+                          if (this.CurrentPage.GetType() == typeof(History))
+                          {
+                              var history = (GARVANEX.Views.History)this.CurrentPage;
+                              // A new view model is created on each switch, so the transaction
+                              // list loads again every time.
+                              history.BindingContext = new HistoryViewModel(ServiceType.GARVANEX);
+                          }
+                          else
+                          {
+                              try
+                              {
+                                  if (this.CurrentPage is RechargeHere)
+                                  {
+                                      RechargeHere rechargeHere = (RechargeHere)this.CurrentPage;
+                                      rechargeHere.EnableCustomerName();
+                                  }
+                                  var htstVM = this.CurrentPage.BindingContext as RechargeHereViewModel;
+                                  htstVM.IsDthCustomerIdVisible = false;
+                                  // The entity is replaced here, so the field resets further down
+                                  // must stay after this line or they would be lost.
+                                  htstVM.SelectedEntity = new jalleLio.Domain.Entities.Recharge();
+                                  htstVM.IsCreditPayment = false;
+                                  // Puts the placeholder titles back while the selections are
+                                  // cleared.
+                                  htstVM.OperatorName = htstVM.operatorTitle;
+                                  htstVM.SelectedCircle = null;
+                                  htstVM.CircleName = htstVM.circleTitle;
+                                  htstVM.CircleLabel = string.Empty;
+                                  htstVM.OperatorLabel = string.Empty;
+                                  htstVM.SelectedOperator = null;
+                                  htstVM.CircleErrorMessage = string.Empty;
+                                  htstVM.IsCirclePickerEnabled = false;
+                                  htstVM.OperatorErrorMessage = string.Empty;
+                                  htstVM.SelectedEntity.CustomerMobileNo = string.Empty;
+                                  htstVM.SelectedEntity.IsEnabledCustomerNameEntry = true;
+                                  htstVM.RCusIdErrorMessage = string.Empty;
+                                  if (htstVM != null)
+                                  {
+                                      if (Constant.IndexOfRechargeTab == 0)
+                                      {
+                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Mobile;
+                                          // Operators are loaded after the reset, so the new list
+                                          // arrives in an empty form.
+                                          htstVM.GetOperatorsList();
+                                      }
+                                      else if (Constant.IndexOfRechargeTab == 1)
+                                      {
+                                          // The DTH customer-id field is hidden above for every
+                                          // tab and shown again only here.
+                                          htstVM.IsDthCustomerIdVisible = true;
+                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Dth;
+                                          htstVM.GetOperatorsList();
+                                      }
+                                      else
+                                      {
+                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Registraion;
+                                          htstVM.GetOperatorsList();
+                                      }
+                                  }
+                              }
+                              catch (Exception ex)
+                              {
+                                  // Errors are logged and shown rather than rethrown, so a failure
+                                  // does not escape the event handler.
+                                  ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Constructor - Recharge()");
+                                  ZendabexMessage.ShowException(ex, "");
+                              }
+                          }
+                      }
+                      catch (Exception ex)
+                      {
+                          ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Constructor - Recharge()");
+                          ZendabexMessage.ShowException(ex, "");
+                      }
+                  };
+            }
+            catch (Exception ex)
+            {
+                ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Constructor - Recharge()");
+                ZendabexMessage.ShowException(ex, "");
+            }
+        }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            
+        }
+    }
+}

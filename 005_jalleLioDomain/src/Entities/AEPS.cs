@@ -1,0 +1,12 @@
+using Zendabex.Entity;
+
+namespace jalleLio.Domain.Entities
+{
+    /// <summary>
+    /// Holds only a URL string.
+    /// </summary>
+    public class AEPS : BaseEfEntity
+    {
+        public string URL { get { return Get<string>(); } set { Set(value); } }
+    }
+}
