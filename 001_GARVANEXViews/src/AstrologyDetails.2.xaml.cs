@@ -11,7 +11,6 @@ using Xfx;
 
 namespace GARVANEX.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AstrologyDetails : ContentPage
     {
         /// <summary>

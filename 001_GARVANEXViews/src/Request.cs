@@ -1,5 +1,6 @@
 using jalleLio.Common;
 using jalleLio.Domain.Entities;
+using jalleLio.Domain.CustomEntities;
 using jalleLio.CustomRenderer.CustomControls;
 using System;
 using System.Collections.ObjectModel;

@@ -22,6 +22,7 @@ using Domain = jalleLio.Domain;
 
 namespace GARVANEX.ViewModel
 {
+    using Domain = jalleLio.Domain;
     public class GovtJobsViewModel : BaseViewModel<Domain.Entities.Jobs>
     {
         #region private members

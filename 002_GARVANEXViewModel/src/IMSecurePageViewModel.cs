@@ -14,6 +14,7 @@ using jalleLio.Resources.LabelResources;
 using Zendabex.Logger;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
+using jalleLio.Domain.Enum;
 
 namespace GARVANEX.ViewModel
 {

@@ -71,7 +71,7 @@ namespace GARVANEX.ViewModel
                     string servName = Constant.ServiceName;
                     MenuItemDetail mid = MenuList.FirstOrDefault(i => i.ServiceName == servName);
                     object[] objArray = { "Agents", mid };
-                    Messenger.Default.Send<object[]>(objArray, Constant.NavigationModel);
+                    Messenger.Default.Send<object[]>(objArray, Constant.NavigationWithObject);
                 }
             }
         }
@@ -105,7 +105,7 @@ namespace GARVANEX.ViewModel
                             string servName = Constant.ServiceName;
                             MenuItemDetail mid = MenuList.FirstOrDefault(i => i.ServiceName == servName);
                             object[] objArray = { "Agents", mid };
-                            Messenger.Default.Send<object[]>(objArray, Constant.NavigationModel);
+                            Messenger.Default.Send<object[]>(objArray, Constant.NavigationWithObject);
                         }
                     }
                 }

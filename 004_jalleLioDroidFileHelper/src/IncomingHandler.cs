@@ -8,6 +8,7 @@ using jalleLio.Common;
 using jalleLio.Domain.ApiData;
 using jalleLio.Domain.CustomEntities;
 using jalleLio.Domain.Entities;
+using History = jalleLio.Domain.Entities.History;
 using jalleLio.Droid.Service;
 using jalleLio.Service;
 using System;

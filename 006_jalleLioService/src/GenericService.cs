@@ -25,11 +25,11 @@ namespace jalleLio.Service
         /// back, never an exception; offline, empty replies and failures all come back as a result
         /// whose Result is null.
         /// </summary>
-        public static async Task<ZendabexObjectResult<TEntity>> Post(string methodName, object obj)
+        public static async Task<ZendabexObjectResult<TEntity>> Post(string url, object obj)
         {
             string result = string.Empty;
-            // Constant.ApiServerUrl is a format string and methodName fills its {0} slot.
-            var url = string.Format(Constant.ApiServerUrl, methodName);
+            // Constant.ApiServerUrl is a format string and the method name in url fills its {0} slot.
+            url = string.Format(Constant.ApiServerUrl, url);
             // Starts as an empty result so that offline or an empty body still yields a non-null
             // object for the checks below.
             ZendabexObjectResult<TEntity> response = new ZendabexObjectResult<TEntity>();
@@ -103,6 +103,11 @@ namespace jalleLio.Service
         }
 
         /// <summary>
+        /// Post for callers that name the arguments endPoint: and parameter:.
+        /// </summary>
+        public static Task<ZendabexObjectResult<TEntity>> Post<TParameter>(string endPoint, TParameter parameter) => Post(endPoint, (object)parameter);
+
+        /// <summary>
         /// Same flow as Post, but the request carries no Authorization header.
         /// </summary>
         public static async Task<ZendabexObjectResult<TEntity>> PostPinelabData(string methodName, object obj)
@@ -163,6 +168,11 @@ namespace jalleLio.Service
         }
 
         /// <summary>
+        /// PostPinelabData for callers that name the arguments url: and obj:.
+        /// </summary>
+        public static Task<ZendabexObjectResult<TEntity>> PostPinelabData<TParameter>(string url, TParameter obj) => PostPinelabData(url, (object)obj);
+
+        /// <summary>
         /// Same flow as Post for endpoints that return a collection of TEntity.
         /// </summary>
         public static async Task<ZendabexObjectResult<ObservableCollection<TEntity>>> GetEntityList(string methodName, object obj)
@@ -220,6 +230,11 @@ namespace jalleLio.Service
             }
             return response;
         }
+
+        /// <summary>
+        /// GetEntityList for callers that name the argument queryStringParameters:.
+        /// </summary>
+        public static Task<ZendabexObjectResult<ObservableCollection<TEntity>>> GetEntityList<TParameter>(string methodName, TParameter queryStringParameters) => GetEntityList(methodName, (object)queryStringParameters);
 
         /// <summary>
         /// Copies the exception text onto the result. A null result is swapped for a new one so the

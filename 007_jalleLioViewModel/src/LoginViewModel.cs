@@ -222,7 +222,7 @@ namespace jalleLio.ViewModel
                                         UserDialogs.Instance.HideLoading();
                                         // The page receiving this shows the update prompt; "Not
                                         // now" then continues to LoginDetails.
-                                        Messenger.Default.Send(new[] { "UpdateNewVersion", this }, Constant.NavigationWithObject);
+                                        Messenger.Default.Send(new object[] { "UpdateNewVersion", this }, Constant.NavigationWithObject);
                                     }
                                     else if (versionResult.Equals("Checked"))
                                     {

@@ -29,7 +29,7 @@ namespace Zendabex.MessageHandler
             UserDialogs.Instance.AlertAsync(result.AdditionalInfo, title, MessageResource.Ok);
         }
 
-        public static async Task ShowMessage(string title, string message, string buttonText, Action afterHideCallback)
+        public static async Task ShowMessage(string title, string message, string buttonText, Action afterHideCallback = null)
         {
             // The callback runs only after the user closes the alert, because the alert is awaited
             // first.

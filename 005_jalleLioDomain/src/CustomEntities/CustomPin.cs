@@ -23,5 +23,14 @@ namespace jalleLio.Domain.CustomEntities
         public string AgentAddress { get; set; }
 
         public string Distance { get; set; }
+
+        /// <summary>
+        /// Agent (EBO) id that a request from this pin is sent to.
+        /// </summary>
+        public string EboId { get; set; }
+
+        public string CustomerName { get; set; }
+
+        public string MobileNo { get; set; }
     }
 }

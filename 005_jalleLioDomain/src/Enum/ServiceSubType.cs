@@ -39,6 +39,12 @@ namespace jalleLio.Domain.Enum
         [Description("New Plan")]
         NewPlan = 1,
 
+        // Other spellings that pages and view models use, with the numbers of the members they
+        // name.
+        Landline = LandLine,
+        New_Plan = NewPlan,
+        Upgrade_Plan = UpgradePlan,
+
         [Description("Upgrade Plan")]
         UpgradePlan = 2
     }

@@ -48,5 +48,37 @@ namespace jalleLio.Domain.Enum
         WaterTax,
         [Description("Govt Bus Booking")]
         GovtBusBooking,
+
+        /// <summary>
+        /// Not a service: no service chosen yet.
+        /// </summary>
+        None = 255,
+
+        // Other spellings that pages and view models use; each is the number of the member it
+        // names, so every spelling means the same service.
+        Q = All,
+        BillPayments = BillPayment,
+        MobilePostpaid = BillPayment,
+        Recharge = AllRecharge,
+        GARVANEX = AllRecharge,
+        DTH = AllRecharge,
+        EbBillPayment = EBBillPayment,
+        GovtJob = GovtJobExam,
+        Govt_Job_Exam_Apply = GovtJobExam,
+        ClassifiedAds = Classifieds,
+        Imsecure = ImSecure,
+        IMSecure = ImSecure,
+        NormalBus = BusBooking,
+        Support = SupportTicket,
+        Ticket = SupportTicket,
+        SolrivikFinalize = SupportTicket,
+        EBBill = EBInstantPay,
+        EBInstant = EBInstantPay,
+        eBInstantPay = EBInstantPay,
+        EbInstantPay = EBInstantPay,
+        PostPaid = Postpaid,
+        BroadBand = Broadband,
+        LandLine = Landline,
+        GovtBus = GovtBusBooking,
     }
 }

@@ -1,0 +1,305 @@
+// Stand-in for the phone (an Android device running Xamarin.Forms.Platform.Android): the platform's part that
+// Forms.Init and the activity do there. Device.PlatformServices (RuntimePlatform Android, a main-thread queue,
+// timers, OpenUri prints the address), the system styles, a SynchronizationContext on the main thread, page
+// appearing/disappearing as the shown page changes, and DisplayAlert/DisplayActionSheet kept until answered.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace PhoneHost
+{
+    public static class Platform
+    {
+        private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
+        private static int mainThreadId;
+        private static Page shownPage;
+        private static bool initialized;
+
+        /// <summary>The DisplayAlert or DisplayActionSheet waiting for an answer (the screen shows it on top).</summary>
+        public static object PendingDialog { get; private set; }
+
+        /// <summary>Makes Xamarin.Forms usable on this thread, which becomes the main (UI) thread.</summary>
+        public static void Init()
+        {
+            mainThreadId = Environment.CurrentManagedThreadId;
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+            if (initialized)
+                return;
+            initialized = true;
+            Device.PlatformServices = new PlatformServices();
+            Device.Info = new PhoneInfo();
+            Device.SetIdiom(TargetIdiom.Phone);
+            Device.SetFlags(Array.Empty<string>());
+            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Platform), Page.AlertSignalName, (p, a) => Ask(a));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Platform), Page.ActionSheetSignalName, (p, a) => Ask(a));
+            MessagingCenter.Subscribe<Page, PromptArguments>(typeof(Platform), Page.PromptSignalName, (p, a) => Ask(a));
+        }
+
+        private static void Ask(object dialog)
+        {
+            PendingDialog = dialog;
+        }
+
+        /// <summary>Answers the pending dialog: an alert with true/false, an action sheet with a button text,
+        /// a prompt with the typed text (null = cancel).</summary>
+        public static void Answer(object answer)
+        {
+            var dialog = PendingDialog;
+            PendingDialog = null;
+            switch (dialog)
+            {
+                case AlertArguments alert: alert.SetResult(answer is bool b && b); break;
+                case ActionSheetArguments sheet: sheet.SetResult(answer as string); break;
+                case PromptArguments prompt: prompt.SetResult(answer as string); break;
+            }
+        }
+
+        public static bool IsMainThread => Environment.CurrentManagedThreadId == mainThreadId;
+
+        public static void BeginInvokeOnMainThread(Action action) => Queue.Add(action);
+
+        /// <summary>Runs the queued main-thread work (and what it queues in turn); returns how much ran.</summary>
+        public static int Pump()
+        {
+            var ran = 0;
+            while (Queue.TryTake(out var action))
+            {
+                ran++;
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("[Crash] " + ex);
+                }
+            }
+            UpdateShownPage();
+            return ran;
+        }
+
+        /// <summary>Pumps until cond holds (true) or timeoutMs pass (false).</summary>
+        public static bool RunUntil(Func<bool> cond, int timeoutMs = 10000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                Pump();
+                if (cond())
+                    return true;
+                if (clock.ElapsedMilliseconds > timeoutMs)
+                    return false;
+                if (Queue.TryTake(out var action, 10))
+                    Queue.Add(action);
+            }
+        }
+
+        /// <summary>Pumps until no work has come for idleMs (at most maxMs): the screen is then settled.</summary>
+        public static void Settle(int idleMs = 300, int maxMs = 15000)
+        {
+            var clock = Stopwatch.StartNew();
+            var idle = Stopwatch.StartNew();
+            while (idle.ElapsedMilliseconds < idleMs && clock.ElapsedMilliseconds < maxMs)
+            {
+                if (Pump() > 0)
+                    idle.Restart();
+                else if (Queue.TryTake(out var action, 20))
+                    Queue.Add(action);
+            }
+        }
+
+        /// <summary>The page the user sees: the top modal page, else the main page's current leaf page.</summary>
+        public static Page ShownPage()
+        {
+            var main = Application.Current?.MainPage;
+            if (main == null)
+                return null;
+            var modals = main.Navigation.ModalStack;
+            return Leaf(modals.Count > 0 ? modals[modals.Count - 1] : main);
+        }
+
+        /// <summary>Follows NavigationPage/FlyoutPage/TabbedPage down to the page shown inside.</summary>
+        public static Page Leaf(Page page)
+        {
+            while (true)
+            {
+                switch (page)
+                {
+                    case FlyoutPage flyout: page = flyout.Detail; break;
+                    case NavigationPage nav: page = nav.CurrentPage; break;
+                    case TabbedPage tabs when tabs.CurrentPage != null: page = tabs.CurrentPage; break;
+                    case CarouselPage carousel when carousel.CurrentPage != null: page = carousel.CurrentPage; break;
+                    default: return page;
+                }
+                if (page == null)
+                    return null;
+            }
+        }
+
+        /// <summary>What the renderers do as pages come and go: Appearing on the page now shown (and the pages
+        /// holding it), Disappearing on the one that was.</summary>
+        private static void UpdateShownPage()
+        {
+            var main = Application.Current?.MainPage;
+            var page = ShownPage();
+            if (page == shownPage || page == null)
+                return;
+            var old = shownPage;
+            shownPage = page;
+            old?.SendDisappearing();
+            main.SendAppearing();
+            for (Element e = page; e is Page p; e = e.Parent)
+                p.SendAppearing();
+        }
+
+        #region Platform services
+
+        private class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => Queue.Add(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (IsMainThread)
+                {
+                    d(state);
+                    return;
+                }
+                using (var done = new ManualResetEventSlim())
+                {
+                    Queue.Add(() => { try { d(state); } finally { done.Set(); } });
+                    done.Wait();
+                }
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        private class PlatformServices : IPlatformServices
+        {
+            private static readonly HttpClient Http = new HttpClient();
+
+            public bool IsInvokeRequired => !IsMainThread;
+
+            public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+            public string RuntimePlatform => Device.Android;
+
+            public void BeginInvokeOnMainThread(Action action) => Platform.BeginInvokeOnMainThread(action);
+
+            public Ticker CreateTicker() => new QueueTicker();
+
+            public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+            public string GetHash(string input) => GetMD5Hash(input);
+
+            public string GetMD5Hash(string input)
+            {
+                var sb = new StringBuilder();
+                foreach (var b in MD5.HashData(Encoding.UTF8.GetBytes(input)))
+                    sb.Append(b.ToString("x2"));
+                return sb.ToString();
+            }
+
+            public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+            {
+                switch (size)
+                {
+                    case NamedSize.Micro: return 10;
+                    case NamedSize.Small: return 14;
+                    case NamedSize.Medium: return 17;
+                    case NamedSize.Large: return 22;
+                    case NamedSize.Body: return 16;
+                    case NamedSize.Caption: return 12;
+                    case NamedSize.Header: return 96;
+                    case NamedSize.Title: return 24;
+                    case NamedSize.Subtitle: return 16;
+                    default: return 14;
+                }
+            }
+
+            public Color GetNamedColor(string name) => Color.Default;
+
+            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+                new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 40)));
+
+            public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
+                Http.GetStreamAsync(uri, cancellationToken);
+
+            public IIsolatedStorageFile GetUserStoreForApplication() =>
+                throw new NotSupportedException("No isolated storage on this phone.");
+
+            public void OpenUriAction(Uri uri) => Console.WriteLine("[Open] " + uri);
+
+            public void QuitApplication() => Console.WriteLine("[Quit]");
+
+            public void StartTimer(TimeSpan interval, Func<bool> callback)
+            {
+                Timer timer = null;
+                timer = new Timer(_ => Queue.Add(() =>
+                {
+                    if (callback())
+                        timer.Change(interval, Timeout.InfiniteTimeSpan);
+                    else
+                        timer.Dispose();
+                }), null, interval, Timeout.InfiniteTimeSpan);
+            }
+        }
+
+        /// <summary>Animation frames at 60 per second, run on the main queue.</summary>
+        private class QueueTicker : Ticker
+        {
+            private Timer timer;
+
+            protected override void EnableTimer()
+            {
+                timer = new Timer(_ => Queue.Add(() => SendSignals()), null, 16, 16);
+            }
+
+            protected override void DisableTimer()
+            {
+                timer?.Dispose();
+                timer = null;
+            }
+        }
+
+        private class PhoneInfo : DeviceInfo
+        {
+            public override Size PixelScreenSize => new Size(1080, 1920);
+
+            public override Size ScaledScreenSize => new Size(360, 640);
+
+            public override double ScalingFactor => 3;
+        }
+
+        /// <summary>The system styles (Device.Styles keys) the Android platform supplies.</summary>
+        private class SystemResources : ISystemResourcesProvider
+        {
+            public IResourceDictionary GetSystemResources()
+            {
+                Style Text(double size) => new Style(typeof(Label)) { Setters = { new Setter { Property = Label.FontSizeProperty, Value = size } } };
+                return new ResourceDictionary
+                {
+                    [Device.Styles.TitleStyleKey] = Text(24),
+                    [Device.Styles.SubtitleStyleKey] = Text(16),
+                    [Device.Styles.BodyStyleKey] = Text(16),
+                    [Device.Styles.CaptionStyleKey] = Text(12),
+                    [Device.Styles.ListItemTextStyleKey] = Text(16),
+                    [Device.Styles.ListItemDetailTextStyleKey] = Text(14),
+                };
+            }
+        }
+
+        #endregion
+    }
+}

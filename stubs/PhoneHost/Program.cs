@@ -1,0 +1,47 @@
+// Stand-in for the phone (an Android device running Xamarin.Forms.Platform.Android): the start. Does what the
+// activity does (platform services, DependencyService registrations, LoadApplication) with the backend stand-in
+// started in-process, then shows the app as text and takes typed input. Usage: dotnet run --project stubs/PhoneHost
+using System;
+using Xamarin.Forms;
+
+namespace PhoneHost
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Platform.Init();
+#if WITH_APP
+            jalleLio.Common.Constant.ApiServerUrl = ApiServer.ApiServerHost.Start(0);
+            DependencyService.Register<jalleLio.Droid.FileHelper.FileHelperImplementation>();
+            DependencyService.Register<jalleLio.Droid.FileHelper.ShareClass>();
+            var app = new jalleLio.App(true);
+#else
+            var app = new Application { MainPage = new NavigationPage(new ContentPage { Title = "No app", Content = new Label { Text = "The app projects are not built yet." } }) };
+#endif
+            Run(app, Console.In);
+        }
+
+        /// <summary>Starts the app and runs the screen on the typed lines until `quit` or the end of input.</summary>
+        public static void Run(Application app, System.IO.TextReader input)
+        {
+            Application.Current = app;
+            app.SendStart();
+            var screen = new Screen();
+            Console.WriteLine("Phone: type N (tap), N text (type), N M (pick), back, menu or quit.");
+            Platform.Settle();
+            screen.Print();
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                Console.WriteLine("> " + line);
+                Platform.Pump();
+                if (!screen.Handle(line))
+                    break;
+                Platform.Settle();
+                screen.Print();
+            }
+            app.SendSleep();
+        }
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for the Rg.Plugins.Popup package (not served here): PopupPage, a ContentPage shown
+// above the current page through PopupNavigation; only the members the app uses.
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
+            BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
+
+        public static readonly BindableProperty AnimationProperty =
+            BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage), null);
+
+        /// <summary>Whether a tap outside the popup's content closes the popup.</summary>
+        public bool CloseWhenBackgroundIsClicked
+        {
+            get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
+            set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
+        }
+
+        /// <summary>How the popup comes in and goes out (a text screen has nothing to animate).</summary>
+        public IPopupAnimation Animation
+        {
+            get => (IPopupAnimation)GetValue(AnimationProperty);
+            set => SetValue(AnimationProperty, value);
+        }
+
+        /// <summary>
+        /// Called on a tap outside the content; returning true closes the popup.
+        /// </summary>
+        protected virtual bool OnBackgroundClicked()
+        {
+            return CloseWhenBackgroundIsClicked;
+        }
+
+        /// <summary>
+        /// The platform's part: a tap on the background. Closes the popup when
+        /// OnBackgroundClicked says so; returns whether it was closed.
+        /// </summary>
+        public async Task<bool> SendBackgroundClick()
+        {
+            if (!OnBackgroundClicked())
+                return false;
+            await PopupNavigation.Instance.RemovePageAsync(this);
+            return true;
+        }
+    }
+}
