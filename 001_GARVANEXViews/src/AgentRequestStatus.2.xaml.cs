@@ -171,7 +171,7 @@ namespace GARVANEX.Views
             additionalInfoLists.SetBinding(ItemsView<Cell>.ItemsSourceProperty, new Binding("SelectedEntity.AdditionalInfo"));
             additionalInfoLists.SeparatorVisibility = SeparatorVisibility.None;
             additionalInfoLists.HasUnevenRows = true;
-            additionalInfoLists.ItemTemplate = new DataTemplate(LoadAdditionalInfoTemplate);
+            additionalInfoLists.ItemTemplate = CreateAdditionalInfoTemplate();
             stkAdditionalInfo.Children.Add(additionalInfoLists);
             grdAddress.Children.Add(stkAdditionalInfo);
 

@@ -21,7 +21,7 @@ namespace GARVANEX.Views
             this.BindingContext = new AgentRequestStatusViewModel();
         }
 
-        public AgentRequestStatus(AgentHistory history)
+        public AgentRequestStatus(jalleLio.Domain.Entities.AgentHistory history)
         {
             InitializeComponent();
             var context = new AgentRequestStatusViewModel(history);

@@ -275,7 +275,7 @@ namespace GARVANEX.Views
         /// Runs when the first mobile field loses focus. Lookup errors are logged and shown rather
         /// than thrown into the UI event.
         /// </summary>
-        private void TxtMobileNo_Completed1(object sender, FocusEventArgs e)
+        private void TxtMobileNo_Completed1(object sender, EventArgs e)
         {
             try
             {
@@ -306,7 +306,7 @@ namespace GARVANEX.Views
                 ZendabexMessage.ShowException(ex, "");
             }
         }
-        private void TxtMobileNo_Completed2(object sender, FocusEventArgs e)
+        private void TxtMobileNo_Completed2(object sender, EventArgs e)
         {
             try
             {

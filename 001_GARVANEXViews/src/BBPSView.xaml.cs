@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight.Messaging;
 using jalleLio.Domain.Enum;
 using jalleLio.Common;
 using jalleLio.Resources.LabelResources;
+using Label = jalleLio.Resources.LabelResources.Label;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Zendabex.Logger;

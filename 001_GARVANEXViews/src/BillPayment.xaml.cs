@@ -98,7 +98,7 @@ namespace GARVANEX.Views
                             {
                                 billViewModel.GetPostpaidOperatorsList();
                                 //Set service flag for service type
-                                billViewModel.serviceSubType = jalleLio.Domain.Enum.ServiceSubType.PostPaid;
+                                billViewModel.serviceSubType = (int)jalleLio.Domain.Enum.ServiceSubType.PostPaid;
                                 //set focus on postpaid cash or credit status
                                 SwtchPostpaidCashCredit.Focus();
                             }
@@ -109,7 +109,7 @@ namespace GARVANEX.Views
                                 TxtLandlineCustomerName.IsEnabled = true;
                                 billViewModel.GetLandlineOperatorsList();
                                 //Set service flag for service type
-                                billViewModel.serviceSubType = jalleLio.Domain.Enum.ServiceSubType.Landline;
+                                billViewModel.serviceSubType = (int)jalleLio.Domain.Enum.ServiceSubType.Landline;
                                 //set focus on landline cash or credit status
                                 SwtchLandlineCashCredit.Focus();
                             }

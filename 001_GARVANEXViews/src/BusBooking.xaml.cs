@@ -7,6 +7,7 @@ using jalleLio.CustomRenderer.CustomControls;
 using jalleLio.Domain.Entities;
 using jalleLio.Domain.Enum;
 using jalleLio.Resources.LabelResources;
+using Label = jalleLio.Resources.LabelResources.Label;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xfx;

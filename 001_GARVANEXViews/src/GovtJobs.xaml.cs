@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using GalaSoft.MvvmLight.Messaging;
 using jalleLio.Resources;
 using jalleLio.Resources.LabelResources;
+using LabelResources = jalleLio.Resources.LabelResources;
 using GARVANEX.ViewModel;
 using Zendabex.Logger;
 using Zendabex.MessageHandler;

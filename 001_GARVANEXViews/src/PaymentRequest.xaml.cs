@@ -16,7 +16,7 @@ namespace GARVANEX.Views
             InitializeComponent();            
         }
 
-        public PaymentRequest(AgentHistory history)
+        public PaymentRequest(jalleLio.Domain.Entities.AgentHistory history)
         {
             InitializeComponent();
 

@@ -16,6 +16,7 @@ using Acr.UserDialogs;
 using Zendabex.MessageHandler;
 using Zendabex.Logger;
 using jalleLio.Resources.LabelResources;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.Views
 {
@@ -63,7 +64,7 @@ namespace GARVANEX.Views
             }
         }
 
-        public PaymentStatus(History history, bool CanShowPendingToasterMessage)
+        public PaymentStatus(jalleLio.Domain.Entities.History history, bool CanShowPendingToasterMessage)
         {
             InitializeComponent();
             Messenger.Default.Register<object[]>(this, "PaymentStatus", ReceivedObject);
@@ -232,7 +233,7 @@ namespace GARVANEX.Views
                 HistoryViewModel viewmodel = BindingContext as HistoryViewModel;
                 if (viewmodel != null && DetailGrid != null)
                 {
-                    History tempHistory = viewmodel.SelectedEntity;
+                    jalleLio.Domain.Entities.History tempHistory = viewmodel.SelectedEntity;
 
                     if (tempHistory != null && tempHistory.AdditionalInfo != null && tempHistory.AdditionalInfo.Count > 0)
                     {
@@ -356,7 +357,7 @@ namespace GARVANEX.Views
         /// This overload registers no messages and sets no back override. The string argument is
         /// not used.
         /// </summary>
-        public PaymentStatus (History history, string gg)
+        public PaymentStatus (jalleLio.Domain.Entities.History history, string gg)
                 { InitializeComponent(); BindingContext = new HistoryViewModel(history); }
 
         private void GeneratePDF(object sender, EventArgs e)

@@ -13,7 +13,7 @@ namespace GARVANEX.Views
     {
         private String StrClassName = string.Empty;
 
-        public SeatCancellation(BusCancellation busCancellation)
+        public SeatCancellation(jalleLio.Domain.Entities.BusCancellation busCancellation)
         {
             StrClassName = this.GetType().Name;
             try

@@ -18,6 +18,7 @@ using Zendabex.Mvvm.ViewModels;
 using jalleLio.Resources.MessageResources;
 using Zendabex.MessageHandler;
 using jalleLio.Domain.CustomEntities;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.ViewModel
     {

@@ -18,6 +18,8 @@ using Zendabex.Mvvm.ViewModels;
 using Xamarin.Forms;
 using Acr.UserDialogs;
 using Constant = jalleLio.Common.Constant;
+using LabelResources = jalleLio.Resources.LabelResources;
+using MessageResources = jalleLio.Resources.MessageResources;
 
 namespace GARVANEX.ViewModel
 {

@@ -21,6 +21,7 @@ using Zendabex.Entity;
 using Zendabex.Logger;
 using Zendabex.MessageHandler;
 using Zendabex.Mvvm.ViewModels;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.ViewModel
 {

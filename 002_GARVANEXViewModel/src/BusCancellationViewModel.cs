@@ -14,6 +14,9 @@ using Zendabex.Entity;
 using Zendabex.Logger;
 using Zendabex.Mvvm.ViewModels;
 using Zendabex.MessageHandler;
+using LabelResources = jalleLio.Resources.LabelResources;
+using MessageResources = jalleLio.Resources.MessageResources;
+using ErrorMessageResources = jalleLio.Resources.ErrorMessageResources;
 
 namespace GARVANEX.ViewModel
 {

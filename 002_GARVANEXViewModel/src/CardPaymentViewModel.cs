@@ -11,6 +11,7 @@ using Zendabex.Entity.Validator;
 using Zendabex.Logger;
 using Zendabex.Mvvm.ViewModels;
 using Zendabex.MessageHandler;
+using LabelResources = jalleLio.Resources.LabelResources;
 
 namespace GARVANEX.ViewModel
 {

@@ -23,6 +23,7 @@ using Zendabex.Logger;
 using jalleLio.Domain.Enum;
 using jalleLio.Controls;
 using Rg.Plugins.Popup.Extensions;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.ViewModel
 {

@@ -19,6 +19,9 @@ using jalleLio.Resources;
 using Acr.UserDialogs;
 using GalaSoft.MvvmLight.Messaging;
 using Domain = jalleLio.Domain;
+using LabelResources = jalleLio.Resources.LabelResources;
+using MessageResources = jalleLio.Resources.MessageResources;
+using ErrorMessageResources = jalleLio.Resources.ErrorMessageResources;
 
 namespace GARVANEX.ViewModel
 {

@@ -15,6 +15,7 @@ using Zendabex.Logger;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using jalleLio.Domain.Enum;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.ViewModel
 {

@@ -14,6 +14,7 @@ using Zendabex.MessageHandler;
 using System.Collections.ObjectModel;
 using Zendabex.Entity;
 using System.Threading.Tasks;
+using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace GARVANEX.ViewModel
 {

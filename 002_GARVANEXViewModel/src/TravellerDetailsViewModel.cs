@@ -15,6 +15,7 @@ using Zendabex.Entity;
 using Zendabex.Logger;
 using Zendabex.MessageHandler;
 using jalleLio.Resources;
+using LabelResources = jalleLio.Resources.LabelResources;
 
 namespace GARVANEX.ViewModel
 {

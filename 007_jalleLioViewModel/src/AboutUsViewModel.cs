@@ -11,6 +11,7 @@ namespace jalleLio.ViewModel
     using jalleLio.Resources;
     using Xamarin.Forms;
     using Zendabex.Logger;
+    using LabelResources = jalleLio.Resources.LabelResources;
 
     /// <summary>
     /// Shows the app version and lets the user e-mail the app's log through the platform

@@ -18,6 +18,10 @@ namespace jalleLio.ViewModel
     using Plugin.Connectivity;
     using jalleLio.Service;
     using System.Globalization;
+    using Zendabex.Entity;
+    using LabelResources = jalleLio.Resources.LabelResources;
+    using MessageResources = jalleLio.Resources.MessageResources;
+    using ErrorMessageResources = jalleLio.Resources.ErrorMessageResources;
 
     /// <summary>
     /// Drives the sign-in screen: update prompts, resuming a pending terminal payment, sign-in and

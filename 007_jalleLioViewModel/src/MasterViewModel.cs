@@ -10,6 +10,7 @@ namespace jalleLio.ViewModel
     using Zendabex.MessageHandler;
     using jalleLio.Common;
     using Xamarin.Forms.Internals;
+    using LabelResources = jalleLio.Resources.LabelResources;
 
     /// <summary>
     /// Supplies the signed-in user's name and the app version to the menu header.

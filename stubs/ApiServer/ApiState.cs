@@ -2,6 +2,7 @@
 // (agent, services, catalogues, customers, requests), plus the transactions, bookings and files the calls create.
 using System.Globalization;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 
@@ -42,7 +43,7 @@ namespace ApiServer
         public static ApiState Load(string seedPath, string baseAddress)
         {
             var text = File.ReadAllText(seedPath).Replace("{base}", baseAddress);
-            var state = new ApiState { Seed = (JsonObject)JsonNode.Parse(text), BaseAddress = baseAddress };
+            var state = new ApiState { Seed = (JsonObject)JsonNode.Parse(text, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }), BaseAddress = baseAddress };
             state.Agent = (JsonObject)state.Seed["Agent"];
             state.Balance = (decimal)state.Agent["Balance"].GetValue<double>();
             state.nextId = long.Parse(DateTime.Now.ToString("yyMMdd", CultureInfo.InvariantCulture)) * 10000;

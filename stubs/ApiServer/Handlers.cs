@@ -21,6 +21,10 @@ namespace ApiServer
         public static object Dispatch(ApiState s, Req r)
         {
             var m = r.Method;
+            if (r.Authorization.Length > 0 && !r.Authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new Refuse("Unauthorized");
+            }
             if (m == "Login") return Login(s, r);
             if (m == "PerformTxnValidation") return CardValidation(s, r);
             CheckSession(s, r);
@@ -40,14 +44,16 @@ namespace ApiServer
                 case "CheckLimit": return new[] { new { TransactionAmount = UpiRemaining(s).ToString("0", CultureInfo.InvariantCulture) } };
                 case "GetRefNo": return CardRefNo(s, r);
                 case "Payment": return CardPayment(s, r);
+                case "CheckStatus" when p == "agent_request":
+                case "PayCheckStatus": return CustomerHistory(s, FindRequest(s, r.Str("TransactionId")));
                 case "CheckStatus": return s.FindTxn(Need(r.Str("TransactionId"), "Transaction id"));
                 // agent inbox and the customer-side requests
                 case "AgentHistory": return AgentHistory(s, r);
                 case "RequestStatus": return RequestStatus(s, r);
                 case "CancelReason": return ((JsonArray)s.Seed["CancelReasons"]).Select(x => new { Reason = (string)x }).ToList();
                 case "PaymentRequest": return PaymentRequest(s, r);
-                case "PayCheckStatus": return CustomerHistory(s, FindRequest(s, r.Str("TransactionId")));
-                case "RequestHistory": return s.Requests.OfType<JsonObject>().Select(q => CustomerHistory(s, q)).ToList();
+                case "RequestHistory": return s.Requests.OfType<JsonObject>().Where(q => Same(q["CustomerId"], Req.Scalar(Req.Get(r.Credential, "CustomerId"))))
+                    .Select(q => CustomerHistory(s, q)).ToList();
                 case "ServiceRequest": return ServiceRequest(s, r);
                 case "GetAgentList": return AgentList(s, r);
                 // catalogues
@@ -171,7 +177,7 @@ namespace ApiServer
 
         internal static DateTime ParseDate(string value)
         {
-            string[] formats = { "dd-MM-yyyy", "dd/MM/yyyy", "yyyy-MM-dd", "dd-MMM-yyyy", "MM/dd/yyyy", "yyyy-MM-ddTHH:mm:ss", "o" };
+            string[] formats = { "dd-MM-yyyy", "dd/MM/yyyy", "yyyy-MM-dd", "dd-MMM-yyyy", "yyyy-MM-ddTHH:mm:ss", "o" };
             if (DateTime.TryParseExact(value, formats, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out var d)
                 || DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out d))
             {
@@ -326,7 +332,7 @@ namespace ApiServer
         private static object CardPayment(ApiState s, Req r)
         {
             var values = r.Positional();
-            var refNo = Need(values.FirstOrDefault(), "Billing reference number");
+            var refNo = Need(r.Str("BillingRefNum") ?? values.FirstOrDefault(), "Billing reference number");
             var txn = s.Transactions.FirstOrDefault(t => t.TransactionId == refNo && t.ServiceType == 17)
                       ?? throw new Refuse("Unknown billing reference " + refNo);
             if (txn.TransactionAmount <= 0)

@@ -23,6 +23,7 @@ namespace PhoneHost
         private static int mainThreadId;
         private static Page shownPage;
         private static bool initialized;
+        private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
         /// <summary>The DisplayAlert or DisplayActionSheet waiting for an answer (the screen shows it on top).</summary>
         public static object PendingDialog { get; private set; }
@@ -150,6 +151,8 @@ namespace PhoneHost
         /// holding it), Disappearing on the one that was.</summary>
         private static void UpdateShownPage()
         {
+            foreach (var popup in Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack)
+                PlatformEnabled.SetValue(popup, true);
             var main = Application.Current?.MainPage;
             var page = ShownPage();
             if (page == shownPage || page == null)
@@ -159,7 +162,16 @@ namespace PhoneHost
             old?.SendDisappearing();
             main.SendAppearing();
             for (Element e = page; e is Page p; e = e.Parent)
+            {
+                // A renderer is attached: pages now send their alerts and action sheets (DisplayAlert waits for this).
+                PlatformEnabled.SetValue(p, true);
                 p.SendAppearing();
+                if (p is FlyoutPage flyout && flyout.Flyout != null)
+                {
+                    PlatformEnabled.SetValue(flyout.Flyout, true);
+                    flyout.Flyout.SendAppearing();
+                }
+            }
         }
 
         #region Platform services

@@ -34,7 +34,8 @@ namespace PhoneHost
             string line;
             while ((line = input.ReadLine()) != null)
             {
-                Console.WriteLine("> " + line);
+                if (Console.IsInputRedirected)
+                    Console.WriteLine("> " + line);
                 Platform.Pump();
                 if (!screen.Handle(line))
                     break;

@@ -336,6 +336,8 @@ namespace PhoneHost
                 for (var i = 0; i < list.Count; i++)
                     rows.Add((-1, i, list[i]));
             }
+            var controller = (IListViewController)lv;
+            Walk(controller.HeaderElement, false, indent);
             Add("list (" + rows.Count + " items; N M taps item M)", pick: m =>
             {
                 var r = rows[m];
@@ -353,11 +355,14 @@ namespace PhoneHost
                 }
                 AddRow(m, rows[m].cell is ViewCell vc ? vc.View : null, CellText(rows[m].cell), indent);
             }
+            Walk(controller.FooterElement, false, indent);
         }
 
         private void AddItemsView(ItemsView iv, int indent)
         {
             var source = iv.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            if (iv is StructuredItemsView headed)
+                Walk(headed.Header as View, false, indent);
             Add("list (" + source.Count + " items; N M taps item M)", pick: m =>
             {
                 if (iv is SelectableItemsView sel && sel.SelectionMode == SelectionMode.Multiple)

@@ -11,6 +11,7 @@ using jalleLio.Resources.MessageResources;
 using jalleLio.Resources.ErrorMessageResources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Rg.Plugins.Popup.Services;
 using Zendabex.MessageHandler;
 using Zendabex.Logger;
 using GARVANEX.ViewModel;
@@ -359,6 +360,146 @@ namespace jalleLio
             catch (Exception e)
             {
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - ReceivedMessages()");
+                ZendabexMessage.ShowException(e, "");
+            }
+        }
+
+        /// <summary>
+        /// Handles the object keys sent on the "NavigationWithObject" token: obj[0] is the key and
+        /// obj[1] the payload the page is opened with. Popups go through PopupNavigation, pages are
+        /// pushed as in ReceivedMessages.
+        /// </summary>
+        private void ReceivedObject(object[] obj)
+        {
+            try
+            {
+                if (obj == null || obj.Length < 2)
+                {
+                    return;
+                }
+                TransitionNavigationPage t = Application.Current.MainPage as TransitionNavigationPage;
+                if (t != null)
+                {
+                    t.TransitionType = CustomRenderer.CustomRenderers.TransitionType.Fade;
+                }
+
+                var payload = obj[1];
+                switch (obj[0] as string)
+                {
+                    case "Payment Status":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.PaymentStatus((History)payload));
+                        break;
+                    case "History Payment Status":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.PaymentStatus((History)payload, true));
+                        break;
+                    case "BBPS View":
+                        if (IsAlreadyNavigated(typeof(GARVANEX.Views.BBPSView)) == false)
+                        {
+                            Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.BBPSView((string)payload));
+                        }
+                        break;
+                    case "money transfer":
+                        if (IsAlreadyNavigated(typeof(GARVANEX.Views.MoneyTransfer)) == false)
+                        {
+                            Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.MoneyTransfer((string)payload));
+                        }
+                        break;
+                    case "network pop up":
+                    case "Operator pop up":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.OperatorListPopUp(payload));
+                        break;
+                    case "Plans":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.Plans((GARVANEX.ViewModels.RechargeHereViewModel)payload));
+                        break;
+                    case "Terms And Conditions":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.TermsAndConditions(payload));
+                        break;
+                    case "Plan Description Status":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.PlanDescriptionPopUp(payload));
+                        break;
+                    case "classified Details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.ClassifiedDetails(payload));
+                        break;
+                    case "Classifieds Post Ad":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.ClassifiedPostAd(payload));
+                        break;
+                    case "Classifieds Filter":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.ClassifiedsFilter(payload));
+                        break;
+                    case "Classifieds SortBy":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.SortByPopup(payload));
+                        break;
+                    case "image pop up":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.ImageViewPopUp(payload));
+                        break;
+                    case "Classifieds ShowAll Photos":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.ClassifiedsShowAllPhotos(payload));
+                        break;
+                    case "bus list":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.BusList(payload));
+                        break;
+                    case "bus list sort by":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.BusListSortBy(payload));
+                        break;
+                    case "bus list filter":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.BusListFilter(payload));
+                        break;
+                    case "bus seat layout":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.BusSeatLayout((BusBookingViewModel)payload));
+                        break;
+                    case "bus booking cancellation":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.BusCancellation(payload));
+                        break;
+                    case "bus travellers details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.TravellerDetails(payload));
+                        break;
+                    case "bus booking traveller confirmation":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.TravelBookingConfirmation(payload));
+                        break;
+                    case "Bus Cancellation":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.SeatCancellation((BusCancellation)payload));
+                        break;
+                    case "Astrology Details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AstrologyDetails(payload));
+                        break;
+                    case "Astrology Confirmation Details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AstrologyConfirmation(payload));
+                        break;
+                    case "Flight Details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.FlightDetails(payload));
+                        break;
+                    case "air travellers details":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AirTravellerDetails(payload));
+                        break;
+                    case "air booking traveller confirmation":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AirBookingConfirmation(payload));
+                        break;
+                    case "AgentRequestStatus":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AgentRequestStatus((AgentHistory)payload));
+                        break;
+                    case "CancelRequestPopup":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.CancelRequestPopup((AgentRequestStatusViewModel)payload));
+                        break;
+                    case "eps check app installed popup":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.AEPSCheckAppInstalledPopUp((AEPSViewModel)payload));
+                        break;
+                    case "AEPSView":
+                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.AEPSView((AEPSViewModel)payload));
+                        break;
+                    case "UpdateNewVersion":
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.UpdateNewVersion(payload));
+                        break;
+                    case "Agents":
+                        if (IsAlreadyNavigated(typeof(GARVANEX.Views.Agent)) == false)
+                        {
+                            Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.Agent());
+                        }
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - ReceivedObject()");
                 ZendabexMessage.ShowException(e, "");
             }
         }
