@@ -145,7 +145,7 @@ namespace GARVANEX.Views
             PckrProduct.Focus();
         }
 
-        private void TxtMobileNo_Completed(object sender, FocusEventArgs e)
+        private void TxtMobileNo_Completed(object sender, EventArgs e)
         {
             if (!String.IsNullOrEmpty(TxtMobileNo.Text))
             {

@@ -34,29 +34,29 @@ namespace GARVANEX.Views
             ServiceType selectedType = ServiceType.EBBill;
             switch (serviceType)
             {
-                case nameof(ServiceType.EBBill):
+                case var tag when tag == ServiceType.EBBill.ToString():
                     Icon = tab1.Icon = Constant.EBInstantPayImage;
                     Title = tab1.Title = Label.EBInstantPay;
                     selectedType = ServiceType.EBBill;
                     break;
-                case nameof(ServiceType.Postpaid):
+                case var tag when tag == ServiceType.Postpaid.ToString():
                     Icon = tab1.Icon = Constant.PostpaidImage;
                     Title = tab1.Title = Label.PostPaid;
                     selectedType = ServiceType.Postpaid;
                     break;
 
-                case nameof(ServiceType.Landline):
+                case var tag when tag == ServiceType.Landline.ToString():
                     Icon = tab1.Icon = Constant.LandlineImage;
                     Title = tab1.Title = Label.LandLine;
                     selectedType = ServiceType.Landline;
                     break;
 
-                case nameof(ServiceType.Broadband):
+                case var tag when tag == ServiceType.Broadband.ToString():
                     Icon = tab1.Icon = Constant.BroadBandImage;
                     Title = tab1.Title = Label.Broadband;
                     selectedType = ServiceType.Broadband;
                     break;   
-                case nameof(ServiceType.WaterTax):
+                case var tag when tag == ServiceType.WaterTax.ToString():
                     Icon = tab1.Icon = Constant.WaterTaxImage;
                     Title = tab1.Title = Label.WaterTax;
                     selectedType = ServiceType.WaterTax;

@@ -311,7 +311,7 @@ namespace GARVANEX.Views
         {
         }
 
-        private void TxtMobileNo_Completed(object sender, FocusEventArgs e)
+        private void TxtMobileNo_Completed(object sender, EventArgs e)
         {
             try
             {
@@ -348,12 +348,12 @@ namespace GARVANEX.Views
             }
         }
 
-        private void TxtCustomerName_Completed(object sender, FocusEventArgs e)
+        private void TxtCustomerName_Completed(object sender, EventArgs e)
         {
             TxtCustomerEmail.Focus();
         }
 
-        private void TxtCustomerEmail_Completed(object sender, FocusEventArgs e)
+        private void TxtCustomerEmail_Completed(object sender, EventArgs e)
         {
             PckrCity.Focus();
         }

@@ -133,7 +133,7 @@ namespace GARVANEX.Views
         /// name entry is locked while that runs. Any other non-empty length clears the name and
         /// moves focus there for manual entry. An empty number does nothing.
         /// </summary>
-        private void TxtMobileNo_Completed(object sender, FocusEventArgs e)
+        private void TxtMobileNo_Completed(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(TxtMobileNo.Text))
             {

@@ -11,6 +11,7 @@ using Zendabex.Logger;
 using Zendabex.MessageHandler;
 using Xfx;
 using jalleLio.Domain.Enum;
+using Xamarin.Forms;
 
 namespace GARVANEX.Views
 {

@@ -114,12 +114,12 @@ namespace GARVANEX.Views
             PckrProductType.Focus();
         }
 
-        void TxtPrdctAmount_Completed(object sender, FocusEventArgs e)
+        void TxtPrdctAmount_Completed(object sender, EventArgs e)
         {
             TxtCustomerEmail.Focus();
         }
 
-        void TxtMobileNo_Completed(object sender, FocusEventArgs e)
+        void TxtMobileNo_Completed(object sender, EventArgs e)
         {
             try
             {

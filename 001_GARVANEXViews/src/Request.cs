@@ -26,7 +26,7 @@ namespace GARVANEX.Views
             RequestLbl.Text = "Your request will be sent to our agent and you will be contacted by them in a short while, Do you want to continue?";
             this.BindingContext = new RequestViewModel();
         }
-        public Request(Agent obj)
+        public Request(jalleLio.Domain.Entities.Agent obj)
         {
             InitializeComponent();
             this.StrClassName = this.GetType().Name;
@@ -45,7 +45,7 @@ namespace GARVANEX.Views
         public Request(CustomPin customPin)
         {
             InitializeComponent();
-            Agent obj = new Agent();
+            jalleLio.Domain.Entities.Agent obj = new jalleLio.Domain.Entities.Agent();
             obj.EboId = customPin.EboId;
             this.BindingContext = new RequestViewModel(obj);
             RequestLbl.Text = "Your " + Constant.ServiceName + " request will be sent to our agent and you will be contacted by them in a short while, Do you want to continue?";

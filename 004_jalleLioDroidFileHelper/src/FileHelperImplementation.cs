@@ -329,7 +329,7 @@ namespace jalleLio.Droid.FileHelper
                 {
                     using (var wc = new WebClient())
                     {
-                        var uriString = string.Format(Constant.ApiServerUrl, version);
+                        var uriString = string.Format(version);
                         var receivedString = wc.DownloadString(uriString);
                         Regex regex =
                             new Regex("<div[^>]*>Current Version</div><span[^>]*><div[^>]*><span[^>]*>(.*?)<");

@@ -23,6 +23,9 @@ namespace PhoneHost
         private static int mainThreadId;
         private static Page shownPage;
         private static bool initialized;
+        private static VisualElement focused;
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<VisualElement, object> Rendered = new System.Runtime.CompilerServices.ConditionalWeakTable<VisualElement, object>();
+        private static readonly BindablePropertyKey IsFocusedKey = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
         /// <summary>The DisplayAlert or DisplayActionSheet waiting for an answer (the screen shows it on top).</summary>
@@ -62,6 +65,59 @@ namespace PhoneHost
                 case AlertArguments alert: alert.SetResult(answer is bool b && b); break;
                 case ActionSheetArguments sheet: sheet.SetResult(answer as string); break;
                 case PromptArguments prompt: prompt.SetResult(answer as string); break;
+                case Picker picker:
+                    if (answer is int index)
+                        picker.SelectedIndex = index;
+                    SetFocus(picker, false);
+                    break;
+                case DatePicker date:
+                    if (answer is string d)
+                        date.Date = DateTime.Parse(d);
+                    SetFocus(date, false);
+                    break;
+                case TimePicker time:
+                    if (answer is string t)
+                        time.Time = TimeSpan.Parse(t);
+                    SetFocus(time, false);
+                    break;
+            }
+        }
+
+        /// <summary>What a renderer does on a focus change: IsFocused (so Focused/Unfocused fire), one focused view at a time.</summary>
+        public static void SetFocus(VisualElement view, bool focus)
+        {
+            if (focus && focused != null && focused != view)
+                SetFocus(focused, false);
+            if (focus)
+                focused = view;
+            else if (focused == view)
+                focused = null;
+            ((IElementController)view).SetValueFromRenderer(IsFocusedKey, focus);
+        }
+
+        /// <summary>Gives every view of the app a renderer's answer to Focus()/Unfocus(); a picker's Focus() opens its
+        /// list as Android does (even for a hidden picker).</summary>
+        private static void AttachRenderers(Element e)
+        {
+            if (e == null)
+                return;
+            if (e is VisualElement v && !Rendered.TryGetValue(v, out _))
+            {
+                Rendered.Add(v, null);
+                v.FocusChangeRequested += (s, a) =>
+                {
+                    SetFocus(v, a.Focus);
+                    a.Result = true;
+                    if (a.Focus && (v is Picker || v is DatePicker || v is TimePicker))
+                        PendingDialog = v;
+                };
+            }
+            foreach (var child in ((IElementController)e).LogicalChildren)
+                AttachRenderers(child);
+            if (e is FlyoutPage flyout)
+            {
+                AttachRenderers(flyout.Flyout);
+                AttachRenderers(flyout.Detail);
             }
         }
 
@@ -69,13 +125,14 @@ namespace PhoneHost
 
         public static void BeginInvokeOnMainThread(Action action) => Queue.Add(action);
 
-        /// <summary>Runs the queued main-thread work (and what it queues in turn); returns how much ran.</summary>
+        /// <summary>Runs the queued main-thread work (and what it queues in turn); returns how much ran, animation frames not counted.</summary>
         public static int Pump()
         {
             var ran = 0;
             while (Queue.TryTake(out var action))
             {
-                ran++;
+                if (!(action.Target is QueueTicker))
+                    ran++;
                 try
                 {
                     action();
@@ -100,9 +157,15 @@ namespace PhoneHost
                     return true;
                 if (clock.ElapsedMilliseconds > timeoutMs)
                     return false;
-                if (Queue.TryTake(out var action, 10))
-                    Queue.Add(action);
+                WaitForWork(10);
             }
+        }
+
+        private static void WaitForWork(int ms)
+        {
+            var clock = Stopwatch.StartNew();
+            while (Queue.Count == 0 && clock.ElapsedMilliseconds < ms)
+                Thread.Sleep(2);
         }
 
         /// <summary>Pumps until no work has come for idleMs (at most maxMs): the screen is then settled.</summary>
@@ -114,8 +177,8 @@ namespace PhoneHost
             {
                 if (Pump() > 0)
                     idle.Restart();
-                else if (Queue.TryTake(out var action, 20))
-                    Queue.Add(action);
+                else
+                    WaitForWork(20);
             }
         }
 
@@ -151,9 +214,16 @@ namespace PhoneHost
         /// holding it), Disappearing on the one that was.</summary>
         private static void UpdateShownPage()
         {
-            foreach (var popup in Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack)
-                PlatformEnabled.SetValue(popup, true);
             var main = Application.Current?.MainPage;
+            foreach (var popup in Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack)
+            {
+                PlatformEnabled.SetValue(popup, true);
+                AttachRenderers(popup);
+            }
+            AttachRenderers(main);
+            if (main != null)
+                foreach (var modal in main.Navigation.ModalStack)
+                    AttachRenderers(modal);
             var page = ShownPage();
             if (page == shownPage || page == null)
                 return;
@@ -275,7 +345,12 @@ namespace PhoneHost
 
             protected override void EnableTimer()
             {
-                timer = new Timer(_ => Queue.Add(() => SendSignals()), null, 16, 16);
+                timer = new Timer(_ => Queue.Add(Frame), null, 16, 16);
+            }
+
+            private void Frame()
+            {
+                SendSignals();
             }
 
             protected override void DisableTimer()

@@ -11,14 +11,10 @@ namespace PhoneHost
         public static void Main(string[] args)
         {
             Platform.Init();
-#if WITH_APP
             jalleLio.Common.Constant.ApiServerUrl = ApiServer.ApiServerHost.Start(0);
             DependencyService.Register<jalleLio.Droid.FileHelper.FileHelperImplementation>();
             DependencyService.Register<jalleLio.Droid.FileHelper.ShareClass>();
             var app = new jalleLio.App(true);
-#else
-            var app = new Application { MainPage = new NavigationPage(new ContentPage { Title = "No app", Content = new Label { Text = "The app projects are not built yet." } }) };
-#endif
             Run(app, Console.In);
         }
 

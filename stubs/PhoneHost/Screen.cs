@@ -77,7 +77,7 @@ namespace PhoneHost
             {
                 if (e is Page p)
                     foreach (var t in p.ToolbarItems)
-                        Add("toolbar " + (t.Text ?? t.IconImageSource?.ToString()), tap: () => ((IMenuItemController)t).Activate());
+                        Add("toolbar " + (string.IsNullOrEmpty(t.Text) ? "icon " + (ImageName(t.IconImageSource) ?? "(none)") : t.Text), tap: () => ((IMenuItemController)t).Activate());
             }
             if (page is ContentPage content)
                 Walk(content.Content, false);
@@ -98,6 +98,26 @@ namespace PhoneHost
                     text.Append("==== Action sheet: ").Append(s.Title).Append(" ====\n");
                     foreach (var b in new[] { s.Destruction }.Concat(s.Buttons ?? Enumerable.Empty<string>()).Append(s.Cancel).Where(b => b != null))
                         Add("button " + b, tap: () => Platform.Answer(b));
+                    break;
+                case Picker picker:
+                    text.Append("==== ").Append(picker.Title).Append(" ====\n");
+                    for (var i = 0; i < picker.Items.Count; i++)
+                    {
+                        var index = i;
+                        Add(picker.Items[i] + (i == picker.SelectedIndex ? " (selected)" : ""), tap: () => Platform.Answer(index));
+                    }
+                    break;
+                case DatePicker date:
+                    text.Append("==== Date ====\n");
+                    Add("date " + date.Date.ToString("yyyy-MM-dd") + " (type a date, e.g. 1 2026-12-31)", type: t => Platform.Answer(t));
+                    Add("button OK", tap: () => Platform.Answer(date.Date.ToString("yyyy-MM-dd")));
+                    Add("button Cancel", tap: () => Platform.Answer(null));
+                    break;
+                case TimePicker time:
+                    text.Append("==== Time ====\n");
+                    Add("time " + time.Time + " (type a time, e.g. 1 14:30)", type: t => Platform.Answer(t));
+                    Add("button OK", tap: () => Platform.Answer(time.Time.ToString()));
+                    Add("button Cancel", tap: () => Platform.Answer(null));
                     break;
                 case PromptArguments p:
                     text.Append("==== Prompt: ").Append(p.Title).Append(" ====\n").Append(p.Message).Append('\n');
@@ -209,7 +229,9 @@ namespace PhoneHost
                 return;
             if (e is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
             {
-                Add("tap: " + Summary(e), tap: () => TapGestures(tappable), indent: indent);
+                var summary = Summary(e);
+                var parameter = TapParameter(tappable);
+                Add("tap: " + summary + (parameter == null || summary.Contains(parameter) ? "" : " (" + parameter + ")"), tap: () => TapGestures(tappable), indent: indent);
                 inTap = true;
             }
             switch (e)
@@ -224,14 +246,19 @@ namespace PhoneHost
                     AddInput((InputView)e, indent);
                     return;
                 case Button b:
-                    Add("button " + b.Text, tap: b.SendClicked, indent: indent);
+                    Add("button " + (string.IsNullOrEmpty(b.Text) ? "image " + ImageName(b.ImageSource) : b.Text) + (b.IsEnabled ? "" : " (disabled)"), tap: b.SendClicked, indent: indent);
                     return;
                 case ImageButton ib:
                     Add("button " + ib.Source, tap: ib.SendClicked, indent: indent);
                     return;
                 case Picker p:
                     Add("picker " + p.Title + ": " + (p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "(none)")
-                        + " | " + string.Join(" | ", p.Items.Select((s, i) => (i + 1) + " " + s)), pick: i => p.SelectedIndex = i, indent: indent);
+                        + " | " + string.Join(" | ", p.Items.Select((s, i) => (i + 1) + " " + s)), tap: () => p.Focus(), pick: i =>
+                        {
+                            Platform.SetFocus(p, true);
+                            p.SelectedIndex = i;
+                            Platform.SetFocus(p, false);
+                        }, indent: indent);
                     return;
                 case Switch s:
                     Add("switch " + (s.IsToggled ? "on" : "off"), tap: () => s.IsToggled = !s.IsToggled, indent: indent);
@@ -243,10 +270,10 @@ namespace PhoneHost
                     Add("radio " + (r.IsChecked ? "(o) " : "( ) ") + r.Content, tap: () => r.IsChecked = true, indent: indent);
                     return;
                 case DatePicker d:
-                    Add("date " + d.Date.ToString(string.IsNullOrEmpty(d.Format) ? "d" : d.Format), type: t => d.Date = DateTime.Parse(t), indent: indent);
+                    Add("date " + d.Date.ToString(string.IsNullOrEmpty(d.Format) ? "d" : d.Format), tap: () => d.Focus(), type: t => Typed(d, () => d.Date = DateTime.Parse(t)), indent: indent);
                     return;
                 case TimePicker t:
-                    Add("time " + t.Time, type: s => t.Time = TimeSpan.Parse(s), indent: indent);
+                    Add("time " + t.Time, tap: () => t.Focus(), type: s => Typed(t, () => t.Time = TimeSpan.Parse(s)), indent: indent);
                     return;
                 case Slider sl:
                     Add("slider " + sl.Value + " (" + sl.Minimum + ".." + sl.Maximum + ")", type: s => sl.Value = double.Parse(s), indent: indent);
@@ -255,7 +282,8 @@ namespace PhoneHost
                     Add("stepper " + st.Value, type: s => st.Value = double.Parse(s), indent: indent);
                     return;
                 case WebView w:
-                    Add("web " + (w.Source is UrlWebViewSource u ? u.Url : "(html)"), indent: indent);
+                    Add("web " + (w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource h
+                        ? "html: " + System.Text.RegularExpressions.Regex.Replace(h.Html ?? "", "<[^>]*>|\\s+", " ").Trim() : ""), indent: indent);
                     return;
                 case ListView lv:
                     AddListView(lv, indent);
@@ -278,6 +306,8 @@ namespace PhoneHost
             if (input is Entry pw && pw.IsPassword)
                 value = new string('*', value.Length);
             var label = "entry " + name + " \"" + placeholder + "\": " + value;
+            if (!input.IsEnabled)
+                label += " (disabled)";
             var error = Prop(input, "ErrorText") as string;
             if (!string.IsNullOrEmpty(error))
                 label += "  ! " + error;
@@ -287,29 +317,44 @@ namespace PhoneHost
                 label += suggestions.Count == 0 ? "" : " | " + string.Join(" | ", suggestions.Select((s, i) => (i + 1) + " " + s));
                 pick = i => input.GetType().GetProperty("SelectedItem").SetValue(input, source.Cast<object>().First(o => o?.ToString() == suggestions[i]));
             }
-            Add(label, indent: indent, pick: pick, type: t =>
+            // As the keyboard does: focus, the text, then Done (Android's entry clears its focus before Completed);
+            // a combo box that now offers suggestions stays open for a pick instead.
+            Add(label, indent: indent, pick: pick, type: t => Typed(input, () => input.Text = t, stayFocused: () => pick != null && ((IReadOnlyList<string>)Prop(input, "Suggestions")).Count > 0, done: () =>
             {
-                input.Text = t;
                 switch (input)
                 {
                     case Entry entry: entry.SendCompleted(); break;
                     case Editor editor: editor.SendCompleted(); break;
                     case SearchBar bar: ((ISearchBarController)bar).OnSearchButtonPressed(); break;
                 }
-            });
+            }));
+        }
+
+        private static void Typed(VisualElement view, Action change, Action done = null, Func<bool> stayFocused = null)
+        {
+            if (!view.IsEnabled)
+            {
+                Console.WriteLine("? that field is disabled");
+                return;
+            }
+            Platform.SetFocus(view, true);
+            change();
+            if (stayFocused != null && stayFocused())
+                return;
+            Platform.SetFocus(view, false);
+            done?.Invoke();
         }
 
         /// <summary>A control from outside Xamarin.Forms (package stand-ins, custom controls): its Text and check state.</summary>
         private bool CustomControl(Element e, int indent)
         {
             var caption = Prop(e, "Text") as string;
-            var checkName = e.GetType().GetProperty("IsChecked") != null ? "IsChecked" : e.GetType().GetProperty("Checked") != null ? "Checked" : null;
-            if (checkName == null && caption == null)
+            var check = e.GetType().GetProperties().FirstOrDefault(p => (p.Name == "IsChecked" || p.Name == "Checked") && p.PropertyType == typeof(bool));
+            if (check == null && caption == null)
                 return false;
             var label = caption ?? "";
-            if (checkName != null)
+            if (check != null)
             {
-                var check = e.GetType().GetProperty(checkName);
                 label = ((bool)check.GetValue(e) ? "[x] " : "[ ] ") + label;
                 Add("check " + label, tap: () => check.SetValue(e, !(bool)check.GetValue(e)), indent: indent);
             }
@@ -435,8 +480,8 @@ namespace PhoneHost
                 {
                     case Label l: parts.Add(LabelText(l)); return;
                     case Button b: parts.Add(b.Text); return;
-                    case InputView i: parts.Add(i.Text); return;
-                    case Image img: images.Add("image " + ImageName(img.Source)); break;
+                    case InputView i: parts.Add(string.IsNullOrEmpty(i.Text) ? Prop(i, "Placeholder") as string : i.Text); return;
+                    case Image img: images.Add(("image " + ImageName(img.Source)).Trim()); break;
                 }
                 if (x.GetType().Namespace != "Xamarin.Forms" && Prop(x, "Text") is string t)
                 {
@@ -448,7 +493,14 @@ namespace PhoneHost
             }
             Collect(e);
             parts.RemoveAll(string.IsNullOrWhiteSpace);
-            return string.Join(" | ", parts.Count > 0 ? parts : images);
+            return parts.Count > 0 ? string.Join(" | ", parts) : images.Count > 0 ? string.Join(" | ", images) : "(" + e.GetType().Name + ")";
+        }
+
+        /// <summary>What a picture-only tap stands for: the text its command is given (e.g. an operator's name).</summary>
+        private static string TapParameter(View v)
+        {
+            var parameter = Prop(v, "CommandParameter") ?? v.GestureRecognizers.OfType<TapGestureRecognizer>().Select(g => g.CommandParameter).FirstOrDefault(p => p != null);
+            return parameter is string || parameter is ValueType ? parameter.ToString() : null;
         }
 
         private static string ImageName(ImageSource source) => source is FileImageSource f ? f.File : source is UriImageSource u ? u.Uri?.ToString() : source?.GetType().Name;
@@ -457,11 +509,14 @@ namespace PhoneHost
 
         private static void TapGestures(View v)
         {
+            if (!v.IsEnabled)
+                return;
             foreach (var g in v.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                 g.SendTapped(v);
         }
 
-        private static object Prop(object o, string name) => o.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o);
+        private static object Prop(object o, string name) =>
+            o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(o);
 
         /// <summary>x:Name of each named element of the page (XAML registers them in the page's name scope).</summary>
         private static Dictionary<object, string> Names(Page page)

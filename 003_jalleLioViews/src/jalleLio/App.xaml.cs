@@ -412,7 +412,7 @@ namespace jalleLio
                         Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.Plans((GARVANEX.ViewModels.RechargeHereViewModel)payload));
                         break;
                     case "Terms And Conditions":
-                        Application.Current.MainPage.Navigation.PushAsync(new GARVANEX.Views.TermsAndConditions(payload));
+                        PopupNavigation.Instance.PushAsync(new GARVANEX.Views.TermsAndConditions(payload));
                         break;
                     case "Plan Description Status":
                         PopupNavigation.Instance.PushAsync(new GARVANEX.Views.PlanDescriptionPopUp(payload));
