@@ -1,7 +1,8 @@
 // Stand-in for the phone (an Android device running Xamarin.Forms.Platform.Android): the platform's part that
 // Forms.Init and the activity do there. Device.PlatformServices (RuntimePlatform Android, a main-thread queue,
 // timers, OpenUri prints the address), the system styles, a SynchronizationContext on the main thread, page
-// appearing/disappearing as the shown page changes, and DisplayAlert/DisplayActionSheet kept until answered.
+// appearing/disappearing as the shown page changes, focus as the renderers keep it (a picker's Focus() opens its
+// list), and DisplayAlert/DisplayActionSheet and picker lists kept open until answered.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -28,7 +29,8 @@ namespace PhoneHost
         private static readonly BindablePropertyKey IsFocusedKey = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         private static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
-        /// <summary>The DisplayAlert or DisplayActionSheet waiting for an answer (the screen shows it on top).</summary>
+        /// <summary>The open dialog waiting for an answer (AlertArguments, ActionSheetArguments, PromptArguments, or the
+        /// Picker/DatePicker/TimePicker whose list is open); the screen shows it on top.</summary>
         public static object PendingDialog { get; private set; }
 
         /// <summary>Makes Xamarin.Forms usable on this thread, which becomes the main (UI) thread.</summary>
@@ -55,7 +57,7 @@ namespace PhoneHost
         }
 
         /// <summary>Answers the pending dialog: an alert with true/false, an action sheet with a button text,
-        /// a prompt with the typed text (null = cancel).</summary>
+        /// a prompt with the typed text, a picker with the item index, a date/time picker with its text (null = cancel).</summary>
         public static void Answer(object answer)
         {
             var dialog = PendingDialog;
@@ -161,6 +163,13 @@ namespace PhoneHost
             }
         }
 
+        /// <summary>Whether the app's loading indicator (the Acr.UserDialogs stand-in's) is showing.</summary>
+        private static bool IsLoading()
+        {
+            var dialogs = Type.GetType("Acr.UserDialogs.UserDialogs, Acr.UserDialogs")?.GetProperty("Instance")?.GetValue(null);
+            return dialogs?.GetType().GetField("_loadingCount", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialogs) is int count && count > 0;
+        }
+
         private static void WaitForWork(int ms)
         {
             var clock = Stopwatch.StartNew();
@@ -168,14 +177,15 @@ namespace PhoneHost
                 Thread.Sleep(2);
         }
 
-        /// <summary>Pumps until no work has come for idleMs (at most maxMs): the screen is then settled.</summary>
-        public static void Settle(int idleMs = 300, int maxMs = 15000)
+        /// <summary>Pumps until no work has come for idleMs and no loading indicator is up (at most maxMs): the screen
+        /// is then settled.</summary>
+        public static void Settle(int idleMs = 300, int maxMs = 10000)
         {
             var clock = Stopwatch.StartNew();
             var idle = Stopwatch.StartNew();
             while (idle.ElapsedMilliseconds < idleMs && clock.ElapsedMilliseconds < maxMs)
             {
-                if (Pump() > 0)
+                if (Pump() > 0 || IsLoading())
                     idle.Restart();
                 else
                     WaitForWork(20);

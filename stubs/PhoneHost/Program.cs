@@ -10,12 +10,18 @@ namespace PhoneHost
     {
         public static void Main(string[] args)
         {
+            Run(Boot(), Console.In);
+        }
+
+        /// <summary>What the phone does before the app shows: the platform, the backend stand-in (started once),
+        /// the Android side's DependencyService registrations, then `new App(true)`.</summary>
+        public static jalleLio.App Boot()
+        {
             Platform.Init();
             jalleLio.Common.Constant.ApiServerUrl = ApiServer.ApiServerHost.Start(0);
             DependencyService.Register<jalleLio.Droid.FileHelper.FileHelperImplementation>();
             DependencyService.Register<jalleLio.Droid.FileHelper.ShareClass>();
-            var app = new jalleLio.App(true);
-            Run(app, Console.In);
+            return new jalleLio.App(true);
         }
 
         /// <summary>Starts the app and runs the screen on the typed lines until `quit` or the end of input.</summary>
@@ -24,7 +30,7 @@ namespace PhoneHost
             Application.Current = app;
             app.SendStart();
             var screen = new Screen();
-            Console.WriteLine("Phone: type N (tap), N text (type), N M (pick), back, menu or quit.");
+            Console.WriteLine("Phone: type N (tap), N text (type), N M (pick), back, menu, quit, or an empty line to look again.");
             Platform.Settle();
             screen.Print();
             string line;

@@ -231,7 +231,7 @@ namespace PhoneHost
             {
                 var summary = Summary(e);
                 var parameter = TapParameter(tappable);
-                Add("tap: " + summary + (parameter == null || summary.Contains(parameter) ? "" : " (" + parameter + ")"), tap: () => TapGestures(tappable), indent: indent);
+                Add("tap: " + summary + (parameter == null || summary.IndexOf(parameter, StringComparison.OrdinalIgnoreCase) >= 0 ? "" : " (" + parameter + ")"), tap: () => TapGestures(tappable), indent: indent);
                 inTap = true;
             }
             switch (e)
@@ -282,8 +282,8 @@ namespace PhoneHost
                     Add("stepper " + st.Value, type: s => st.Value = double.Parse(s), indent: indent);
                     return;
                 case WebView w:
-                    Add("web " + (w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource h
-                        ? "html: " + System.Text.RegularExpressions.Regex.Replace(h.Html ?? "", "<[^>]*>|\\s+", " ").Trim() : ""), indent: indent);
+                    Add("web " + (w.Source is UrlWebViewSource u ? (string.IsNullOrEmpty(u.Url) ? "(no address)" : u.Url) : w.Source is HtmlWebViewSource h
+                        ? "html: " + System.Text.RegularExpressions.Regex.Replace(h.Html ?? "", "<[^>]*>|\\s+", " ").Trim() : "(no address)"), indent: indent);
                     return;
                 case ListView lv:
                     AddListView(lv, indent);

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GalaSoft.MvvmLight.Messaging;
 using jalleLio.Common;
 using jalleLio.Domain.Entities;
-using jalleLio.Helpers;
 using Xamarin.Forms;
 using Xunit;
 
@@ -21,12 +19,7 @@ namespace jalleLio.Tests
         [Fact]
         public void AppStartsOnLoginAndPaymentStatusKeyShowsTheTransaction()
         {
-            PhoneHost.Platform.Init();
-            DependencyService.RegisterSingleton(DispatchProxy.Create<FileHelpers, FreshPhoneFiles>());
-
-            var app = new App(true);
-            Application.Current = app;
-            PhoneHost.Platform.Settle();
+            var phone = Phone.Start();
 
             Assert.IsType<jalleLio.Views.Login>(PhoneHost.Platform.ShownPage());
 
@@ -47,25 +40,10 @@ namespace jalleLio.Tests
 
             Assert.True(PhoneHost.Platform.RunUntil(() => PhoneHost.Platform.ShownPage() is GARVANEX.Views.PaymentStatus));
             PhoneHost.Platform.Settle();
-            var screen = new PhoneHost.Screen().Render();
+            var screen = phone.Show();
             Assert.Contains("TXN40917", screen);
             Assert.Contains("Ravi Kumar", screen);
             Assert.Contains("9876543210", screen);
-        }
-
-        /// <summary>
-        /// The phone's stored values on a first start: nothing stored, app version 1.0.
-        /// </summary>
-        public class FreshPhoneFiles : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                if (targetMethod.Name == nameof(FileHelpers.GetAppVersionCodeName))
-                {
-                    return "1.0";
-                }
-                return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
-            }
         }
     }
 }

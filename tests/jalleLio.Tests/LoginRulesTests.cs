@@ -26,8 +26,7 @@ namespace jalleLio.Tests
         [InlineData("agent01", "", "Password", "UserId")]
         public void SignInWithAnEmptyFieldIsRefusedAndSendsNothing(string userId, string password, string refused, string accepted)
         {
-            PhoneHost.Platform.Init();
-            DependencyService.RegisterSingleton(DispatchProxy.Create<FileHelpers, FreshPhoneFiles>());
+            Phone.Start();
             string serverUrl = Constant.ApiServerUrl;
             using (var server = new RequestRecorder())
             {
@@ -50,21 +49,6 @@ namespace jalleLio.Tests
                 {
                     Constant.ApiServerUrl = serverUrl;
                 }
-            }
-        }
-
-        /// <summary>
-        /// The phone's stored values on a first start: nothing stored, app version 1.0.
-        /// </summary>
-        public class FreshPhoneFiles : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                if (targetMethod.Name == nameof(FileHelpers.GetAppVersionCodeName))
-                {
-                    return "1.0";
-                }
-                return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
             }
         }
 

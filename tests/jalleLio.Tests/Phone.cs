@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using PhoneHost;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+
+namespace jalleLio.Tests
+{
+    /// <summary>The tests that drive the app share one main thread, one backend stand-in and static state.</summary>
+    [CollectionDefinition("Phone", DisableParallelization = true)]
+    public class PhoneCollection
+    {
+    }
+
+    /// <summary>
+    /// The program's start as the phone host does it (Program.Boot), and a person's inputs on its text screen:
+    /// each input renders the screen, acts on the numbered element whose line holds the given text, and waits
+    /// until the app is idle again.
+    /// </summary>
+    public sealed class Phone
+    {
+        public readonly Screen Screen = new Screen();
+        public readonly App App;
+
+        private Phone()
+        {
+            Environment.SetEnvironmentVariable("JALLELIO_PREFS", Path.Combine(Path.GetTempPath(), "jalleLio-tests-" + Environment.ProcessId, "prefs.json"));
+            PopupNavigation.Instance.PopAllAsync();
+            App = PhoneHost.Program.Boot();
+            Application.Current = App;
+            App.SendStart();
+            Platform.Settle();
+        }
+
+        public static Phone Start() => new Phone();
+
+        /// <summary>Starts the app and signs in as the seeded agent (the password's return key signs in).</summary>
+        public static Phone SignedIn()
+        {
+            var phone = Start();
+            phone.Type("User ID", "agent01");
+            phone.Type("Password", "agent@123");
+            Assert.True(Platform.RunUntil(() => phone.Shows("Menu")), phone.Show());
+            return phone;
+        }
+
+        public ApiServer.ApiState Server => ApiServer.ApiServerHost.State;
+
+        public string Show()
+        {
+            Platform.Settle();
+            return Screen.Render();
+        }
+
+        public bool Shows(string text) => Show().Contains(text);
+
+        /// <summary>The number of the first element whose line holds the text (after the given one, if any).</summary>
+        public int Find(string text, string after = null)
+        {
+            var lines = Show().Split('\n');
+            int start = after == null ? 0 : Array.FindIndex(lines, l => l.Contains(after));
+            var line = lines.Skip(Math.Max(start, 0)).FirstOrDefault(l => Regex.IsMatch(l, @"^\s*\[\d+\]") && l.Contains(text));
+            Assert.True(line != null, "no element '" + text + "' on:\n" + string.Join("\n", lines));
+            return int.Parse(Regex.Match(line, @"\[(\d+)\]").Groups[1].Value);
+        }
+
+        public void Do(string input)
+        {
+            Screen.Render();
+            Screen.Handle(input);
+            Platform.Settle();
+        }
+
+        public void Tap(string text, string after = null) => Do(Find(text, after).ToString());
+
+        public void Type(string text, string value, string after = null) => Do(Find(text, after) + " " + value);
+
+        public void Pick(string text, int item, string after = null) => Do(Find(text, after) + " " + item);
+    }
+}
