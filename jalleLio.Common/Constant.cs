@@ -82,7 +82,7 @@ namespace jalleLio.Common
         public const string GovtJobsExamsMenuImage = "govtjobexams.png";
         public const string MoneyTransferMenuImage = "moneytransfer.png";
         public const string BusBookingMenuImage = "busbooking.png";
-        public const string GovtBusBookingMenuImage = "busbooking.png";
+        public const string GovtBusBookingMenuImage = "govtbusbooking.png"; // its own, as MenuViewModel finds a tile by its image
         public const string AstrologyMenuImage = "astrology.png";
         public const string FlightTicketMenuImage = "flightticket.png";
         public const string ClassifiedMenuImage = "classfilelds.png";

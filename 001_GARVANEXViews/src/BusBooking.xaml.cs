@@ -61,11 +61,11 @@ namespace GARVANEX.Views
             {
                 if (((BusBooking)sender).CurrentPage.GetType() == typeof(History))
                 {
-                    if (serviceType == ServiceType.NormalBus.ToString())
+                    if (serType == ServiceType.NormalBus)
                     {
                         ((BusBooking)sender).CurrentPage.BindingContext = new HistoryViewModel(ServiceType.NormalBus);
                     }
-                    else if (serviceType == ServiceType.GovtBus.ToString())
+                    else if (serType == ServiceType.GovtBus)
                     {
                         ((BusBooking)sender).CurrentPage.BindingContext = new HistoryViewModel(ServiceType.GovtBus);
                     }

@@ -2012,8 +2012,8 @@ namespace GARVANEX.ViewModel
                     IsRecordFound = false;
                 }
                 // The filter popup is closed here only when the request started from the filter
-                // screen; the flag is then reset for the next call.
-                if (IsMovedToFilter)
+                // screen and is still open (Apply closes it itself); the flag is then reset for the next call.
+                if (IsMovedToFilter && Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
                 {
                     await Application.Current.MainPage.Navigation.PopPopupAsync(true);
                 }

@@ -14,6 +14,7 @@ namespace ApiServer
         #region Fields
 
         private static WebApplication app;
+        private static string seed;
 
         /// <summary>
         /// The live state; tests call State.MarkTopUpPaid(...) to stand in for the payment network.
@@ -56,9 +57,13 @@ namespace ApiServer
             app.Start();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
             BaseAddress = address.Replace("localhost", "127.0.0.1").TrimEnd('/');
-            State = ApiState.Load(seedPath ?? Path.Combine(AppContext.BaseDirectory, "seed.json"), BaseAddress);
+            seed = seedPath ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
+            State = ApiState.Load(seed, BaseAddress);
             return ApiUrl;
         }
+
+        /// <summary>Puts the state back to its seed, as a newly started server has it (each test starts from it).</summary>
+        public static void Reseed() => State = ApiState.Load(seed, BaseAddress);
 
         /// <summary>Blocks until Ctrl+C or SIGTERM (the standalone program).</summary>
         public static void WaitForShutdown() => app?.WaitForShutdown();

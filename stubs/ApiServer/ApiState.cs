@@ -66,7 +66,8 @@ namespace ApiServer
 
         /// <summary>
         /// Marks a UPI or card top-up (or an agent-inbox UPI payment request) as paid by the outside payment
-        /// network: the only way such money comes in. Only an in-process caller (a test) can do this.
+        /// network: the only way UPI money comes in (a card top-up is also settled by the terminal's approval, which
+        /// only a test can arrange). Only an in-process caller (a test) can do this.
         /// </summary>
         public bool MarkTopUpPaid(string transactionId)
         {

@@ -100,6 +100,9 @@ namespace ApiServer
                 {
                     ["code"] = "200", ["message"] = (Seats(bus).Count() - taken.Count) + " seats available",
                     ["layerCount"] = (bool)bus["Upper"] ? "2" : "1",
+                    // one entry per deck: the seat map's size the app draws from
+                    ["columnsList"] = new JsonArray(Seats(bus).Select(x => x.Layer).Distinct().Select(_ => (JsonNode)(int)bus["Columns"]).ToArray()),
+                    ["rowsList"] = new JsonArray(Seats(bus).Select(x => x.Layer).Distinct().Select(_ => (JsonNode)(int)bus["Rows"]).ToArray()),
                     ["boardingPoints"] = new JsonArray(Items(bus["BoardingPoints"]).Select(p => (JsonNode)new JsonObject
                     {
                         ["code"] = p["code"].ToString(), ["name"] = (string)p["name"], ["time"] = dep.AddMinutes((int)p["Minutes"]),
@@ -115,6 +118,11 @@ namespace ApiServer
             var mobile = Mobile(r.Str("CustomerMobileNo"));
             var last = s.Bookings.LastOrDefault(b => b.Mobile == mobile && b.Confirmed);
             var customer = s.FindCustomer(mobile);
+            if (last == null && customer == null)
+            {
+                // nothing known: the app then keeps the agent's address as the customer's
+                throw new Refuse("No saved passengers for this mobile number");
+            }
             return new
             {
                 CustomerId = long.Parse((string)customer?["CustomerId"] ?? "0"), CustomerEmailId = last?.Email ?? (string)customer?["EmailId"] ?? "",
@@ -122,7 +130,8 @@ namespace ApiServer
                 PassengerDetails = last?.Passengers.Select(p => new
                 {
                     PassengerName = Req.Scalar(Req.Find(p, "PassengerName")), PassengerGender = Req.Scalar(Req.Find(p, "PassengerGender")),
-                    PassengerAge = Req.Scalar(Req.Find(p, "PassengerAge")), PassengerInfo = Req.Scalar(Req.Find(p, "PassengerInfo"))
+                    PassengerAge = Req.Scalar(Req.Find(p, "PassengerAge")), // the suggestion the app lists and matches a pick by
+                    PassengerInfo = Req.Scalar(Req.Find(p, "PassengerName")) + " (" + Req.Scalar(Req.Find(p, "PassengerAge")) + ")"
                 }).ToList() ?? new()
             };
         }
@@ -243,11 +252,12 @@ namespace ApiServer
                 Source = PlaceName(s, booking.Bus["Source"].ToString()), Destination = PlaceName(s, booking.Bus["Destination"].ToString()),
                 TravelDate = booking.ClientTravelDate, OperatorName = (string)booking.Bus["operatorName"],
                 TransactionStatus = ApiState.Success, TransactionInfo = future ? "Cancellable" : "Journey over",
-                PassengerDetails = booking.Passengers.Select(p => new
+                // the app ticks a seat for cancelling through CanApplyCancellation: every seat still booked comes unticked
+                PassengerDetails = booking.Passengers.Where(p => !booking.Cancelled.Contains(Req.Scalar(Req.Find(p, "SeatNo")))).Select(p => new
                 {
-                    Name = Req.Scalar(Req.Find(p, "PassengerName")), Gender = Req.Scalar(Req.Find(p, "PassengerGender")),
+                    Name = Req.Scalar(Req.Find(p, "PassengerName")), CustomerName = Req.Scalar(Req.Find(p, "PassengerName")), Gender = Req.Scalar(Req.Find(p, "PassengerGender")),
                     Age = Req.Scalar(Req.Find(p, "PassengerAge")), SeatNo = Req.Scalar(Req.Find(p, "SeatNo")),
-                    MobileNo = booking.Mobile, CanApplyCancellation = future && !booking.Cancelled.Contains(Req.Scalar(Req.Find(p, "SeatNo")))
+                    MobileNo = booking.Mobile, CanApplyCancellation = false
                 }).ToList()
             } };
         }
@@ -384,7 +394,8 @@ namespace ApiServer
             var txn = s.Record(9, (int)Req.ToDouble((string)product["InputType"]), mobile, name, amount, credit, (string)product["ProdName"],
                 ApiState.Pending, "Report is being prepared", ("Person", person1), ("Partner", person2),
                 ("Language", (string)lang["LangName"]), ("Chart", (string)chart["ChartName"]));
-            txn.AdditionalInfo.Add(new Info { FieldName = "DownloadUrl", FieldValue = s.BaseAddress + "/files/astro-" + txn.TransactionId + ".txt" });
+            // an .html page: the app opens only values its link pattern knows (a name.ext of 3+ letters with more after it)
+            txn.AdditionalInfo.Add(new Info { FieldName = "DownloadUrl", FieldValue = s.BaseAddress + "/files/astro-" + txn.TransactionId + ".html" });
             txn.CustomerEmail = email;
             return txn;
         }
@@ -410,7 +421,7 @@ namespace ApiServer
                 if (txn.Extra("Partner") != null) text.AppendLine("Partner: " + txn.Extra("Partner"));
                 text.AppendLine("Language: " + txn.Extra("Language") + ", chart: " + txn.Extra("Chart"))
                     .AppendLine("Generated " + DateTime.Now.ToString("dd-MM-yyyy HH:mm", CultureInfo.InvariantCulture));
-                s.AddFile("astro-" + txn.TransactionId + ".txt", Encoding.UTF8.GetBytes(text.ToString()), "text/plain");
+                s.AddFile("astro-" + txn.TransactionId + ".html", Encoding.UTF8.GetBytes("<html><body><pre>" + System.Net.WebUtility.HtmlEncode(text.ToString()) + "</pre></body></html>"), "text/html");
                 txn.TransactionStatus = ApiState.Success;
                 txn.TransactionInfo = "Report ready";
             }

@@ -228,8 +228,8 @@ namespace ApiServer
             var customer = s.FindCustomer(mobile);
             if (customer == null)
             {
-                r.OkMessage = "New customer, please enter the name";
-                return new { CustomerId = "0", CustomerName = "", MobileNo = mobile, EmailId = "", CustomerRefId = "0", Message = r.OkMessage };
+                // The app enables the name entry only when Result is null.
+                throw new Refuse("New customer, please enter the name");
             }
             r.OkMessage = "Customer found";
             return new
@@ -326,8 +326,9 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// The card terminal's report, (BillingRefNum, RequestData, terminal response): recorded, and declined
-        /// unless the payment network (a test) marked the reference paid.
+        /// The card terminal's report, (BillingRefNum, RequestData, terminal response): the terminal is the payment
+        /// device, so its reply for this reference settles the top-up (Response.ResponseCode 0 approved) or declines it.
+        /// Answered in the app's Payment shape (AdditionalInfo is a text there).
         /// </summary>
         private static object CardPayment(ApiState s, Req r)
         {
@@ -335,25 +336,25 @@ namespace ApiServer
             var refNo = Need(r.Str("BillingRefNum") ?? values.FirstOrDefault(), "Billing reference number");
             var txn = s.Transactions.FirstOrDefault(t => t.TransactionId == refNo && t.ServiceType == 17)
                       ?? throw new Refuse("Unknown billing reference " + refNo);
-            if (txn.TransactionAmount <= 0)
+            JsonNode reply = null;
+            try { reply = JsonNode.Parse(r.Str("ResponseData") ?? values.ElementAtOrDefault(2) ?? ""); } catch (JsonException) { }
+            if (txn.TransactionStatus == ApiState.Pending)
             {
-                foreach (var v in values.Skip(1))
+                var amount = Req.ToDouble(Req.Scalar(Req.Find(reply, "PaymentAmount")));
+                if (amount > 0) txn.TransactionAmount = amount;
+                if (Req.Scalar(Req.Find(reply, "ResponseCode")) == "0" && Req.Scalar(Req.Find(reply, "BillingRefNo")) == refNo)
                 {
-                    try
-                    {
-                        var amount = Req.ToDouble(Req.Scalar(Req.Find(JsonNode.Parse(v ?? ""), "PaymentAmount", "TransactionAmount", "Amount")));
-                        if (amount > 0) { txn.TransactionAmount = amount; break; }
-                    }
-                    catch (JsonException) { }
+                    txn.PaidByNetwork = true;
                 }
+                s.SettleTopUp(txn);
             }
-            s.SettleTopUp(txn);
             if (txn.TransactionStatus != ApiState.Success)
             {
                 txn.TransactionStatus = ApiState.Failed;
-                txn.TransactionInfo = "Card payment declined";
+                txn.TransactionInfo = "Card payment declined (terminal: " + (Req.Scalar(Req.Find(reply, "ResponseMsg")) ?? "no reply") + ")";
             }
-            return txn;
+            return new { txn.TransactionId, txn.TransactionTs, txn.CustomerMobileNo, txn.CustomerName, txn.CustomerRefId, txn.TransactionAmount,
+                txn.ServiceType, txn.ServiceSubType, txn.PaymentType, txn.OperatorName, txn.TransactionStatus, txn.TransactionInfo };
         }
 
         /// <summary>The card network's validation of a pending terminal transaction: declined unless paid.</summary>

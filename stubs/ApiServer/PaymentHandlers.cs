@@ -45,7 +45,12 @@ namespace ApiServer
         private static object PayBill(ApiState s, Req r)
         {
             var sub = (int)r.Num("SubService", "ServiceSubType") == 2 ? 2 : 1;
-            var mobile = Mobile(r.Str("CustomerNumber", "CustomerMobileNo"));
+            // A landline bill carries the landline number (8 to 10 digits, the STD code apart).
+            var mobile = sub == 1 ? Mobile(r.Str("CustomerNumber", "CustomerMobileNo")) : Need(r.Str("CustomerNumber", "CustomerMobileNo"), "Landline number");
+            if (sub == 2 && (mobile.Length < 8 || mobile.Length > 10 || !mobile.All(char.IsDigit)))
+            {
+                throw new Refuse("Please enter a valid landline number");
+            }
             var name = NameOf(s, mobile, r.Str("CustomerName"));
             var op = Operator(s, sub == 2 ? "landline" : "postpaid", Need(r.Str("OperatorCode"), "Operator"));
             var std = r.Str("StdCode");
@@ -56,10 +61,10 @@ namespace ApiServer
             var amount = r.Num("RechargeAmount", "TransactionAmount");
             var credit = r.Credit();
             s.Charge(amount, credit);
-            s.EnsureCustomer(mobile, name);
+            if (sub == 1) s.EnsureCustomer(mobile, name);
             return s.Record(1, sub, mobile, name, amount, credit, (string)op["OperatorName"], ApiState.Success,
                 (sub == 2 ? "Landline" : "Postpaid") + " bill paid",
-                ("BcoaNo", r.Str("BillerId")), ("StdCode", sub == 2 ? std : null), ("OpTransNo", "OP" + s.NewId()));
+                ("BcoaNo", r.Str("BillerId")), ("STD Code", sub == 2 ? std : null), ("OpTransNo", "OP" + s.NewId()));
         }
 
         private static object PayEb(ApiState s, Req r)
@@ -277,11 +282,15 @@ namespace ApiServer
             {
                 throw new Refuse("Incomplete exam application");
             }
-            var mobile = Mobile(v[0]);
-            var name = NameOf(s, mobile, v[1]);
+            var upgrade = v[16] == "2";
             var email = Email(v[3], true);
-            var password = Need(v[4], "Student password");
-            if (password.Length < 6)
+            // The upgrade form asks for the email only (mobile, name and password come empty): the customer
+            // recorded under that email, if any, gives the mobile and name.
+            var byEmail = upgrade && string.IsNullOrEmpty(v[0]);
+            var customer = byEmail ? s.Customers.OfType<JsonObject>().FirstOrDefault(c => Same(c["EmailId"], email)) : null;
+            var mobile = byEmail ? (string)customer?["MobileNo"] ?? "" : Mobile(v[0]);
+            var name = byEmail ? (string)customer?["CustomerName"] ?? "" : NameOf(s, mobile, v[1]);
+            if (!upgrade && Need(v[4], "Student password").Length < 6)
             {
                 throw new Refuse("The student password must have at least 6 characters");
             }
@@ -295,7 +304,6 @@ namespace ApiServer
                 throw new Refuse("Please select a subject for the One Subject plan");
             }
             var medium = Items(s.Seed["Exam"]["Mediums"]).FirstOrDefault(m => Same(m["MediumId"], v[13])) ?? throw new Refuse("Please select a medium");
-            var upgrade = v[16] == "2";
             var known = s.Students.Any(x => Same(x, email));
             if (upgrade && !known)
             {
@@ -312,7 +320,7 @@ namespace ApiServer
             {
                 s.Students.Add(email);
             }
-            s.EnsureCustomer(mobile, name, email);
+            if (mobile.Length > 0) s.EnsureCustomer(mobile, name, email);
             var txn = s.Record(5, upgrade ? 2 : 1, mobile, name, amount, credit, (string)plan["PlanName"], ApiState.Success,
                 (upgrade ? "Plan upgraded" : "Student registered") + ", login details sent to " + email,
                 ("Plan", (string)plan["PlanName"]), ("Category", (string)category["CategoryName"]), ("Exam", (string)exam["ExamName"]),

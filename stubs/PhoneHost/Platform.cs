@@ -1,6 +1,6 @@
 // Stand-in for the phone (an Android device running Xamarin.Forms.Platform.Android): the platform's part that
 // Forms.Init and the activity do there. Device.PlatformServices (RuntimePlatform Android, a main-thread queue,
-// timers, OpenUri prints the address), the system styles, a SynchronizationContext on the main thread, page
+// timers, OpenUri prints and records the address), the system styles, a SynchronizationContext on the main thread, page
 // appearing/disappearing as the shown page changes, focus as the renderers keep it (a picker's Focus() opens its
 // list), and DisplayAlert/DisplayActionSheet and picker lists kept open until answered.
 using System;
@@ -32,6 +32,9 @@ namespace PhoneHost
         /// <summary>The open dialog waiting for an answer (AlertArguments, ActionSheetArguments, PromptArguments, or the
         /// Picker/DatePicker/TimePicker whose list is open); the screen shows it on top.</summary>
         public static object PendingDialog { get; private set; }
+
+        /// <summary>The address the app last opened outside itself (Device.OpenUri: browser, store).</summary>
+        public static Uri OpenedUri { get; private set; }
 
         /// <summary>Makes Xamarin.Forms usable on this thread, which becomes the main (UI) thread.</summary>
         public static void Init()
@@ -113,6 +116,15 @@ namespace PhoneHost
                     if (a.Focus && (v is Picker || v is DatePicker || v is TimePicker))
                         PendingDialog = v;
                 };
+                // As the navigation renderer does: a popped page leaves the stack when its transition ends, on a
+                // later turn of the main loop, not inside PopAsync.
+                if (v is NavigationPage nav)
+                    ((INavigationPageController)nav).PopRequested += (s, a) =>
+                    {
+                        var popped = new TaskCompletionSource<bool>();
+                        a.Task = popped.Task;
+                        BeginInvokeOnMainThread(() => popped.SetResult(true));
+                    };
             }
             foreach (var child in ((IElementController)e).LogicalChildren)
                 AttachRenderers(child);
@@ -328,10 +340,13 @@ namespace PhoneHost
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
                 Http.GetStreamAsync(uri, cancellationToken);
 
-            public IIsolatedStorageFile GetUserStoreForApplication() =>
-                throw new NotSupportedException("No isolated storage on this phone.");
+            public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStore();
 
-            public void OpenUriAction(Uri uri) => Console.WriteLine("[Open] " + uri);
+            public void OpenUriAction(Uri uri)
+            {
+                OpenedUri = uri;
+                Console.WriteLine("[Open] " + uri);
+            }
 
             public void QuitApplication() => Console.WriteLine("[Quit]");
 
@@ -345,6 +360,32 @@ namespace PhoneHost
                     else
                         timer.Dispose();
                 }), null, interval, Timeout.InfiniteTimeSpan);
+            }
+        }
+
+        /// <summary>The app's isolated storage (UriImageSource keeps its image cache there): an "isolated" folder
+        /// beside the preferences file (JALLELIO_PREFS).</summary>
+        private class FolderStore : IIsolatedStorageFile
+        {
+            private static string Root => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Environment.GetEnvironmentVariable("JALLELIO_PREFS")
+                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "jalleLio", "prefs.json"))), "isolated");
+
+            private static string Full(string path) => Path.Combine(Root, path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+                return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the phone (an Android device running Xamarin.Forms.Platform.Android): the display and the touch
-// screen as text. Render() prints the top dialog, else the top popup, else the top modal page, else the shown page,
+// screen as text. Render() prints the top dialog, else an open photo browser, else the top popup, else the top modal page, else the shown page,
 // numbering each visible element; Handle() takes `N text`, `N`, `N M`, `back`, `menu` and acts as a touch would.
 using System;
 using System.Collections;
@@ -60,6 +60,11 @@ namespace PhoneHost
             if (Platform.PendingDialog != null)
             {
                 RenderDialog(Platform.PendingDialog);
+                return text.ToString();
+            }
+            if (OpenPhotoBrowser() is object browser)
+            {
+                RenderPhotoBrowser(browser);
                 return text.ToString();
             }
             var page = TopPage();
@@ -127,6 +132,25 @@ namespace PhoneHost
             }
         }
 
+        /// <summary>The Stormlion.PhotoBrowser stand-in's open browser (full screen over the app), if any.</summary>
+        private static object OpenPhotoBrowser() =>
+            Type.GetType("Stormlion.PhotoBrowser.PhotoBrowser, Stormlion.PhotoBrowser")?.GetField("openBrowser", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+
+        /// <summary>The browser's photos, each with its action (share) button, and its close button.</summary>
+        private void RenderPhotoBrowser(object browser)
+        {
+            text.Append("==== Photo browser ====\n");
+            var photos = ((IEnumerable)Prop(browser, "Photos")).Cast<object>().ToList();
+            for (var i = 0; i < photos.Count; i++)
+            {
+                var index = i;
+                Add("photo " + Prop(photos[i], "Title") + " " + Prop(photos[i], "URL") + " (tap: share button)", tap: () => ((Action<int>)Prop(browser, "ActionButtonPressed"))?.Invoke(index));
+            }
+            Add("button Close", tap: ClosePhotoBrowser);
+        }
+
+        private static void ClosePhotoBrowser() => OpenPhotoBrowser()?.GetType().GetMethod("Close").Invoke(null, null);
+
         /// <summary>Acts on one typed line; false means quit.</summary>
         public bool Handle(string line)
         {
@@ -178,6 +202,11 @@ namespace PhoneHost
             if (Platform.PendingDialog != null)
             {
                 Platform.Answer(null);
+                return;
+            }
+            if (OpenPhotoBrowser() != null)
+            {
+                ClosePhotoBrowser();
                 return;
             }
             var popups = PopupNavigation.Instance.PopupStack;
@@ -246,7 +275,11 @@ namespace PhoneHost
                     AddInput((InputView)e, indent);
                     return;
                 case Button b:
-                    Add("button " + (string.IsNullOrEmpty(b.Text) ? "image " + ImageName(b.ImageSource) : b.Text) + (b.IsEnabled ? "" : " (disabled)"), tap: b.SendClicked, indent: indent);
+                    // a see-through button laid over a picture in the same grid cell (e.g. a bus seat) shows that picture
+                    var under = b.BackgroundColor == Color.Transparent && b.Parent is Grid cell
+                        ? cell.Children.OfType<Image>().FirstOrDefault(i => Grid.GetRow(i) == Grid.GetRow(b) && Grid.GetColumn(i) == Grid.GetColumn(b)) : null;
+                    Add("button " + (string.IsNullOrEmpty(b.Text) ? "image " + ImageName(b.ImageSource) : b.Text) + (under != null ? " (on image " + ImageName(under.Source) + ")" : "")
+                        + (b.IsEnabled ? "" : " (disabled)"), tap: b.SendClicked, indent: indent);
                     return;
                 case ImageButton ib:
                     Add("button " + ib.Source, tap: ib.SendClicked, indent: indent);
@@ -389,6 +422,8 @@ namespace PhoneHost
                 if (r.group < 0) lv.NotifyRowTapped(r.index, r.cell);
                 else lv.NotifyRowTapped(r.group, r.index, r.cell);
             }, indent: indent);
+            if (lv.IsPullToRefreshEnabled)
+                Add("pull to refresh", tap: () => controller.SendRefreshing(), indent: indent);
             var lastGroup = -1;
             for (var m = 0; m < rows.Count; m++)
             {

@@ -11,6 +11,9 @@ namespace Rg.Plugins.Popup.Services
     public class PopupNavigation
     {
         private readonly List<PopupPage> popupStack = new List<PopupPage>();
+        // The popup whose closing is still running (until the main loop comes round again): a second
+        // pop meanwhile joins that closing, as the package's pop awaits the page's disappearing.
+        private PopupPage closing;
 
         public static PopupNavigation Instance { get; } = new PopupNavigation();
 
@@ -34,6 +37,8 @@ namespace Rg.Plugins.Popup.Services
 
         public async Task PopAsync(bool animate = true)
         {
+            if (popupStack.Count == 0 && closing != null)
+                return;
             if (popupStack.Count == 0)
                 throw new InvalidOperationException("No popup is open.");
             await RemovePageAsync(popupStack[popupStack.Count - 1], animate);
@@ -52,6 +57,8 @@ namespace Rg.Plugins.Popup.Services
             if (!popupStack.Remove(page))
                 throw new InvalidOperationException("The page is not in the popup stack.");
             page.SendDisappearing();
+            closing = page;
+            Device.BeginInvokeOnMainThread(() => closing = null);
             if (page.Parent == Application.Current)
                 page.Parent = null;
         }

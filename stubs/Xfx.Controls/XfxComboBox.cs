@@ -1,6 +1,7 @@
 // Stand-in for the Xfx.Controls package (not served here): XfxComboBox, an XfxEntry that suggests
-// items of ItemsSource matching the typed text; picking one sets SelectedItem and the text and
-// raises ItemSelected. Only the members the app uses, plus Suggestions for the screen to show.
+// items of ItemsSource matching the typed text; picking one sets the text, then SelectedItem (as the
+// drop-down replaces the text before it reports the pick), and raises ItemSelected. Only the members
+// the app uses, plus Suggestions for the screen to show.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace Xfx
 
         public static readonly BindableProperty SelectedItemProperty =
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(XfxComboBox), null, BindingMode.TwoWay,
+                propertyChanging: (b, o, n) => ((XfxComboBox)b).OnSelectedItemChanging(n),
                 propertyChanged: (b, o, n) => ((XfxComboBox)b).OnSelectedItemChanged(n));
 
         public static readonly BindableProperty SortingAlgorithmProperty =
@@ -92,12 +94,17 @@ namespace Xfx
             return items;
         }
 
+        private void OnSelectedItemChanging(object item)
+        {
+            if (item != null)
+                Text = item.ToString();
+        }
+
         private void OnSelectedItemChanged(object item)
         {
             if (item == null)
                 return;
             var index = ItemTexts().IndexOf(item.ToString());
-            Text = item.ToString();
             ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(item, index));
         }
     }

@@ -7,9 +7,12 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace jalleLio.Tests
 {
-    /// <summary>The tests that drive the app share one main thread, one backend stand-in and static state.</summary>
+    /// <summary>The tests that drive the app share one main thread, one backend stand-in and static state
+    /// (the resource culture too, so no two test classes run at once).</summary>
     [CollectionDefinition("Phone", DisableParallelization = true)]
     public class PhoneCollection
     {
@@ -29,6 +32,13 @@ namespace jalleLio.Tests
         {
             Environment.SetEnvironmentVariable("JALLELIO_PREFS", Path.Combine(Path.GetTempPath(), "jalleLio-tests-" + Environment.ProcessId, "prefs.json"));
             PopupNavigation.Instance.PopAllAsync();
+            // Nobody types on the console unless a test says what: a dialog that asks gets no answer (cancel).
+            Console.SetIn(new StringReader(""));
+            // A phone runs one app: the previous test's app must not also handle the navigation messages.
+            if (Application.Current != null)
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(Application.Current);
+            if (ApiServer.ApiServerHost.State != null)
+                ApiServer.ApiServerHost.Reseed();
             App = PhoneHost.Program.Boot();
             Application.Current = App;
             App.SendStart();

@@ -38,7 +38,7 @@ namespace jalleLio.CustomRenderer.CustomRenderers
                     };
                 })
             };
-            plansList.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedPlan", BindingMode.TwoWay));
+            plansList.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedPlan", BindingMode.OneWayToSource));
             Content = plansList;
         }
 

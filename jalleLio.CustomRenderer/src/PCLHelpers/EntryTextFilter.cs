@@ -26,6 +26,12 @@ namespace jalleLio.CustomRenderer.PCLHelpers
         public static void Apply(Entry entry, TextChangedEventArgs e, Func<string, bool> isValid, Func<char, bool> keepChar, int maxLength)
         {
             string newText = e.NewTextValue ?? string.Empty;
+            // Only typing is refused: a value that a binding puts into an unfocused entry on a page
+            // (BillPayment's landline number shares the postpaid number's field) is kept.
+            if (entry.Parent != null && !entry.IsFocused)
+            {
+                return;
+            }
             if (newText.Length <= maxLength && isValid(newText))
             {
                 return;
