@@ -36,17 +36,5 @@ namespace Rg.Plugins.Popup.Pages
         {
             return CloseWhenBackgroundIsClicked;
         }
-
-        /// <summary>
-        /// The platform's part: a tap on the background. Closes the popup when
-        /// OnBackgroundClicked says so; returns whether it was closed.
-        /// </summary>
-        public async Task<bool> SendBackgroundClick()
-        {
-            if (!OnBackgroundClicked())
-                return false;
-            await PopupNavigation.Instance.RemovePageAsync(this);
-            return true;
-        }
     }
 }
