@@ -15,28 +15,11 @@ namespace jalleLio.Tests
     [Collection("Phone")]
     public class AccountTests
     {
-        /// <summary>What the app told the user (toasts and messages go to the phone's console) while the inputs ran.</summary>
-        private static string Told(Action inputs)
-        {
-            var told = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(told);
-            try
-            {
-                inputs();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return told.ToString();
-        }
-
         [Fact]
         public void WrongPasswordShowsTheServersMessageAndStaysOnLoginTheRightOneShowsTheServices()
         {
             var phone = Phone.Start();
-            string told = Told(() =>
+            string told = Phone.Told(() =>
             {
                 phone.Type("User ID", "agent01");
                 phone.Type("Password", "agent@12");
@@ -73,7 +56,7 @@ namespace jalleLio.Tests
                 var login = new StringContent("{\"User\":{\"UserId\":\"agent01\",\"Password\":\"agent@123\"}}", Encoding.UTF8, "application/json");
                 otherDevice.Send(new HttpRequestMessage(HttpMethod.Post, string.Format(Constant.ApiServerUrl, "app_server/Login")) { Content = login }).EnsureSuccessStatusCode();
             }
-            string told = Told(() => phone.Tap("rupeesign.png"));
+            string told = Phone.Told(() => phone.Tap("rupeesign.png"));
             Assert.Contains("Your account is logged into some other device, please login again", told);
             Assert.True(Platform.RunUntil(() => Platform.ShownPage() is Views.Login), phone.Show());
         }
@@ -85,7 +68,7 @@ namespace jalleLio.Tests
             var phone = Phone.SignedIn();
             foreach (string service in services)
                 phone.Tap("image star.png (" + service + ")");
-            Assert.Contains("You can add only 5 favourites", Told(() => phone.Tap("image star.png (IMSecure)")));
+            Assert.Contains("You can add only 5 favourites", Phone.Told(() => phone.Tap("image star.png (IMSecure)")));
             Assert.Contains("astrology.png", File.ReadAllText(Environment.GetEnvironmentVariable("JALLELIO_PREFS")));
 
             phone = Phone.Start();

@@ -14,20 +14,6 @@ namespace jalleLio.Tests
     [Collection("Phone")]
     public class ClassifiedsAndFlightTests
     {
-        /// <summary>The App instances of earlier tests (not yet collected) would still answer the navigation
-        /// messages and push every page twice; one phone has one App.</summary>
-        public ClassifiedsAndFlightTests() => GalaSoft.MvvmLight.Messaging.Messenger.Reset();
-
-        /// <summary>What the phone printed (toasts, opened addresses, intents) while the inputs ran.</summary>
-        private static string Printed(Action inputs)
-        {
-            var old = Console.Out;
-            var printed = new StringWriter();
-            Console.SetOut(printed);
-            try { inputs(); }
-            finally { Console.SetOut(old); }
-            return printed.ToString();
-        }
 
         /// <summary>A photo file the gallery (the Plugin.Media stand-in) is given as the user's pick.</summary>
         private static void PickPhoto(Phone phone, string name)
@@ -75,12 +61,12 @@ namespace jalleLio.Tests
             phone.Tap("City");
             phone.Tap("Chennai");
             phone.Type("slider 1", "0.5");
-            Assert.DoesNotContain("[Toast]", Printed(() => phone.Tap("Apply Filter")));
+            Assert.DoesNotContain("[Toast]", Phone.Told(() => phone.Tap("Apply Filter")));
             Assert.True(phone.Shows("Redmi Note 12") && !phone.Shows("Honda Activa") && !phone.Shows("Organic tomatoes"), phone.Show());
 
             phone.Tap("Redmi Note 12");
             Assert.Contains("One year old, with bill and box", phone.Show());
-            Assert.Contains("[Open] tel:9940054321", Printed(() => phone.Tap("call.png")));
+            Assert.Contains("[Open] tel:9940054321", Phone.Told(() => phone.Tap("call.png")));
         }
 
         [Fact]
@@ -118,7 +104,7 @@ namespace jalleLio.Tests
             phone.Tap("Galaxy M14");
             phone.Tap("BoxView");
             phone.Tap("photo 1 / 1");
-            Assert.Contains("chooser \"Share Image\"", Printed(() => phone.Tap("Yes")));
+            Assert.Contains("chooser \"Share Image\"", Phone.Told(() => phone.Tap("Yes")));
             phone.Tap("Close");
             var shared = Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("JALLELIO_PREFS")), "storage", "Download", "Galaxy M14.png");
             Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF, (byte)"galaxy.jpg".Length }, File.ReadAllBytes(shared));
@@ -156,7 +142,7 @@ namespace jalleLio.Tests
             PickPhoto(phone, "one.jpg");
             PickPhoto(phone, "two.jpg");
             PickPhoto(phone, "three.jpg");
-            Assert.Contains("Only 3 images are allowed", Printed(() => PickPhoto(phone, "four.jpg")));
+            Assert.Contains("Only 3 images are allowed", Phone.Told(() => PickPhoto(phone, "four.jpg")));
             Assert.Equal(3, phone.Show().Split("deletered.png").Length - 1);
 
             Console.SetIn(new StringReader("y\n"));

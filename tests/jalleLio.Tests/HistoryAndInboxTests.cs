@@ -9,25 +9,6 @@ namespace jalleLio.Tests
     [Collection("Phone")]
     public class HistoryAndInboxTests
     {
-        /// <summary>Apps booted by earlier tests stay registered for navigation messages; each test starts with none.</summary>
-        public HistoryAndInboxTests() => GalaSoft.MvvmLight.Messaging.Messenger.Reset();
-
-        /// <summary>What the phone printed (toasts, shares, opened addresses) while the inputs ran.</summary>
-        private static string Told(Action inputs)
-        {
-            var told = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(told);
-            try
-            {
-                inputs();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return told.ToString();
-        }
 
         private static Txn Record(Phone phone, int serviceType, string mobile, string name, double amount, string operatorName, params (string, string)[] info)
         {
@@ -52,7 +33,7 @@ namespace jalleLio.Tests
             Assert.DoesNotContain(topUp.TransactionId, phone.Show());
             phone.Pick("items", 1);
             Assert.Contains("TK-5501", phone.Show());
-            Assert.Contains("Customer Name: Meena Sundaram", Told(() => phone.Tap("share.png", ticket.TransactionId)));
+            Assert.Contains("Customer Name: Meena Sundaram", Phone.Told(() => phone.Tap("share.png", ticket.TransactionId)));
 
             phone.Do("menu");
             phone.Pick("6 items", 1);
@@ -77,7 +58,7 @@ namespace jalleLio.Tests
                 Assert.True(phone.Server.MarkTopUpPaid(topUp.TransactionId));
             phone.Tap("refresh.png");
             Assert.Contains("success", phone.Show());
-            Assert.Contains("[Open] " + ApiServerHost.BaseAddress + "/files/receipt.html", Told(() => phone.Tap("receipt.html")));
+            Assert.Contains("[Open] " + ApiServerHost.BaseAddress + "/files/receipt.html", Phone.Told(() => phone.Tap("receipt.html")));
 
             phone.Do("back");
             Assert.Contains("All Transactions (History)", phone.Show());
@@ -128,7 +109,7 @@ namespace jalleLio.Tests
             phone.Pick("6 items", 4);
             phone.Pick("3 items", 2);
 
-            var told = Told(() =>
+            var told = Phone.Told(() =>
             {
                 phone.Tap("Initiate Payment");
                 phone.Tap("(RadioButton)");

@@ -34,9 +34,8 @@ namespace jalleLio.Tests
             PopupNavigation.Instance.PopAllAsync();
             // Nobody types on the console unless a test says what: a dialog that asks gets no answer (cancel).
             Console.SetIn(new StringReader(""));
-            // A phone runs one app: the previous test's app must not also handle the navigation messages.
-            if (Application.Current != null)
-                GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(Application.Current);
+            // A phone runs one app: the previous test's app and pages must not also handle the navigation messages.
+            GalaSoft.MvvmLight.Messaging.Messenger.Reset();
             if (ApiServer.ApiServerHost.State != null)
                 ApiServer.ApiServerHost.Reseed();
             App = PhoneHost.Program.Boot();
@@ -46,6 +45,23 @@ namespace jalleLio.Tests
         }
 
         public static Phone Start() => new Phone();
+
+        /// <summary>What the phone printed (toasts, messages, shares, opened addresses) while the inputs ran.</summary>
+        public static string Told(Action inputs)
+        {
+            var told = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(told);
+            try
+            {
+                inputs();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return told.ToString();
+        }
 
         /// <summary>Starts the app and signs in as the seeded agent (the password's return key signs in).</summary>
         public static Phone SignedIn()

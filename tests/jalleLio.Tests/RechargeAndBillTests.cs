@@ -11,25 +11,6 @@ namespace jalleLio.Tests
     [Collection("Phone")]
     public class RechargeAndBillTests
     {
-        // One app at a time hears the navigation messages, as on the phone.
-        public RechargeAndBillTests() => GalaSoft.MvvmLight.Messaging.Messenger.Reset();
-
-        /// <summary>The toasts and messages the inputs produced.</summary>
-        private static string Told(Action inputs)
-        {
-            var told = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(told);
-            try
-            {
-                inputs();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return told.ToString();
-        }
 
         private static int Payments(Phone phone)
         {
@@ -141,7 +122,7 @@ namespace jalleLio.Tests
             var phone = Phone.SignedIn();
             var payments = Payments(phone);
             phone.Tap("tap: Recharge");
-            var told = Told(() =>
+            var told = Phone.Told(() =>
             {
                 phone.Type("Mobile Number", "98400");
                 phone.Tap("movenext.png");
@@ -174,7 +155,7 @@ namespace jalleLio.Tests
             phone.Type("date ", DateTime.Today.ToString("yyyy-MM-dd"));
             Assert.Contains("\"Due Date\": " + DateTime.Today.AddDays(1).ToString(Constant.DateFormat), phone.Show());
 
-            var told = Told(() => phone.Tap("movenext.png"));
+            var told = Phone.Told(() => phone.Tap("movenext.png"));
             Assert.Contains("[Toast] " + ErrorMessage.CheckTermsAndConditions, told);
             Assert.Equal(payments, Payments(phone));
         }

@@ -1,5 +1,4 @@
 using jalleLio.CustomRenderer.PCLHelpers;
-using Xamarin.Forms;
 
 namespace jalleLio.CustomRenderer.Behaviors
 {
@@ -7,38 +6,13 @@ namespace jalleLio.CustomRenderer.Behaviors
     /// Lets an entry hold digits only, at most MaxLength of them: a letter, a sign or a digit past
     /// the limit is refused.
     /// </summary>
-    public class MaxLengthNumericBehaviour : Behavior<Entry>
+    public class MaxLengthNumericBehaviour : EntryTextFilter
     {
-        #region Properties
-
-        public static readonly BindableProperty MaxLengthProperty =
-            BindableProperty.Create(nameof(MaxLength), typeof(int), typeof(MaxLengthNumericBehaviour), int.MaxValue);
-
-        public int MaxLength
-        {
-            get => (int)GetValue(MaxLengthProperty);
-            set => SetValue(MaxLengthProperty, value);
-        }
-
-        #endregion
-
         #region Methods
 
-        protected override void OnAttachedTo(Entry bindable)
+        protected override bool KeepChar(char c)
         {
-            base.OnAttachedTo(bindable);
-            bindable.TextChanged += OnTextChanged;
-        }
-
-        protected override void OnDetachingFrom(Entry bindable)
-        {
-            bindable.TextChanged -= OnTextChanged;
-            base.OnDetachingFrom(bindable);
-        }
-
-        private void OnTextChanged(object sender, TextChangedEventArgs e)
-        {
-            EntryTextFilter.Apply((Entry)sender, e, EntryTextFilter.IsDigits, char.IsDigit, MaxLength);
+            return char.IsDigit(c);
         }
 
         #endregion

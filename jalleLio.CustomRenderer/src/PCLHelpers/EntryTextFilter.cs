@@ -1,30 +1,54 @@
-using System;
 using System.Linq;
 using Xamarin.Forms;
 
 namespace jalleLio.CustomRenderer.PCLHelpers
 {
     /// <summary>
-    /// Shared text rules of the entry behaviours: a change that breaks the rule is refused and the
-    /// entry goes back to its previous text (or, when that text breaks the rule too, to the part of
-    /// the new text that keeps it).
+    /// Shared text rule of the entry behaviours: the text must pass IsValid and hold at most
+    /// MaxLength characters; a change that breaks the rule is refused and the entry goes back to
+    /// its previous text (or, when that text breaks the rule too, to the part of the new text that
+    /// keeps it).
     /// </summary>
-    public static class EntryTextFilter
+    public abstract class EntryTextFilter : Behavior<Entry>
     {
+        #region Properties
+
+        public static readonly BindableProperty MaxLengthProperty =
+            BindableProperty.Create(nameof(MaxLength), typeof(int), typeof(EntryTextFilter), int.MaxValue);
+
+        public int MaxLength
+        {
+            get => (int)GetValue(MaxLengthProperty);
+            set => SetValue(MaxLengthProperty, value);
+        }
+
+        #endregion
+
         #region Methods
 
-        public static bool IsDigits(string text)
+        protected abstract bool KeepChar(char c);
+
+        private bool IsValid(string text)
         {
-            return text.All(char.IsDigit);
+            return text.All(KeepChar);
         }
 
-        public static bool IsLetters(string text)
+        protected override void OnAttachedTo(Entry bindable)
         {
-            return text.All(c => char.IsLetter(c) || c == ' ');
+            base.OnAttachedTo(bindable);
+            bindable.TextChanged += OnTextChanged;
         }
 
-        public static void Apply(Entry entry, TextChangedEventArgs e, Func<string, bool> isValid, Func<char, bool> keepChar, int maxLength)
+        protected override void OnDetachingFrom(Entry bindable)
         {
+            bindable.TextChanged -= OnTextChanged;
+            base.OnDetachingFrom(bindable);
+        }
+
+        private void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            var entry = (Entry)sender;
+            int maxLength = MaxLength;
             string newText = e.NewTextValue ?? string.Empty;
             // Only typing is refused: a value that a binding puts into an unfocused entry on a page
             // (BillPayment's landline number shares the postpaid number's field) is kept.
@@ -32,17 +56,17 @@ namespace jalleLio.CustomRenderer.PCLHelpers
             {
                 return;
             }
-            if (newText.Length <= maxLength && isValid(newText))
+            if (newText.Length <= maxLength && IsValid(newText))
             {
                 return;
             }
             string oldText = e.OldTextValue ?? string.Empty;
-            if (oldText.Length <= maxLength && isValid(oldText))
+            if (oldText.Length <= maxLength && IsValid(oldText))
             {
                 entry.Text = oldText;
                 return;
             }
-            string kept = new string(newText.Where(keepChar).ToArray());
+            string kept = new string(newText.Where(KeepChar).ToArray());
             entry.Text = kept.Length > maxLength ? kept.Substring(0, maxLength) : kept;
         }
 
