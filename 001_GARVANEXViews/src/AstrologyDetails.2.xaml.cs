@@ -80,13 +80,13 @@ namespace GARVANEX.Views
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.EndAndExpand
             };
-            paymentLayout.Children.Add(CreatePaymentLabel(jalleLio.Resources.LabelResources.Label.Cash, "LabelCashColor"));
+            paymentLayout.Children.Add(CreatePaymentLabel(jalleLio.Resources.LabelResources.Label.Cash, "LabelCashColor", "Cash"));
             var creditSwitch = new Switch();
             // TwoWay keeps IsCreditPayment in step with the switch whether the value changes in
             // the UI or in the view model.
             creditSwitch.SetBinding(Switch.IsToggledProperty, new Binding("IsCreditPayment", BindingMode.TwoWay));
             paymentLayout.Children.Add(creditSwitch);
-            paymentLayout.Children.Add(CreatePaymentLabel(jalleLio.Resources.LabelResources.Label.Credit, "LabelCreditColor"));
+            paymentLayout.Children.Add(CreatePaymentLabel(jalleLio.Resources.LabelResources.Label.Credit, "LabelCreditColor", "Credit"));
             AddToCell(grid, paymentLayout, 1, 1);
 
             TxtMobileNo1 = new XfxEntry();
@@ -249,11 +249,11 @@ namespace GARVANEX.Views
         }
 
         /// <summary>
-        /// Both payment labels run the same CmdCashOrCredit command, so tapping either word has the
-        /// same effect as acting on the switch between them. Each label's colour is bound
+        /// Both payment labels run the same CmdCashOrCredit command, and the parameter "Cash" or
+        /// "Credit" picks that payment mode, as the switch between them does. Each label's colour is bound
         /// separately, so the view model can highlight the active choice.
         /// </summary>
-        private Label CreatePaymentLabel(string text, string colorPath)
+        private Label CreatePaymentLabel(string text, string colorPath, string commandParameter)
         {
             var label = new Label
             {
@@ -264,6 +264,7 @@ namespace GARVANEX.Views
             label.SetBinding(Label.TextColorProperty, new Binding(colorPath));
             var tap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("CmdCashOrCredit"));
+            tap.CommandParameter = commandParameter;
             label.GestureRecognizers.Add(tap);
             return label;
         }

@@ -48,7 +48,7 @@ namespace GARVANEX.Views
                     {
                         // Each visit to History gets a new HistoryViewModel, so the list is
                         // reloaded rather than reused.
-                        this.CurrentPage.BindingContext = new HistoryViewModel(ServiceType.EBBill);
+                        this.CurrentPage.BindingContext = new HistoryViewModel(ServiceType.EbBillPayment);
                     }
                     else
                     {

@@ -223,8 +223,8 @@ namespace GARVANEX.Views
 
         /// <summary>
         /// Builds one extra row per usable AdditionalInfo entry of the view model's SelectedEntity.
-        /// The XAML wires this handler to the BindingContextChanged of both paymentGrid and
-        /// DetailGrid, and each run appends rows and labels to DetailGrid.
+        /// The XAML wires this handler to the BindingContextChanged of paymentGrid, and each run
+        /// appends rows and labels to DetailGrid.
         /// </summary>
         private void Grid_BindingContextChanged(object sender, EventArgs e)
         {

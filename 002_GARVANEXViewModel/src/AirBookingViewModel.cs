@@ -494,8 +494,10 @@ namespace GARVANEX.ViewModel
             LstTitleName.Add(Label.Miss);
             }
 
-        public void ExecuteFlightBook()
+        public void ExecuteFlightBook(object obj)
             {
+            // The Book button passes its own flight, which the next pages show.
+            SelectedFlights = obj as FlightList;
             object[] navigation = { "air travellers details", this };
             Messenger.Default.Send(navigation, "NavigationWithObject");
             }

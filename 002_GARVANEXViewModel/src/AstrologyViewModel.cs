@@ -111,6 +111,7 @@ namespace GARVANEX.ViewModel
             CmdMakeACall = new Command(ExecuteMakePhoneCallMethod);
             CmdSubmitAstrology = new Command(ExecuteSubmitAstrologyMethod);
             CmdPayAstrology = new Command(ExecutePayAstrologyMethod);
+            CmdCashOrCredit = new Command<object>(ExecuteCashOrCreditCommand);
             // A first horoscope exists from construction on, so the language and chart setters and
             // place setters can write into it before a product is chosen.
             SelectedAstrologyHoroscope1 = new AstrologyHoroscope();

@@ -1422,30 +1422,34 @@ namespace GARVANEX.ViewModel
         }
 
         /// <summary>
-        /// Cancelling the filter restores the last applied city, category, toggle and sort from the
-        /// temps. A null temp clears the selection.
+        /// Cancelling the filter restores the last applied city, category and toggle from the temps
+        /// (a null temp clears the selection); any other popup (sort, a photo preview) leaves them.
+        /// The sort choice goes back to the last applied one.
         /// </summary>
         public void ExecuteCmdCancelPopUp()
         {
-            IsMovedToFilter = false;
-            if (TempClassifiedCity != null)
+            if (IsMovedToFilter)
             {
-                SelectedClassifiedCity = TempClassifiedCity;
-            }
-            else
-            {
-                SelectedClassifiedCity = null;
-            }
+                if (TempClassifiedCity != null)
+                {
+                    SelectedClassifiedCity = TempClassifiedCity;
+                }
+                else
+                {
+                    SelectedClassifiedCity = null;
+                }
 
-            if (TempClassifiedCategory != null)
-            {
-                SelectedClassifiedCategory = TempClassifiedCategory;
+                if (TempClassifiedCategory != null)
+                {
+                    SelectedClassifiedCategory = TempClassifiedCategory;
+                }
+                else
+                {
+                    SelectedClassifiedCategory = null;
+                }
+                ToggledToMyAd = TempToggledToMyAd;
             }
-            else
-            {
-                SelectedClassifiedCategory = null;
-            }
-            ToggledToMyAd = TempToggledToMyAd;
+            IsMovedToFilter = false;
             SelectedSorting = Constant.SortByLastSelected;
             Application.Current.MainPage.Navigation.PopPopupAsync(true);
         }

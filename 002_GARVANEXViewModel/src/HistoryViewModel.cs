@@ -711,9 +711,9 @@ namespace GARVANEX.ViewModel
                 var User = Constant.UserDetails as User;
                 var userMesg = Environment.NewLine + "Thanks" + Environment.NewLine + Constant.UserName + Environment.NewLine + User.MobileNo;
 
-                // A set SelectedEntity takes precedence, as on the details screen. Otherwise the
-                // row is found by TransactionId, its expansion is toggled, and that row is shared.
-                if (SelectedEntity != null)
+                // The details screen passes no TransactionId and shares its SelectedEntity. A list
+                // row passes its TransactionId: the row is found, its expansion toggled, and it is shared.
+                if (SelectedEntity != null && TransactionId == null)
                 {
                     Share(SelectedEntity);
                 }

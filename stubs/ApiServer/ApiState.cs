@@ -191,11 +191,13 @@ namespace ApiServer
             Transactions.FirstOrDefault(t => t.TransactionId == transactionId)
             ?? throw new Refuse("Transaction " + transactionId + " not found");
 
+        /// <summary>A request's stage texts, by TransactionInfoId: the app's RequestPaymentType descriptions.</summary>
         public static readonly string[] StageTexts =
         {
-            "New request", "Request accepted", "Payment initiated", "Awaiting customer payment", "Completed",
-            "Closed", "Cancelled by customer", "Rejected by agent", "Payment received", "Payment failed",
-            "Payment declined", "", "", "Rejected: service not available", "Rejected: customer not reachable"
+            "New Request", "Request Accepted", "Payment Initiated", "Payment Pending", "Request Completed",
+            "Proof Pending", "Request Cancelled (By Customer)", "Request Rejected (By Agent)", "Payment Completed", "Payment Failed",
+            "Payment Declined", "Request Cancelled (By Customer after Request Accepted)", "Request Cancelled (By Customer after Payment Initiated)",
+            "Request Cancelled (By Agent After Request Accepted)", "Request Cancelled (By Agent after Payment Initiated)"
         };
 
         public void SetRequestStage(JsonObject request, int stage)

@@ -86,10 +86,11 @@ namespace ApiServer
             var date = ParseDate(Need(r.Str("TravelDate"), "Travel date"));
             var taken = Taken(s, bus, date);
             var dep = Departure(bus, date);
+            var tax = Req.ToDouble((string)bus["operatorServiceTax"]);
             JsonArray Layer(int layer) => new JsonArray(Seats(bus).Where(x => x.Layer == layer).Select(x => (JsonNode)new JsonObject
             {
-                ["seatNumber"] = x.No, ["seatIndex"] = x.No, ["seatFare"] = x.Fare, ["baseFare"] = Math.Round(x.Fare / 1.05, 2),
-                ["operatorServiceCharge"] = 0, ["operatorServiceTax"] = Math.Round(x.Fare - x.Fare / 1.05, 2),
+                ["seatNumber"] = x.No, ["seatIndex"] = x.No, ["seatFare"] = x.Fare, ["baseFare"] = Math.Round(x.Fare / (1 + tax / 100), 2),
+                ["operatorServiceCharge"] = 0, ["operatorServiceTax"] = Math.Round(x.Fare - x.Fare / (1 + tax / 100), 2),
                 ["seatStatus"] = taken.Contains(x.No) ? "B" : "A", ["seatType"] = (string)bus["SeatType"],
                 ["row"] = x.Row, ["column"] = x.Col, ["layer"] = x.Layer
             }).ToArray());
@@ -328,7 +329,7 @@ namespace ApiServer
                 original.TransactionInfo = all ? "Ticket cancelled" : "Seats cancelled: " + string.Join(", ", booking.Cancelled);
                 if (all) original.TransactionStatus = ApiState.Failed;
             }
-            return s.Record(10, 0, booking.Mobile, booking.CustomerName, refund, booking.Credit, (string)booking.Bus["operatorName"], ApiState.Success,
+            return s.Record(10, (bool)booking.Bus["Govt"] ? 23 : 0, booking.Mobile, booking.CustomerName, refund, booking.Credit, (string)booking.Bus["operatorName"], ApiState.Success,
                 string.Format(CultureInfo.InvariantCulture, "Cancelled seats {0}; refund Rs. {1:0.00} after charges Rs. {2:0.00}", string.Join(", ", seats), refund, charges),
                 ("PnrNo", booking.PnrNo), ("TicketNo", booking.TicketNo), ("CancelledSeats", string.Join(", ", seats)));
         }
@@ -486,7 +487,7 @@ namespace ApiServer
             {
                 throw new Refuse("Please fill all the fields");
             }
-            string Field(string name) => values[fields.FindIndex(f => ((string)f["FieldName"]).Contains(name, StringComparison.OrdinalIgnoreCase)) is var i && i >= 0 ? i : 0];
+            string Field(string name) => fields.FindIndex(f => ((string)f["FieldName"]).Contains(name, StringComparison.OrdinalIgnoreCase)) is var i && i >= 0 ? values[i] : "";
             for (int i = 0; i < fields.Count; i++)
             {
                 Need(values[i], (string)fields[i]["FieldName"]);

@@ -259,7 +259,7 @@ namespace ApiServer
             if (toDate.TimeOfDay == TimeSpan.Zero) toDate = toDate.AddDays(1);
             toDate = toDate == DateTime.MaxValue ? toDate : toDate.AddMinutes(1);
             return s.Transactions
-                .Where(t => type == 0 || t.ServiceType == type || (type == 23 && t.ServiceType == 10))
+                .Where(t => type == 0 || (t.ServiceType == 10 && t.ServiceSubType == 23 ? 23 : t.ServiceType) == type)
                 .Where(t => t.TransactionTs >= fromDate && t.TransactionTs <= toDate)
                 .Where(t => mobile.Length == 0 || t.CustomerMobileNo == mobile)
                 .OrderByDescending(t => t.TransactionTs).ToList();
@@ -413,7 +413,7 @@ namespace ApiServer
             var open = stage < 4 || stage == 8 || stage == 9 || stage == 10;
             if (!open)
             {
-                throw new Refuse("This request is already " + ApiState.StageTexts[stage].ToLowerInvariant());
+                throw new Refuse("This request is closed: " + ApiState.StageTexts[stage]);
             }
             switch (status)
             {

@@ -30,6 +30,15 @@ namespace Rg.Plugins.Popup.Pages
         }
 
         /// <summary>
+        /// The back key: false (unhandled) lets the platform close this popup; a page's own handling
+        /// would pop the page beneath instead.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Called on a tap outside the content; returning true closes the popup.
         /// </summary>
         protected virtual bool OnBackgroundClicked()

@@ -50,6 +50,15 @@ namespace jalleLio.Tests
             phone.Tap("Yes");
             Assert.IsType<Views.Login>(Platform.ShownPage());
 
+            // after Help, whose back puts the Master alone in place of the sign-in page
+            phone = Phone.SignedIn();
+            phone.Do("menu");
+            phone.Pick("list", 5);
+            phone.Do("back");
+            phone.Do("back");
+            phone.Tap("Yes");
+            Assert.IsType<Views.Login>(Platform.ShownPage());
+
             phone = Phone.SignedIn();
             using (var otherDevice = new HttpClient())
             {
@@ -100,6 +109,11 @@ namespace jalleLio.Tests
                 phone.Tap("தமிழ்");
                 Assert.Equal("ta-IN", Label.Culture.Name);
                 Assert.Equal(1, (int)Constant.LanguageType);
+                // back builds the menu anew, in Tamil
+                phone.Do("back");
+                Assert.Contains("ரீசார்ஜ்", phone.Show());
+                phone.Do("menu");
+                phone.Pick("list", 2);
             }
             finally
             {
@@ -107,6 +121,8 @@ namespace jalleLio.Tests
                 phone.Tap("English");
             }
             Assert.Equal("en-US", Label.Culture.Name);
+            phone.Do("back");
+            Assert.Contains("1: Recharge |", phone.Show());
         }
 
         [Fact]

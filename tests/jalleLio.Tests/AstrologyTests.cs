@@ -91,6 +91,10 @@ namespace jalleLio.Tests
         public void PlaceOfBirthNotInTheListIsRefused()
         {
             var phone = Fill("Mumba");
+            phone.Tap("tap: Credit");
+            Assert.Contains("switch on", phone.Show());
+            phone.Tap("tap: Cash");
+            Assert.Contains("switch off", phone.Show());
             var orders = phone.Server.Transactions.Count;
             phone.Type("Place of Birth", "Mumbai");
             phone.Tap("movenext");

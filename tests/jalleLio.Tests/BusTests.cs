@@ -104,9 +104,13 @@ namespace jalleLio.Tests
             Book(phone, "9876500022", "L8", "L9");
             var booking = phone.Server.Bookings.Last();
             var balance = phone.Server.Balance;
+            ApiServer.Txn govtBooking;
+            lock (phone.Server)
+                govtBooking = phone.Server.Record(10, 23, "9876500022", "Ravi Kumar", 300, false, "SETC", ApiServer.ApiState.Success, "");
             phone.Do("back");
             phone.Tap("tab Transactions");
             Pause();
+            Assert.DoesNotContain(govtBooking.TransactionId, phone.Show());
 
             phone.Tap("button Cancel", booking.TransactionId);
             Pause();

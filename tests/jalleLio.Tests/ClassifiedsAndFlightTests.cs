@@ -84,6 +84,9 @@ namespace jalleLio.Tests
             phone.Type("Email", "lakshmi@mail.example");
             phone.Do("back");
             PickPhoto(phone, "galaxy.jpg");
+            phone.Tap("StreamImageSource");
+            phone.Tap("tap: x");
+            Assert.Contains("\"City\": Chennai", phone.Show());
             phone.Tap("movenext.png");
 
             Assert.True(Platform.RunUntil(() => Platform.ShownPage() is GARVANEX.Views.PaymentStatus), phone.Show());
@@ -124,11 +127,14 @@ namespace jalleLio.Tests
             phone.Tap("submit.png");
             Assert.Contains("KingFisher", phone.Show());
 
-            phone.Tap("Book");
+            phone.Tap("Book", "KingFisher");
             Assert.Contains("Mr John Doe", phone.Show());
+            Assert.Contains("₹1599", phone.Show());
             phone.Type("Mobile Number", "9840012345");
             phone.Tap("Book");
             Assert.IsType<GARVANEX.Views.AirBookingConfirmation>(Platform.ShownPage());
+            Assert.Contains("KingFisher", phone.Show());
+            Assert.Contains("₹1599", phone.Show());
             Assert.Contains("9840012345", phone.Show());
             Assert.Contains(DateTime.Today.AddDays(3).ToString(jalleLio.Common.Constant.DateFormat), phone.Show());
             phone.Tap("Confirm");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ApiServer;
 using Xunit;
 
@@ -49,6 +50,7 @@ namespace jalleLio.Tests
         {
             var phone = Phone.SignedIn();
             var topUp = Record(phone, 6, "9876500001", "Ravi Kumar", 300, "UPI", ("Receipt", ApiServerHost.BaseAddress + "/files/receipt.html"));
+            var ticket = Record(phone, 11, "9840011111", "Meena Sundaram", 0, "Support Ticket");
 
             phone.Do("menu");
             phone.Pick("6 items", 3);
@@ -62,6 +64,9 @@ namespace jalleLio.Tests
 
             phone.Do("back");
             Assert.Contains("All Transactions (History)", phone.Show());
+            string told = Phone.Told(() => phone.Tap("share.png", ticket.TransactionId));
+            Assert.Contains("Customer Name: Meena Sundaram", told);
+            Assert.DoesNotContain(topUp.TransactionId, told);
         }
 
         [Fact]
@@ -74,13 +79,14 @@ namespace jalleLio.Tests
             phone.Pick("3 items", 3);
             Assert.Contains("Fathima Begum", phone.Show());
             phone.Tap("Accept Request");
-            Assert.Contains("7003 | Request accepted", phone.Show());
+            Assert.Contains("7003 | Request Accepted", phone.Show());
+            Assert.Equal("#30C0FF", ((GARVANEX.ViewModel.AgentHistoryViewModel)PhoneHost.Platform.ShownPage().BindingContext).AgentHistoryList.Single(r => r.TransactionId == "7003").Color);
 
             phone.Pick("3 items", 3);
             phone.Tap("(RadioButton)");
             phone.Type("Amount", "250");
             phone.Tap("Initiate Payment");
-            Assert.Contains("7003 | UPI - Rs. 250.00 | Awaiting customer payment", phone.Show());
+            Assert.Contains("7003 | UPI - Rs. 250.00 | Payment Pending", phone.Show());
 
             phone.Pick("3 items", 3);
             lock (phone.Server)
@@ -88,7 +94,7 @@ namespace jalleLio.Tests
             phone.Tap("Check Payment Status");
             phone.Tap("Mark As Completed");
             phone.Tap("Complete Request");
-            Assert.Contains("7003 | UPI - Rs. 250.00 | Completed", phone.Show());
+            Assert.Contains("7003 | UPI - Rs. 250.00 | Request Completed", phone.Show());
             lock (phone.Server)
                 Assert.Equal(4, (int)FindRequest(phone, "7003")["TransactionInfoId"]);
         }
@@ -126,7 +132,7 @@ namespace jalleLio.Tests
             phone.Tap("tap:", "CancelRequestPopup");
             phone.Tap("Service not available");
             phone.Tap("button Reject");
-            Assert.Contains("7002 | Rejected", phone.Show());
+            Assert.Contains("7002 | Request Cancelled (By Agent After Request Accepted)", phone.Show());
             lock (phone.Server)
                 Assert.Equal("Service not available", (string)FindRequest(phone, "7002")["Description"]);
         }

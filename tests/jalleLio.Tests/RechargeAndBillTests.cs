@@ -96,6 +96,13 @@ namespace jalleLio.Tests
             phone.Tap("checkbox");
             phone.Tap("movenext.png");
             ShowsStatus(phone, "Meena Sundaram", "9000011111", "₹845.00", "0123456789", "EB Payment");
+            Assert.Single(phone.Show().Split('\n'), line => line.Contains("0123456789"));
+            string paid;
+            lock (phone.Server)
+                paid = phone.Server.Transactions[phone.Server.Transactions.Count - 1].TransactionId;
+            phone.Do("back");
+            phone.Tap("tab Transactions");
+            Assert.Contains(paid, phone.Show());
         }
 
         [Fact]

@@ -48,7 +48,8 @@ namespace jalleLio.Tests
             phone.Do("1");
             phone.Tap("View Details");
             Assert.Contains("Videos and notes", phone.Show());
-            phone.Tap("button OK");
+            phone.Do("back");
+            Assert.DoesNotContain("Videos and notes", phone.Show());
             phone.Tap("submit.png");
 
             var plan = phone.Server.Transactions.Last();

@@ -178,9 +178,12 @@ namespace jalleLio
                 switch (navigateTo)
                 {
                     case "Login":
-                        // The root is the Login page set in the constructor, as long as MainPage
-                        // has not been replaced since.
-                        Application.Current.MainPage.Navigation.PopToRootAsync();
+                        // The root is the Login page set in the constructor, unless a page (Help, My
+                        // Profile) has since replaced MainPage with the Master alone: then Login is built anew.
+                        if (Application.Current.MainPage.Navigation.NavigationStack[0] is Views.Login)
+                            Application.Current.MainPage.Navigation.PopToRootAsync();
+                        else
+                            Application.Current.MainPage = new TransitionNavigationPage(new jalleLio.Views.Login());
                         break;
                     case "Master":
                         if (IsAlreadyNavigated(typeof(Views.Master)) == false)
