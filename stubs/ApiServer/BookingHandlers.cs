@@ -86,11 +86,11 @@ namespace ApiServer
             var date = ParseDate(Need(r.Str("TravelDate"), "Travel date"));
             var taken = Taken(s, bus, date);
             var dep = Departure(bus, date);
-            var tax = Req.ToDouble((string)bus["operatorServiceTax"]);
+            var taxFactor = 1 + Req.ToDouble((string)bus["operatorServiceTax"]) / 100;
             JsonArray Layer(int layer) => new JsonArray(Seats(bus).Where(x => x.Layer == layer).Select(x => (JsonNode)new JsonObject
             {
-                ["seatNumber"] = x.No, ["seatIndex"] = x.No, ["seatFare"] = x.Fare, ["baseFare"] = Math.Round(x.Fare / (1 + tax / 100), 2),
-                ["operatorServiceCharge"] = 0, ["operatorServiceTax"] = Math.Round(x.Fare - x.Fare / (1 + tax / 100), 2),
+                ["seatNumber"] = x.No, ["seatIndex"] = x.No, ["seatFare"] = x.Fare, ["baseFare"] = Math.Round(x.Fare / taxFactor, 2),
+                ["operatorServiceCharge"] = 0, ["operatorServiceTax"] = Math.Round(x.Fare - x.Fare / taxFactor, 2),
                 ["seatStatus"] = taken.Contains(x.No) ? "B" : "A", ["seatType"] = (string)bus["SeatType"],
                 ["row"] = x.Row, ["column"] = x.Col, ["layer"] = x.Layer
             }).ToArray());
