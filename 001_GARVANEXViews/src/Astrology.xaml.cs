@@ -39,11 +39,12 @@ namespace GARVANEX.Views
                     await Vm.GetAstrologyList();
                     await Vm.GetCity();
                 }
-                // The loading indicator is hidden only on success; after an error it stays shown.
+                // The loading indicator is hidden here on success and in the catch block after an error.
                 UserDialogs.Instance.HideLoading();
             }
             catch (Exception x)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(x, "Class - Astrology, Method - OnAppearing()");
                 ZendabexMessage.ShowException(x, "");
             }
