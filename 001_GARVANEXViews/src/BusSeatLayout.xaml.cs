@@ -244,13 +244,12 @@ namespace GARVANEX.Views
                                         }
                                         else if (fileImage.File.Equals("sleeper2.png") || fileImage.File.Equals("busseat2.png"))
                                         {
-                                            // Gender (seatStatus) and seat type are read only from
-                                            // the lower deck. When an upper-deck seat is unpicked,
-                                            // both stay null. In that case a busseat2 picture
-                                            // keeps its picked look, and a sleeper2 picture goes
-                                            // back to sleeper1.
-                                            var loxer = LstLowerSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatStatus.ToString());
-                                            var loxer1 = LstLowerSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatType.ToString());
+                                            // Gender (seatStatus) and seat type are read from the
+                                            // deck that holds the seat, looking at the lower deck
+                                            // first, as the fare lookup does.
+                                            var deckSeats = (LstUpperSeats == null || LstLowerSeats.Any(seat => seat.seatNumber == SelectedSeatNo)) ? LstLowerSeats : LstUpperSeats;
+                                            var loxer = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatStatus.ToString());
+                                            var loxer1 = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatType.ToString());
                                             string gender = null, seaterType = null;
 
                                             foreach (var item in loxer)
@@ -280,15 +279,13 @@ namespace GARVANEX.Views
                                             }
                                             else if (fileImage.File.Equals("busseat2.png") && seaterType == "Seater")
                                                 image.Source = "busseat1.png";
-                                            // A ladies sleeper goes back to sleeperL only when its
-                                            // type is "Seater", because this mirrors the check
-                                            // used for seaters. A sleeper2 picture on a "Seater"
-                                            // seat with any other status keeps its picked look.
-                                            if (fileImage.File.Equals("sleeper2.png") && gender == "F" && seaterType == "Seater")
+                                            // A ladies sleeper goes back to sleeperL, and any
+                                            // other sleeper goes back to sleeper1.
+                                            if (fileImage.File.Equals("sleeper2.png") && gender == "F")
                                             {
                                                 image.Source = "sleeperL.png";
                                             }
-                                            else if (fileImage.File.Equals("sleeper2.png") && seaterType != "Seater")
+                                            else if (fileImage.File.Equals("sleeper2.png"))
                                                 image.Source = "sleeper1.png";
                                             // If the seat is not in a list, FirstOrDefault returns
                                             // a default pair with a null key, and Remove finds
