@@ -101,8 +101,15 @@ namespace GARVANEX.Views
                                         if ((innerGrid.Children[0] as Grid).Children[0] is Xfx.XfxEntry)
                                         {
                                             var forthField = (innerGrid.Children[0] as Grid).Children[0] as Xfx.XfxEntry;
-                                            IsValidated = true;
-                                            forthField.ErrorText = string.Format(ErrorMessage.isrequired, FirstLetter(forthField.Placeholder)); ;
+                                            if (string.IsNullOrEmpty(forthField.Text))
+                                            {
+                                                IsValidated = true;
+                                                forthField.ErrorText = string.Format(ErrorMessage.isrequired, FirstLetter(forthField.Placeholder)); ;
+                                            }
+                                            else
+                                            {
+                                                forthField.ErrorText = string.Empty;
+                                            }
                                         }
                                     }
                                 }
