@@ -19,6 +19,8 @@ namespace GARVANEX.Views
             // ItemSelected again with a null SelectedItem.
             CustomerHistoryListView.ItemSelected += (sender, e) =>
             {
+                if (e.SelectedItem == null)
+                    return;
                 ((ListView)sender).SelectedItem = null;
                 // The message payload is the target page key first, then the tapped request item.
                 object[] navObject = { "RequestStatus", e.SelectedItem };
