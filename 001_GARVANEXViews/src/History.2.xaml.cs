@@ -51,7 +51,8 @@ namespace GARVANEX.Views
             var currentPage = ServiceLocator.Current.GetInstance<IHistoryGroupedViewModel>().CurrentPage;
 
             //For binding the portion list to listView
-            if ((data.TransactionId == currentPage.LastOrDefault().TransactionId)
+            if (data != null
+                && (data.TransactionId == currentPage.LastOrDefault()?.TransactionId)
                 && data.TransactionId != null
                 && data.TransactionId != ZenritroApp.NoRecordsFound)
             {
@@ -69,6 +70,11 @@ namespace GARVANEX.Views
         private void AdditionalInfo_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             double height = 0.0;
+            if (e.PropertyName != "ItemsSource")
+            {
+                return;
+            }
+
             // The list is looked up by name on the page, not taken from the sender. The height is
             // derived from that list's items.
             var listItemsSource = this.FindByName<ListView>("additionalInfoLists").ItemsSource as IList<TransactionType>;
@@ -83,7 +89,7 @@ namespace GARVANEX.Views
                 additionalInfoLists.IsVisible = false;
             }
 
-            // Height resets to 0 on any property change other than a non-empty ItemsSource,
+            // Height resets to 0 on an ItemsSource change that is not a non-empty list,
             // including when the list is emptied.
             NumberTransactionDetail.HeightRequest = height;
             NumberTransactionDetail.MinimumHeightRequest = height;
