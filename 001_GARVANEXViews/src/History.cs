@@ -148,7 +148,7 @@ namespace GARVANEX.Views
             // Matching ignores case and selects the first entry whose transaction number contains
             // the typed text; an empty search string matches every entry, so the first record gets
             // selected.
-            var target = ViewModelLocator.HistoryVM.PrimaryEntityCollection.FindAll(x => x.TransNumber.ToLower().Contains(search.Text.ToLower()));
+            var target = ViewModelLocator.HistoryVM.PrimaryEntityCollection.FindAll(x => (x.TransNumber ?? "").ToLower().Contains((search.Text ?? "").ToLower()));
 
             if (target != null)
                 historyList.SelectedItem = target.FirstOrDefault();
