@@ -326,15 +326,15 @@ namespace GARVANEX.Views
                                 // A value that matches this pattern is drawn in the link colour
                                 // and opens on tap. The pattern does not require a scheme, so a
                                 // value like "abc.com" also matches. If the value is then not an
-                                // absolute URI, new Uri throws when the label is tapped, not while
-                                // the row is being built.
+                                // absolute URI, it is opened with an http scheme in front, and a
+                                // value that still cannot form a URI is not opened.
                                 Regex linkParser = new Regex(@"(?i)(http(s)?:\/\/)?(\w{2,25}\.)+\w{3}([a-z0-9\-?=$-_.+!*()]+)(?i)", RegexOptions.Singleline);
                                 var CheckURL = linkParser.IsMatch(tempHistory.AdditionalInfo[i].FieldValue);
                                 if (CheckURL)
                                 {
                                     var downloadUrl = tempHistory.AdditionalInfo[i].FieldValue;
                                     lbl1.TextColor = Color.FromHex("#00A0E3");
-                                    lbl1.GestureRecognizers.Add(new TapGestureRecognizer() { Command = new Command(()=>Device.OpenUri(new Uri(downloadUrl))) });
+                                    lbl1.GestureRecognizers.Add(new TapGestureRecognizer() { Command = new Command(() => { Uri uri; if (Uri.TryCreate(downloadUrl, UriKind.Absolute, out uri) || Uri.TryCreate("http://" + downloadUrl, UriKind.Absolute, out uri)) Device.OpenUri(uri); }) });
                                 }
                                 Grid.SetRow(lbl1, RowIndex + 8);
                                 Grid.SetColumn(lbl1, 3);
