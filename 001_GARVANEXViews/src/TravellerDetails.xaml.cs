@@ -161,7 +161,11 @@ namespace GARVANEX.Views
                 // other length just moves focus on to the email field.
                 if (!string.IsNullOrEmpty(TxtMobileNo.Text) && TxtMobileNo.Text.Length == 10)
                 {
-                    this.PassengerNameEntry.SetBinding(Xfx.XfxComboBox.ItemsSourceProperty, new Binding("LstCustomerName", BindingMode.TwoWay));
+                    foreach (var child in this.stckListView.Children)
+                    {
+                        if (child is ScrollView rowScroll && rowScroll.Content is Frame rowFrame && rowFrame.Content is Grid rowGrid && rowGrid.Children[2] is Xfx.XfxComboBox nameCombo)
+                            nameCombo.SetBinding(Xfx.XfxComboBox.ItemsSourceProperty, new Binding("LstCustomerName", BindingMode.TwoWay));
+                    }
                     var viewmodel = this.BindingContext as TravellerDetailsViewModel;
                     if (viewmodel != null)
                     {
@@ -288,7 +292,7 @@ namespace GARVANEX.Views
 
                                 // The field is overwritten on every pass, so after the loop it
                                 // refers only to the combo box built last. TxtMobileNo_Completed
-                                // rebinds ItemsSource on that one control.
+                                // rebinds ItemsSource on every passenger's combo box.
                                 PassengerNameEntry = new Xfx.XfxComboBox
                                 {
                                     Placeholder = jalleLio.Resources.LabelResources.Label.FullName,
