@@ -130,8 +130,8 @@ namespace GARVANEX.ViewModel
                     {
                         UserDialogs.Instance.ShowLoading(LoaderMessage);
 
-                        // The loader is hidden only on the empty-result paths. After a launch, the
-                        // screen that opens next is left to dismiss it.
+                        // The loader is hidden on every path that opens no screen. After a launch,
+                        // the screen that opens next is left to dismiss it.
                         ZendabexObjectResult<AEPS> urlResult = await GenericService<AEPS>.Post("/app_server/GetServiceUrl", urlRequest);
 
                         if (urlResult != null && urlResult.Result != null)
@@ -161,6 +161,10 @@ namespace GARVANEX.ViewModel
                                             object[] paramList = new object[] { "eps check app installed popup", this };
                                             Messenger.Default.Send(paramList, "NavigationWithObject");
                                         }
+                                        else
+                                        {
+                                            UserDialogs.Instance.HideLoading();
+                                        }
                                     }
                                     else
                                     {
@@ -173,7 +177,15 @@ namespace GARVANEX.ViewModel
                                             object[] paramList = new object[] { "AEPSView", this };
                                             Messenger.Default.Send(paramList, "NavigationWithObject");
                                         }
+                                        else
+                                        {
+                                            UserDialogs.Instance.HideLoading();
+                                        }
                                     }                                   
+                                }
+                                else
+                                {
+                                    UserDialogs.Instance.HideLoading();
                                 }
                             }
                             else
