@@ -287,7 +287,7 @@ namespace GARVANEX.ViewModel
                         UserDialogs.Instance.HideLoading();
                         // Loading is hidden before every toast in both branches, so the spinner
                         // never stays up after a reply.
-                        UserDialogs.Instance.Toast(resource.Message);
+                        UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
                     }
                 }
                 else
@@ -312,7 +312,7 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    UserDialogs.Instance.Toast(resource.Message);
+                    UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
                 }
             }
         }
@@ -390,7 +390,7 @@ namespace GARVANEX.ViewModel
             else
             {
                 UserDialogs.Instance.HideLoading();
-                UserDialogs.Instance.Toast(resource.Message);
+                UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
             }
         }
 
@@ -414,7 +414,7 @@ namespace GARVANEX.ViewModel
             else
             {
                 UserDialogs.Instance.HideLoading();
-                UserDialogs.Instance.Toast(resource.Message);
+                UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
             }
         }
 
@@ -449,7 +449,7 @@ namespace GARVANEX.ViewModel
             else
             {
                 UserDialogs.Instance.HideLoading();
-                UserDialogs.Instance.Toast(resource.Message);
+                UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
             }
         }
 
@@ -491,7 +491,7 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    UserDialogs.Instance.Toast(resource.Message);
+                    UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
                 }
             }
         }
@@ -548,7 +548,7 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    UserDialogs.Instance.Toast(resource.Message);
+                    UserDialogs.Instance.Toast(resource?.Message ?? string.Empty);
                 }
             }
             else
