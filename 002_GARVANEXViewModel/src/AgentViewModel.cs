@@ -104,10 +104,10 @@ namespace GARVANEX.ViewModel
                             var nameArr = item.Name?.Split(new[] { '.', ' ' });
                             // Initials need more than two parts after splitting on '.' and ' '.
                             // "Mr. John Smith" splits into "Mr", "", "John", "Smith", so its two
-                            // parts give "M" plus an empty string. Substring(0, 1) throws on an
-                            // empty first part.
+                            // parts give "M" plus an empty string. An empty part contributes an
+                            // empty string.
                             if (nameArr != null && nameArr.Length > 2)
-                                item.NameShortCut = nameArr[0]?.Substring(0, 1)?.ToUpper() + nameArr[1]?.Substring(0, 1)?.ToUpper();
+                                item.NameShortCut = nameArr[0]?.Substring(0, Math.Min(1, nameArr[0].Length))?.ToUpper() + nameArr[1]?.Substring(0, Math.Min(1, nameArr[1].Length))?.ToUpper();
                             else
                                 item.NameShortCut = "";
                             item.IsRequest = IsRequestEnabled;
@@ -233,13 +233,19 @@ namespace GARVANEX.ViewModel
             set
             {
                 _AgentsList = value;
-                // An empty list leaves Height at its previous value. Each row counts as 40 plus 10
-                // spacing, e.g. 3 agents give 150.
-                if (_AgentsList.Count > 0)
-                {
-                    Height = _AgentsList.Count * 40 + _AgentsList.Count * 10;
-                }
+                _AgentsList.CollectionChanged += (s, e) => UpdateHeight();
+                UpdateHeight();
                 RaisePropertyChanged("AgentsList");
+            }
+        }
+
+        private void UpdateHeight()
+        {
+            // An empty list leaves Height at its previous value. Each row counts as 40 plus 10
+            // spacing, e.g. 3 agents give 150.
+            if (_AgentsList.Count > 0)
+            {
+                Height = _AgentsList.Count * 40 + _AgentsList.Count * 10;
             }
         }
 
