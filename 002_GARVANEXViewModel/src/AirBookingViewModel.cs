@@ -528,8 +528,7 @@ namespace GARVANEX.ViewModel
 
         /// <summary>
         /// FlightId values must stay in step with list position for ExecuteCmdViewDetails, which
-        /// finds flight Id at index Id - 1. The last entry repeats "1", so its id points to the
-        /// first flight.
+        /// finds flight Id at index Id - 1.
         /// </summary>
         public void GetFlightList()
             {
@@ -629,7 +628,7 @@ namespace GARVANEX.ViewModel
                 Fare = "₹1599",
                 NonStop = "NonStop",
                 IsReturnable = false,
-                FlightId = "1"
+                FlightId = "7"
                 });
             }
         #endregion collection of list 

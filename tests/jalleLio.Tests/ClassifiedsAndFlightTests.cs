@@ -126,6 +126,8 @@ namespace jalleLio.Tests
             phone.Type("date", DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"));
             phone.Tap("submit.png");
             Assert.Contains("KingFisher", phone.Show());
+            phone.Tap("ViewDetails", "KingFisher");
+            Assert.Equal("KingFisher", ((GARVANEX.ViewModel.AirBookingViewModel)Platform.ShownPage().BindingContext).LstFlight.Single(f => f.CanShowFullDetails).FlightName);
 
             phone.Tap("Book", "KingFisher");
             Assert.Contains("Mr John Doe", phone.Show());
