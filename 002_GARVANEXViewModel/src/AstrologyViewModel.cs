@@ -367,12 +367,13 @@ namespace GARVANEX.ViewModel
 
                     // Submission passes only when every check for the selected product's mode is
                     // clear. Input type "1" looks at the first person's fields, mobile and
-                    // place-of-birth errors; input type "2" looks at the second person's.
+                    // place-of-birth errors; input type "2" looks at both people's.
                     // Language, chart and email errors count in both modes.
                     if ((SelectedAstrologyHoroscope1.ValidateProperties() && TempSelectedAstrology.InputType == "1"
                         && string.IsNullOrEmpty(MobileNumber1Error) && string.IsNullOrEmpty(POB1Error) &&
                         string.IsNullOrEmpty(ErrorLanguage) && string.IsNullOrEmpty(ErrorChart) && string.IsNullOrEmpty(ErrorEmail))
                         || (SelectedAstrologyHoroscope2.ValidateProperties() && TempSelectedAstrology.InputType == "2"
+                        && SelectedAstrologyHoroscope1.ValidateProperties() && string.IsNullOrEmpty(MobileNumber1Error) && string.IsNullOrEmpty(POB1Error)
                         && string.IsNullOrEmpty(MobileNumber2Error) && string.IsNullOrEmpty(POB2Error) &&
                         string.IsNullOrEmpty(ErrorLanguage) && string.IsNullOrEmpty(ErrorChart) && string.IsNullOrEmpty(ErrorEmail)))
                     {
@@ -529,6 +530,7 @@ namespace GARVANEX.ViewModel
             catch (Exception ex)
             {
                 UserDialogs.Instance.HideLoading();
+                IsBusyIndicatorLoading = false;
                 ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - ExecutePayAstrologyMethod()");
                 ZendabexMessage.ShowException(ex);
             }
@@ -693,6 +695,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - GetCustomerName()");
                 ZendabexMessage.ShowException(ex);
             }
@@ -1292,9 +1295,9 @@ namespace GARVANEX.ViewModel
             }
             set
             {
-                // The horoscope's place is set from the field's previous text, before the new
-                // value is stored. The selected suggestion is what finally sets it.
-                SelectedAstrologyHoroscope1.Pob = StrPlaceOfBirth1;
+                // The horoscope's place is set from the field's new text. A selected suggestion
+                // also sets it.
+                SelectedAstrologyHoroscope1.Pob = value;
                 strPlaceOfBirth1 = value;
                 if (!string.IsNullOrEmpty(StrPlaceOfBirth1))
                 {
@@ -1317,7 +1320,7 @@ namespace GARVANEX.ViewModel
             }
             set
             {
-                SelectedAstrologyHoroscope2.Pob = StrPlaceOfBirth2;
+                SelectedAstrologyHoroscope2.Pob = value;
                 strPlaceOfBirth2 = value;
                 // The same rules apply to the second person: more than two characters, and at most
                 // 25 prefix matches.
