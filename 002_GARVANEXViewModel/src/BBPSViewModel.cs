@@ -39,9 +39,9 @@ namespace GARVANEX.ViewModel
             set
             {
                 _transactionAmount = value;
-                if (!string.IsNullOrEmpty(TransactionAmount) && TransactionAmount != "0")
+                if (!string.IsNullOrEmpty(TransactionAmount) && TransactionAmount != "0" && double.TryParse(TransactionAmount, out double amount))
                 {
-                    SelectedEntity.TransactionAmount = Convert.ToDouble(TransactionAmount);
+                    SelectedEntity.TransactionAmount = amount;
                 }
                 else
                 {
@@ -52,14 +52,14 @@ namespace GARVANEX.ViewModel
         }
 
         /// <summary>
-        /// These endpoint names are static, so they are shared by every instance; constructing a
-        /// view model for another service type overwrites them for any instance still alive.
+        /// These endpoint names belong to this instance and are set by the constructor for its
+        /// service type.
         /// </summary>
-        private static string ServiceName = KeyName.EBInstantPay;
-        private static string ServiceEndPoint = string.Empty;
-        private static string BillerServiceEndPoint = string.Empty;
-        private static string ServiceEndPointName = string.Empty;
-        private static string ServiceBillName = string.Empty;
+        private string ServiceName = KeyName.EBInstantPay;
+        private string ServiceEndPoint = string.Empty;
+        private string BillerServiceEndPoint = string.Empty;
+        private string ServiceEndPointName = string.Empty;
+        private string ServiceBillName = string.Empty;
 
         public bool ISBusy
         {
@@ -517,7 +517,7 @@ namespace GARVANEX.ViewModel
             {
                 // For electricity and mobile postpaid the endpoints come from the menu list; if
                 // the list is not an ObservableCollection or has no matching entry, both endpoints
-                // keep whatever value an earlier instance left in the static fields.
+                // keep their empty initial values.
                 if (Constant.MenuServiceList is ObservableCollection<ServiceList> list)
                 {
 
@@ -544,7 +544,7 @@ namespace GARVANEX.ViewModel
         }
 
         /// <summary>
-        /// Sets the static ServiceName, ServiceEndPointName and ServiceBillName as side effects.
+        /// Sets the ServiceName, ServiceEndPointName and ServiceBillName fields as side effects.
         /// Every branch leaves ServiceBillName at "/FetchBill" and ServiceEndPointName at
         /// "/GetBiller"; an unlisted type falls back to the EBInstantPay name.
         /// </summary>
@@ -613,7 +613,7 @@ namespace GARVANEX.ViewModel
                     Request = rq
                 };
 
-                // The path is built from the static ServiceEndPointName, so every service type
+                // The path is built from ServiceEndPointName, so every service type
                 // asks the same "ibill/GetBiller" path, and the category filter below is what
                 // separates the lists.
                 var zendabexData = await GenericService<BBPSBiller>.GetEntityList("ibill" + ServiceEndPointName, requestPackage);
