@@ -535,9 +535,7 @@ namespace GARVANEX.ViewModel
                             BCOAVisibile = false;
                             CircleVisible = false;
                         }
-                        // The operator popup is closed here; the SelectedOperator setter above has
-                        // already requested a pop, so both requests run for one tap.
-                        await Application.Current.MainPage.Navigation.PopPopupAsync();
+                        // The operator popup is closed by the SelectedOperator setter above.
                     }
                     else
                     {
@@ -696,7 +694,7 @@ namespace GARVANEX.ViewModel
                         }
 
                         // If an exception is thrown before this line, the loading dialog is not
-                        // hidden here; the catch block does not hide it either.
+                        // hidden here; the catch block hides it instead.
                         UserDialogs.Instance.HideLoading();
                     }
                     else
@@ -706,15 +704,15 @@ namespace GARVANEX.ViewModel
                 }
                 catch (Exception ex)
                 {
+                    UserDialogs.Instance.HideLoading();
                     ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - ExecuteRechargeMethod()");
                     ZendabexMessage.ShowException(ex);
                 }
+                // The delay and reset sit inside the ISBusy check, so a tap that was ignored
+                // leaves the gate closed while the first payment is still running.
+                await Task.Delay(1000);
+                ISBusy = true;
             }
-            // The delay and reset sit outside the ISBusy check, so a tap that was ignored also
-            // waits a second and then sets ISBusy back to true, which can reopen the gate while
-            // the first payment is still running.
-            await Task.Delay(1000);
-            ISBusy = true;
         }
         public void GetCircleList()
         {
