@@ -570,7 +570,7 @@ namespace GARVANEX.ViewModel
             {
                 selectedCustomerName = value;
                 if (!string.IsNullOrEmpty(SelectedCustomerName))
-                    SelectedPassengerDetail = LstPassengerDetails.FirstOrDefault(i => i.PassengerAge.Equals(SelectedCustomerName));
+                    SelectedPassengerDetail = LstPassengerDetails.FirstOrDefault(i => i.PassengerName.Equals(SelectedCustomerName));
                 SelectedCustomerAge = SelectedPassengerDetail.PassengerAge;
                 RaisePropertyChanged("SelectedCustomerName");
             }
@@ -1304,6 +1304,7 @@ namespace GARVANEX.ViewModel
                 }
                 catch (Exception error)
                 {
+                    UserDialogs.Instance.HideLoading();
                     ZendabexLogger.LogException(error, "Class - " + StrClassName + ", Method - GetBusSeat()");
                     ZendabexMessage.ShowException(error, "");
                 }
@@ -1344,20 +1345,20 @@ namespace GARVANEX.ViewModel
                         // name.
                         var fromPlace = SelectedEntity.StrFromPlace.Trim().ToLower();
                         var toPlace = SelectedEntity.StrToPlace.Trim().ToLower();
-                        var isFromActive = LstFromCity.Any(f => f.Equals(fromPlace));
-                        var isToActive = LstToCity.Any(t => t.Equals(toPlace));
+                        var isFromActive = LstFromCity.Any(f => f.ToLower().Equals(fromPlace));
+                        var isToActive = LstToCity.Any(t => t.ToLower().Equals(toPlace));
                         // An empty place reports "select a place"; a non-empty place that is not
                         // in the current suggestion list reports "not valid".
                         StrErrorSource = string.IsNullOrEmpty(fromPlace) ? SelectFromPlace : (!isFromActive ? SourceIsNotValid : string.Empty);
                         StrErrorDestination = string.IsNullOrEmpty(toPlace) ? SelectToPlace : (!isToActive ? DestinationIsNotValid : string.Empty);
                         if (isFromActive)
                         {
-                            var source = LstCity.FirstOrDefault(f => f.PlaceName.Equals(fromPlace));
+                            var source = LstCity.FirstOrDefault(f => f.PlaceName.ToLower().Equals(fromPlace));
                             SelectedEntity.Source = source.PlaceId;
                         }
                         if (isToActive)
                         {
-                            var destination = LstCity.FirstOrDefault(f => f.PlaceName.Equals(toPlace));
+                            var destination = LstCity.FirstOrDefault(f => f.PlaceName.ToLower().Equals(toPlace));
                             SelectedEntity.Destination = destination.PlaceId;
                         }
                     }
