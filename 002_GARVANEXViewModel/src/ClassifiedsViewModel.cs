@@ -1049,7 +1049,10 @@ namespace GARVANEX.ViewModel
                 SelectedEntity = PrimaryEntityCollection.FirstOrDefault(c => c.ProductName.Equals(productName.ToString()));
             }
             // Resetting the position also rebuilds PhotoIndex for the newly selected ad.
-            ImagePosition = 0;
+            if (SelectedEntity != null)
+            {
+                ImagePosition = 0;
+            }
             if (SelectedEntity != null && productName != null)
             {
             // With no image list this shows the "no photos" text rather than a count.
@@ -1500,6 +1503,7 @@ namespace GARVANEX.ViewModel
                             if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported)
                             {
                                 ZendabexMessage.ShowInformation(ErrorMessage.CameraNotAvailable, "");
+                                IsBusyIndicatorLoading = false;
                                 return;
                             }
 
@@ -1508,7 +1512,7 @@ namespace GARVANEX.ViewModel
                                 PhotoSize = Plugin.Media.Abstractions.PhotoSize.Small,
                                 CompressionQuality = 60,
                                 Directory = "JalleLioPostAdImages",
-                                Name = DateTime.Now + ".jpg"
+                                Name = DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".jpg"
 
                             });
                             UserDialogs.Instance.ShowLoading();
@@ -1577,10 +1581,11 @@ namespace GARVANEX.ViewModel
                         Constant.IsCameraGalleryImageClicked = true;
                         try
                         {
-                            // When picking is unsupported this returns with the busy flag still
-                            // set.
+                            // When picking is unsupported this releases the busy flag and
+                            // returns.
                             if (!CrossMedia.Current.IsPickPhotoSupported)
                             {
+                                IsBusyIndicatorLoading = false;
                                 return;
                             }
 
