@@ -73,19 +73,19 @@ namespace GARVANEX.ViewModel
                         // six hex digits, e.g. 255 becomes "#0000FF". The colour changes on every
                         // reload.
                         item.NameShortCutColor = String.Format("#{0:X6}", random.Next(0x1000000));
-                        var nameSplit = item.ServiceName?.Split(' ');
+                        var nameSplit = item.ServiceName?.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         if (nameSplit != null && nameSplit.Length >= 2)
                         {
                             // Two-letter initials from the first two words, e.g. "Electricity
-                            // Bill" becomes "EB". An empty word from a doubled or leading space
-                            // makes Substring throw.
+                            // Bill" becomes "EB". Empty words from a doubled or leading space
+                            // are skipped.
                             item.NameShortCut = nameSplit[0]?.Substring(0, 1)?.ToUpper() + nameSplit[1]?.Substring(0, 1)?.ToUpper();
                         }
                         else
                         {
                             // One word gives one initial; a null ServiceName leaves NameShortCut
                             // null.
-                            item.NameShortCut = nameSplit?[0]?.Substring(0, 1)?.ToUpper();
+                            item.NameShortCut = nameSplit?.Length > 0 ? nameSplit[0].Substring(0, 1).ToUpper() : null;
                         }
                     }
                     CustomerHistoryList = result.Result;
