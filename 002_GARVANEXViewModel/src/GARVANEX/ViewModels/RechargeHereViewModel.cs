@@ -820,10 +820,10 @@ namespace GARVANEX.ViewModels
 
                                 PlanTypeList = new List<string>();
 
-                                // The list takes one entry per plan, not one per type, so a type
-                                // appears once for each of its plans. For example, types A, A, B
-                                // give three groups: A, A and B.
-                                PlanTypeList = LstAllPlans.Select(i => i.RechargeType).ToList();
+                                // The list takes one entry per type, so a type appears once
+                                // however many plans it has. For example, types A, A, B give two
+                                // groups: A and B.
+                                PlanTypeList = LstAllPlans.Select(i => i.RechargeType).Distinct().ToList();
 
                                 for (int t = 0; t < PlanTypeList.Count; t++)
                                 {
