@@ -948,10 +948,9 @@ namespace GARVANEX.ViewModel
             {
                 if (!string.IsNullOrEmpty(SelectedEntity.CustomerEmail))
                 {
-                    // The pattern has only lower-case letters, and no ignore-case option is
-                    // passed, so an address with capitals fails and shows the invalid-email
-                    // message.
-                    if (Regex.IsMatch(SelectedEntity.CustomerEmail, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z"))
+                    // The pattern has only lower-case letters, and the ignore-case option lets
+                    // an address with capitals match as well.
+                    if (Regex.IsMatch(SelectedEntity.CustomerEmail, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", RegexOptions.IgnoreCase))
                     {
                         UserDialogs.Instance.ShowLoading();
 
@@ -1008,6 +1007,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - EmailVerifyMethod()");
                 ZendabexMessage.ShowException(ex);
             }
@@ -1120,6 +1120,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - GetSubjectsList()");
                 ZendabexMessage.ShowException(ex);
             }
@@ -1186,10 +1187,10 @@ namespace GARVANEX.ViewModel
                             }
                         }
 
-                        // The subject error set above is not part of this condition. On the "One
-                        // Subject" plan, a missing subject shows its message but does not block
-                        // payment on its own.
+                        // On the "One Subject" plan, a missing subject shows its message above
+                        // and also blocks payment.
                         if (SelectedEntity.ValidateProperties()
+                            && (SelectedPlan == null || SelectedPlan.PlanName != "One Subject" || SelectedSubject != null)
                             && string.IsNullOrEmpty(MobileNumberErrorMessage)
                             && string.IsNullOrEmpty(CustomerNameErrorMessage)
                             && string.IsNullOrEmpty(ReEnterPasswordValidation)
@@ -1264,9 +1265,9 @@ namespace GARVANEX.ViewModel
         }
 
         /// <summary>
-        /// This is the upgrade path. It validates only through ValidateProperties and skips the
-        /// mobile, name and password checks used for new plans. It also never calls ShowLoading,
-        /// yet it still hides the loading dialog.
+        /// This is the upgrade path. It validates through ValidateProperties and the subject, and
+        /// skips the mobile, name and password checks used for new plans. It also never calls
+        /// ShowLoading, yet it still hides the loading dialog.
         /// </summary>
         public async void UpgradePlansMethod()
         {
@@ -1288,7 +1289,8 @@ namespace GARVANEX.ViewModel
                                 SubjectErrorMessage = string.Empty;
                             }
                         }
-                        if (SelectedEntity.ValidateProperties())
+                        if (SelectedEntity.ValidateProperties()
+                            && (SelectedPlan == null || SelectedPlan.PlanName != "One Subject" || SelectedSubject != null))
                         {
                             // Empty customer fields are sent as empty text instead of null,
                             // because an upgrading customer may not have filled them in.

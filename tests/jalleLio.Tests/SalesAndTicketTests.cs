@@ -59,6 +59,15 @@ namespace jalleLio.Tests
         }
 
         [Fact]
+        public void AnEmailWithCapitalsIsLookedUp()
+        {
+            var phone = Phone.SignedIn();
+            phone.Tap("Govt Job Exam");
+            phone.Type("Email", "New.Student@Mail.example");
+            Assert.Contains("New Plan", phone.Show());
+        }
+
+        [Fact]
         public void KnownStudentUpgradesWithTheEmailOnly()
         {
             var phone = Phone.SignedIn();
