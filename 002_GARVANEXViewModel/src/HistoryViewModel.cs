@@ -623,13 +623,12 @@ namespace GARVANEX.ViewModel
 
         public Command CmdDownloadReport { get; set; }
 
-        private static string ServiceName = string.Empty;
+        private string ServiceName = string.Empty;
         /// <summary>
-        /// These fields are static, so every HistoryViewModel shares them. Each constructor
-        /// overwrites ServiceName and ServiceEndPoint, and the cancel, download and status commands
-        /// of every live instance then use the values from the most recently constructed one.
+        /// These fields belong to each HistoryViewModel. Each constructor sets ServiceName and
+        /// ServiceEndPoint, and the commands of that instance use its own values.
         /// </summary>
-        private static string ServiceEndPoint = BusServiceEndPoint;
+        private string ServiceEndPoint = BusServiceEndPoint;
         private static string BusCancellationServiceEndPoint = "bus_ticket";
         private static string AstrologyCancellationServiceEndPoint = "astro_vision";
 
@@ -868,7 +867,6 @@ namespace GARVANEX.ViewModel
 
                             if (SelectedEntity != null && index >= 0)
                             {
-                                ExecuteRefreshPaymentStatus();
                                 PrimaryEntityCollection[index] = SelectedEntity;
                                 if (SelectedEntity.TransactionStatus.ToLower() != Constant.PendingStatus)
                                 {
@@ -902,7 +900,7 @@ namespace GARVANEX.ViewModel
 
         /// <summary>
         /// Bus tickets are recognised by a travel-date field. Astrology reports are recognised by
-        /// the shared static ServiceName together with a download-url field. Any other transaction
+        /// the transaction's service type together with a download-url field. Any other transaction
         /// is ignored.
         /// </summary>
         private async void ExecuteCmdCancelBooking(object obj)
@@ -961,7 +959,7 @@ namespace GARVANEX.ViewModel
                             ZendabexMessage.ShowException(ex);
                         }
                     }
-                    else if (ServiceName.Equals("Astrology"))
+                    else if (SelectedHistory.ServiceType == (int)ServiceType.Astrology)
                     {
                         if (SelectedHistory.AdditionalInfo != null && SelectedHistory.AdditionalInfo.Count > 0 && SelectedHistory.AdditionalInfo.Any(i => i.FieldName == Constant.DownloadUrl))
                         {
