@@ -196,11 +196,11 @@ namespace GARVANEX.ViewModel
                     MenuImage = Constant.GovtBusBookingMenuImage,
                     LabelName = Label.GovtBusBooking,
                     MenuLabel = "govt bus booking",
-                IsFavorite=FavouriteCollection.Any(a=>a.MenuImage=="busbooking.png"),
-                NonFav_Image = !FavouriteCollection.Any(a=>a.MenuImage=="busbooking.png"),
+                IsFavorite=FavouriteCollection.Any(a=>a.MenuImage==Constant.GovtBusBookingMenuImage),
+                NonFav_Image = !FavouriteCollection.Any(a=>a.MenuImage==Constant.GovtBusBookingMenuImage),
                 FavouriteItemWidth = SingleItemWidth,
                 MenuOrderNumber=19,
-                animation= FavouriteCollection.Any(a=>a.MenuImage=="busbooking.png")?"yellow_star.png":"star.png",
+                animation= FavouriteCollection.Any(a=>a.MenuImage==Constant.GovtBusBookingMenuImage)?"yellow_star.png":"star.png",
                 CanEnableMenu=false,
                 CanShowUnavailableImage=true,
                 MenuOpacity=0.7
@@ -933,9 +933,9 @@ namespace GARVANEX.ViewModel
                         
                     }
                 }
-                // This clause does not check IsFavorite, so a favourite whose service is disabled
-                // is added twice, once with the favourites and once here.
-                foreach (var menuItemTypes in PrimaryEntityList.Where(i=>i.CanEnableMenu==false).OrderBy<MenuDetails, int>(i => i.MenuOrderNumber).ToList())
+                // Favourites are skipped here, since a favourite whose service is disabled was
+                // already added with the favourites above.
+                foreach (var menuItemTypes in PrimaryEntityList.Where(i=>i.IsFavorite != true && i.CanEnableMenu==false).OrderBy<MenuDetails, int>(i => i.MenuOrderNumber).ToList())
                 {
                     PrimaryEntityCollection.Add(menuItemTypes);
                 }

@@ -95,6 +95,17 @@ namespace jalleLio.Tests
         }
 
         [Fact]
+        public void BusBookingAsAFavouriteLeavesGovtBusBookingInTheMenu()
+        {
+            var phone = Phone.SignedIn();
+            phone.Tap("image star.png (Bus Booking)");
+            phone = Phone.SignedIn();
+            var menu = phone.Show();
+            phone.Tap("yellow_star.png (Bus Booking)");
+            Assert.Contains("image star.png (Govt Bus Booking)", menu);
+        }
+
+        [Fact]
         public void ProfileShowsTheAgentAndSwitchesTheLanguage()
         {
             var phone = Phone.SignedIn();
