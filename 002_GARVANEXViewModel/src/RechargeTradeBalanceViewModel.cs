@@ -222,10 +222,12 @@ namespace GARVANEX.ViewModel
                         {
                             UserDialogs.Instance.ShowLoading();
                             // The post runs inside a main-thread callback, so the method returns
-                            // before the payment completes and the outer catch cannot see failures
-                            // inside the callback.
+                            // before the payment completes; the outer catch cannot see failures
+                            // inside the callback, which has its own catch.
                             Device.BeginInvokeOnMainThread(async () =>
                             {
+                                try
+                                {
                                 var pay = new
                                 {
                                     CustomerName = SelectedEntity.CustomerName,
@@ -255,6 +257,13 @@ namespace GARVANEX.ViewModel
                                 // Runs whether or not a result came back, so the loader is always
                                 // dismissed when the post returns normally.
                                 UserDialogs.Instance.HideLoading();
+                                }
+                                catch (Exception ex)
+                                {
+                                    UserDialogs.Instance.HideLoading();
+                                    ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - " + "ExecuteUpiStatusCommand()");
+                                    ZendabexMessage.ShowException(ex, string.Empty);
+                                }
                             });
                         }
                         catch (Exception ex)
@@ -296,11 +305,14 @@ namespace GARVANEX.ViewModel
                 {
                     UserDialogs.Instance.ShowLoading();
                     // Two nested main-thread dispatches; the work starts only after both are
-                    // queued, and the catch below cannot see exceptions from the inner callback.
+                    // queued. The catch below cannot see exceptions from the inner callback,
+                    // which has its own catch.
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         Device.BeginInvokeOnMainThread(async () =>
                     {
+                        try
+                        {
                         var TransactionRef = new
                         {
                             Credentials = Constant.Credentials,
@@ -320,6 +332,13 @@ namespace GARVANEX.ViewModel
                             }
                         }
                         UserDialogs.Instance.HideLoading();
+                        }
+                        catch (Exception ex)
+                        {
+                            UserDialogs.Instance.HideLoading();
+                            ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - " + "ExecutePineLabApiCommand()");
+                            ZendabexMessage.ShowException(ex, string.Empty);
+                        }
                     });
                     });
                 }
