@@ -84,8 +84,9 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    // A null response reaches this branch too, and then reading Message throws.
-                    UserDialogs.Instance.Toast(fetchHistory.Message);
+                    // A null response reaches this branch too, and then no message is shown.
+                    if (fetchHistory != null)
+                        UserDialogs.Instance.Toast(fetchHistory.Message);
                 }
             }
         }
@@ -125,7 +126,8 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    UserDialogs.Instance.Toast(fetch.Message);
+                    if (fetch != null)
+                        UserDialogs.Instance.Toast(fetch.Message);
                 }
             }
         }
