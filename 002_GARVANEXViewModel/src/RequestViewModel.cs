@@ -112,8 +112,9 @@ namespace GARVANEX.ViewModel
                 else
                 {
                     UserDialogs.Instance.HideLoading();
-                    // A null response also lands here, where reading Message throws.
-                    UserDialogs.Instance.Toast(fetch.Message);
+                    // A null response also lands here, and has no Message to show.
+                    if (fetch != null)
+                        UserDialogs.Instance.Toast(fetch.Message);
                 }
             }
         }
