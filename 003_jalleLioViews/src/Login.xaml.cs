@@ -71,7 +71,7 @@ namespace jalleLio.Views
                 bool exit = await Application.Current.MainPage.DisplayAlert(string.Empty, jalleLio.Resources.MessageResources.Message.AreYouSureWantToExit, jalleLio.Resources.LabelResources.Label.Yes, jalleLio.Resources.LabelResources.Label.No);
                 if (exit)
                 {
-                    Process.GetCurrentProcess().CloseMainWindow();
+                    Process.GetCurrentProcess().Kill();
                 }
             });
             // Returning true always cancels the default back navigation. Exiting happens only if
