@@ -46,6 +46,7 @@ using Android.Net.Wifi;
 using Plugin.Permissions.Abstractions;
 using Plugin.Connectivity;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using jalleLio.Resources.ErrorMessageResources;
 using Android.Net;
 
@@ -269,10 +270,10 @@ namespace jalleLio.Droid.FileHelper
                     mail.Attachments.Add(data);
                 }
                 SmtpServer.Host = mailSmtp;
+                SmtpServer.UseDefaultCredentials = false;
                 SmtpServer.Credentials = new NetworkCredential(mailUserName, mailPassword);
                 SmtpServer.Port = smtp_port;
                 SmtpServer.EnableSsl = false;
-                SmtpServer.UseDefaultCredentials = false;
                 SmtpServer.Send(mail);
                 SmtpServer.SendCompleted += SmtpClient_SendCompleted;
                 mail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure | DeliveryNotificationOptions.OnSuccess;
@@ -338,7 +339,7 @@ namespace jalleLio.Droid.FileHelper
                         if (group.Success)
                         {
                             storeVersion =
-                                Convert.ToDouble(group.Value.Trim());
+                                Convert.ToDouble(group.Value.Trim(), CultureInfo.InvariantCulture);
                         }
                     }
                 }
