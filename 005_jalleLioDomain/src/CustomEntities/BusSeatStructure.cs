@@ -36,10 +36,14 @@ namespace jalleLio.Domain.CustomEntities
                 if (this.boardingPoints != null)
                 {
                     // A JObject, not a BusBoardingPoints, is what Newtonsoft gives for an
-                    // object-typed field, so a lone point may be skipped.
+                    // object-typed field, so both forms are handled.
                     if (this.boardingPoints is BusBoardingPoints)
                     {
                         lstBoardingPoints.Add(this.boardingPoints as BusBoardingPoints);
+                    }
+                    else if (this.boardingPoints is JObject single)
+                    {
+                        lstBoardingPoints.Add(single.ToObject<BusBoardingPoints>());
                     }
                     else if (this.boardingPoints is JArray array)
                     {
