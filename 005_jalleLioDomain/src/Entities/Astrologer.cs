@@ -16,10 +16,10 @@ namespace jalleLio.Domain.Entities
         string strDescription;
         /// <summary>
         /// Each "@" becomes a new line starting with "*", and "* " is put in front. For example
-        /// "a@b" gives "* a\n*b". An empty Description reuses the last cached text, and each such
-        /// read prefixes another "* ".
+        /// "a@b" gives "* a\n*b". An empty Description reuses the last cached text, with a single
+        /// "* " in front.
         /// </summary>
-        public string StrDescription { get { if (!string.IsNullOrEmpty(Description)) { strDescription = Description.Replace("@", System.Environment.NewLine + "*"); } return strDescription = "* " + strDescription; } set { strDescription = value; } }
+        public string StrDescription { get { if (!string.IsNullOrEmpty(Description)) { strDescription = Description.Replace("@", System.Environment.NewLine + "*"); } return "* " + strDescription; } set { strDescription = value; } }
         public string ProdAmount { get { return Get<string>(); } set { Set(value); } }
         public string Language { get { return Get<string>(); } set { Set(value); } }
         public string ProdPage { get { return Get<string>(); } set { Set(value); } }
