@@ -296,7 +296,8 @@ namespace jalleLio.Domain.Entities
                         {
                             allFare.Add(Convert.ToDouble(str));
                         }
-                        return allFare.Min();
+                        if (allFare.Count > 0)
+                            return allFare.Min();
                     }
                 }
                 return minimumFare;
