@@ -52,8 +52,7 @@ namespace jalleLio.Domain.Entities
         /// <summary>
         /// Biller Id
         /// </summary>
-        [Required(ErrorMessageResourceName = "AmountRequired", ErrorMessageResourceType = typeof(ErrorMessage))]
-        [CustomValidation(typeof(CustomValidation), nameof(CustomValidation.ValidateAmount))]
+        [Required]
         public string BillerId
         {
             get
