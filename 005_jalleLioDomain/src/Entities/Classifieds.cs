@@ -275,7 +275,7 @@ namespace jalleLio.Domain.Entities
         }
 
         [Required(ErrorMessageResourceName = "EmailRequired", ErrorMessageResourceType = typeof(ErrorMessage))]
-        [RegularExpression("\\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(ErrorMessage))]
+        [RegularExpression("(?i)\\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(ErrorMessage))]
         public string CustomerEmailId
         {
             get => Get<string>();
