@@ -527,7 +527,7 @@ namespace jalleLio.Domain.Entities
             get
             {
                 return !string.IsNullOrEmpty(TransactionStatus) &&
-                    (TransactionStatus.ToLower().Equals(Constant.PendingStatus) && !ServiceName.Equals(Constant.AstrologyServiceName) && !ServiceName.Equals(Constant.SupportTicketServiceName));
+                    (TransactionStatus.ToLower().Equals(Constant.PendingStatus) && !string.Equals(ServiceName, Constant.AstrologyServiceName) && !string.Equals(ServiceName, Constant.SupportTicketServiceName));
             }
             set
             {
