@@ -23,7 +23,7 @@ namespace jalleLio.Domain.Entities
         /// Regex and Required both apply, so a null or empty email fails only Required, and any
         /// non-empty value must also match the pattern.
         /// </summary>
-        [RegularExpression(@"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessage = "This field contains invalid characters.")]
+        [RegularExpression(@"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessage = "This field contains invalid characters.")]
         [Required(ErrorMessageResourceType = typeof(ErrorMessage), ErrorMessageResourceName = "EmailRequired")]
         public string CustomerEmail { get => Get<string>(); set => Set(value); }
         public int ResultStatus { get => Get<int>(); set => Set(value); }
