@@ -348,10 +348,10 @@ namespace GARVANEX.ViewModel
                         ErrorChart = string.Empty;
                     }
                     // An empty email is allowed. A non-empty email must match the pattern, which
-                    // accepts only lowercase letters and is tested without an ignore-case option.
+                    // has only lowercase letters and is tested with the ignore-case option.
                     if (!string.IsNullOrEmpty(SelectedAstrologyHoroscope1.CustomerEmail))
                     {
-                        if (!Regex.IsMatch(SelectedAstrologyHoroscope1.CustomerEmail, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z"))
+                        if (!Regex.IsMatch(SelectedAstrologyHoroscope1.CustomerEmail, @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", RegexOptions.IgnoreCase))
                         {
                             ErrorEmail = ErrorMessage.InvalidEmail;
                         }

@@ -1,3 +1,4 @@
+using System;
 using jalleLio.Domain.Entities;
 using jalleLio.Resources.ErrorMessageResources;
 using Xunit;
@@ -53,6 +54,23 @@ namespace jalleLio.Tests
             Assert.False(recharge.ValidateProperties());
             Assert.Contains(ErrorMessage.ResourceManager.GetString(resourceName, ErrorMessage.Culture),
                 recharge.Errors[nameof(Recharge.CustomerMobileNo)]);
+        }
+
+        /// <summary>An e-mail address with capitals is valid on every form that asks for one.</summary>
+        [Theory]
+        [InlineData(typeof(Jobs), nameof(Jobs.CustomerEmail))]
+        [InlineData(typeof(Classifieds), nameof(Classifieds.CustomerEmailId))]
+        [InlineData(typeof(AntiVirus), nameof(AntiVirus.CustomerEmail))]
+        [InlineData(typeof(GARVANEX.Domain.Entities.IMSecure), nameof(GARVANEX.Domain.Entities.IMSecure.CustomerEmail))]
+        [InlineData(typeof(Registration), nameof(Registration.Email))]
+        [InlineData(typeof(TravellerDetails), nameof(TravellerDetails.CustomerEmail))]
+        public void AnEmailWithCapitalsMatchesThePattern(Type form, string field)
+        {
+            var entity = (Zendabex.Entity.BaseEfEntity)Activator.CreateInstance(form);
+            form.GetProperty(field).SetValue(entity, "Ravi.Kumar@Mail.Example");
+
+            entity.ValidateProperties();
+            Assert.Empty(entity.Errors[field]);
         }
     }
 }

@@ -31,10 +31,10 @@ namespace jalleLio.Domain.Entities
         public string CustomerName { get { return Get<string>(); } set { Set(value); } }
 
         /// <summary>
-        /// As in IMSecure, only lowercase addresses match the pattern.
+        /// As in IMSecure, the pattern matches an address in either case.
         /// </summary>
         [Required(ErrorMessageResourceName = "EmailRequired", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
-        [RegularExpression(@"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
+        [RegularExpression(@"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
         public string CustomerEmail { get { return Get<string>(); } set { Set(value); } }
 
 

@@ -50,9 +50,9 @@ namespace jalleLio.Domain.Entities
 
         /// <summary>
         /// Email is optional because it has no Required; when filled it must match the
-        /// lowercase-only pattern.
+        /// pattern, in either case.
         /// </summary>
-        [RegularExpression(@"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceType = typeof(ErrorMessage), ErrorMessageResourceName = "ValidEmailRequired")]
+        [RegularExpression(@"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceType = typeof(ErrorMessage), ErrorMessageResourceName = "ValidEmailRequired")]
         public string Email { get => Get<string>(); set => Set(value); }
 
 

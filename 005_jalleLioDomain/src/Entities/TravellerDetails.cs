@@ -88,10 +88,9 @@ namespace jalleLio.Domain.Entities
         }
 
         /// <summary>
-        /// The pattern has only lowercase letters, so an address with capitals fails unless
-        /// matching is made case-insensitive elsewhere.
+        /// The pattern has only lowercase letters and matches in either case.
         /// </summary>
-        [RegularExpression(@"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(ErrorMessage))]
+        [RegularExpression(@"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(ErrorMessage))]
         [Required(ErrorMessageResourceName = "EmailRequired", ErrorMessageResourceType = typeof(ErrorMessage))]
         public string CustomerEmail
         {

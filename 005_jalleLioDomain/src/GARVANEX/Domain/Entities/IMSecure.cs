@@ -45,11 +45,10 @@ namespace GARVANEX.Domain.Entities
         public string TransactionAmount { get { return Get<string>(); } set { Set(value); } }
 
         /// <summary>
-        /// Only lowercase letters match this pattern, so an address containing capitals fails
-        /// unless it is lowercased before validation.
+        /// The pattern matches an address in either case.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Required(ErrorMessageResourceName = "EmailRequired", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
-        [System.ComponentModel.DataAnnotations.RegularExpression(@"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
+        [System.ComponentModel.DataAnnotations.RegularExpression(@"(?i)\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z", ErrorMessageResourceName = "InvalidEmail", ErrorMessageResourceType = typeof(jalleLio.Resources.ErrorMessageResources.ErrorMessage))]
         public string CustomerEmail { get { return Get<string>(); } set { Set(value); } }
 
         /// <summary>
