@@ -1776,6 +1776,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception e)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - PostAd()");
                 ZendabexMessage.ShowException(e, "");
             }
@@ -1839,6 +1840,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception e)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - GetCategoryList()");
                 ZendabexMessage.ShowException(e, "");
             }
@@ -1889,6 +1891,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception e)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - GetSubCategoryList()");
                 ZendabexMessage.ShowException(e, "");
             }
@@ -1910,6 +1913,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception e)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - GetCityList()");
                 ZendabexMessage.ShowException(e, "");
             }
@@ -1961,6 +1965,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception e)
             {
+                UserDialogs.Instance.HideLoading();
                 ZendabexLogger.LogException(e, "Class - " + StrClassName + ", Method - GetCustomerName()");
                 ZendabexMessage.ShowException(e, "");
             }

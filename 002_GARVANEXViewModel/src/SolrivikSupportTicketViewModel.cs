@@ -99,6 +99,7 @@ namespace GARVANEX.ViewModel
                 ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - GetTicketType()");
                 ZendabexMessage.ShowException(exception);
             }
+            UserDialogs.Instance.HideLoading();
         }
 
         public async void GetSupportClassification()
@@ -118,6 +119,7 @@ namespace GARVANEX.ViewModel
                 ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - GetSupportClassification()");
                 ZendabexMessage.ShowException(exception);
             }
+            UserDialogs.Instance.HideLoading();
         }
 
         public async void ExecuteCmdGallery()
@@ -272,6 +274,7 @@ namespace GARVANEX.ViewModel
                 }
                 catch (Exception exception)
                 {
+                    UserDialogs.Instance.HideLoading();
                     ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - ExecuteCmdSubmit()");
                     ZendabexMessage.ShowException(exception);
                 }
