@@ -1051,15 +1051,18 @@ namespace GARVANEX.ViewModel
                                         {
                                             // The pattern is not anchored, so any value that
                                             // contains something link-like matches. A match that
-                                            // new Uri cannot parse as an absolute URI throws, and
-                                            // the catch reports it as unreachable service.
+                                            // is not an absolute URI is opened with an http scheme
+                                            // in front, and one that still cannot form a URI is
+                                            // not opened.
                                             Regex ItemRegex = new Regex("(?i)(http(s)?:\\/\\/)?(\\w{2,25}\\.)+\\w{3}([a-z0-9\\-?=$-_.+!*()]+)(?i)", RegexOptions.Singleline);
 
                                             if (ItemRegex.IsMatch(SelectedHistory.AdditionalInfo[i].FieldValue))
                                             {
                                                 // Every matching field is opened, so a transaction
                                                 // with two link-like values opens two pages.
-                                                Device.OpenUri(new Uri(SelectedHistory.AdditionalInfo[i].FieldValue));
+                                                Uri uri;
+                                                if (Uri.TryCreate(SelectedHistory.AdditionalInfo[i].FieldValue, UriKind.Absolute, out uri) || Uri.TryCreate("http://" + SelectedHistory.AdditionalInfo[i].FieldValue, UriKind.Absolute, out uri))
+                                                    Device.OpenUri(uri);
                                             }
                                         }
                                     }
