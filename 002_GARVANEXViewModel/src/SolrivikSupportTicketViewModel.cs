@@ -166,6 +166,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception exception)
             {
+                IsBusyIndicatorLoading = false;
                 ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - ExecuteCmdGallery()");
                 ZendabexMessage.ShowException(exception);
             }
@@ -189,14 +190,14 @@ namespace GARVANEX.ViewModel
                         return;
                     }
 
-                    // The file name comes from DateTime.Now in the current culture's format, so
-                    // its exact text depends on device settings.
+                    // The file name is the date and time as digits, with no slashes or colons
+                    // that would break the path.
                     var file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions()
                     {
                         PhotoSize = PhotoSize.Small,
                         CompressionQuality = 60,
                         Directory = "SolrivikSupportTicketImages",
-                        Name = $"{DateTime.Now}.jpg"
+                        Name = DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".jpg"
 
                     });
 
@@ -216,6 +217,7 @@ namespace GARVANEX.ViewModel
             }
             catch (Exception exception)
             {
+                IsBusyIndicatorLoading = false;
                 ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - ExecuteCmdCamera()");
                 ZendabexMessage.ShowException(exception);
             }
