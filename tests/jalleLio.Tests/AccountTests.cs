@@ -11,7 +11,7 @@ using Label = jalleLio.Resources.LabelResources.Label;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Issue 8 from the start: sign in and out, favourites, profile and language, help.</summary>
+    /// <summary>From the start: sign in and out, favourites, profile and language, help.</summary>
     [Collection("Phone")]
     public class AccountTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Jobs 17 and 18, from the start: buy an astrology report, then download or cancel it from History.</summary>
+    /// <summary>From the start: buy an astrology report, then download or cancel it from History.</summary>
     [Collection("Phone")]
     public class AstrologyTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace jalleLio.Tests
 {
     /// <summary>
-    /// Jobs 15 and 16 from the start: booking bus seats (search, seat layout, travellers, confirm) and
+    /// From the start: booking bus seats (search, seat layout, travellers, confirm) and
     /// cancelling booked seats from the History row, against the server stand-in.
     /// </summary>
     [Collection("Phone")]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Issue 16 from the start: transaction history, payment status re-check, the agent inbox.</summary>
+    /// <summary>From the start: transaction history, payment status re-check, the agent inbox.</summary>
     [Collection("Phone")]
     public class HistoryAndInboxTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Issue 15 from the start: the tiles that hand the agent to a web page or another app.</summary>
+    /// <summary>From the start: the tiles that hand the agent to a web page or another app.</summary>
     [Collection("Phone")]
     public class LaunchServicesTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace jalleLio.Tests
 {
     /// <summary>
-    /// Jobs 12, 13, 22 and 23 from the menu: an antivirus licence, a government exam plan, IMSecure and a support
+    /// From the menu: an antivirus licence, a government exam plan, IMSecure and a support
     /// ticket, each ending on the Payment Status page of what the server recorded; then the rules they rest on.
     /// </summary>
     [Collection("Phone")]

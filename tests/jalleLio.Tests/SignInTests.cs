@@ -3,7 +3,7 @@ using Xunit;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Job 1, sign in, from the start.</summary>
+    /// <summary>Sign in, from the start.</summary>
     [Collection("Phone")]
     public class SignInTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace jalleLio.Tests
 {
-    /// <summary>Jobs 5-7: the trade balance, and topping it up by UPI and by the card terminal.</summary>
+    /// <summary>The trade balance, and topping it up by UPI and by the card terminal.</summary>
     [Collection("Phone")]
     public class TradeBalanceTests
     {
