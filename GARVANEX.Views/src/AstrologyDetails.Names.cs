@@ -1,4 +1,4 @@
-// The named elements that the code-built InitializeComponent (AstrologyDetails.2.xaml.cs) creates;
+// The named elements that the code-built InitializeComponent (AstrologyDetails.Layout.cs) creates;
 // with no XAML for this page nothing else declares them.
 namespace GARVANEX.Views
 {
