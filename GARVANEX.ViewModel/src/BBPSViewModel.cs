@@ -934,9 +934,9 @@ namespace GARVANEX.ViewModel
                         {
                             // The title and the returned History travel together as one object
                             // array on the NavigationWithObject token.
-                            var numberRefund = new object[] { "Payment Status", zendabexData.Result };
+                            var navigationParameter = new object[] { "Payment Status", zendabexData.Result };
 
-                            Messenger.Default.Send(numberRefund, Constant.NavigationWithObject);
+                            Messenger.Default.Send(navigationParameter, Constant.NavigationWithObject);
 
                         });
                     }

@@ -671,12 +671,12 @@ namespace GARVANEX.ViewModel
         /// </summary>
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            var gird = sender as Grid;
-            if (gird != null)
+            var grid = sender as Grid;
+            if (grid != null)
             {
-                if (gird.Children.Count > 0)
+                if (grid.Children.Count > 0)
                 {
-                    gird.Children[0].Focus();
+                    grid.Children[0].Focus();
                 }
             }
         }

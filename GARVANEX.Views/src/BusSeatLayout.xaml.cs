@@ -22,7 +22,7 @@ namespace GARVANEX.Views
         string StrClassName = string.Empty;
         int MaxSeatCount = 10;
         private List<KeyValuePair<string, double>> LstSelectedSeats;
-        private List<KeyValuePair<string, double>> LstSelectedSeatOperatoor;
+        private List<KeyValuePair<string, double>> LstSelectedSeatOperator;
         private List<KeyValuePair<string, double>> LstSelectedSeatBaseFare;
         private List<KeyValuePair<string, double>> LstSelectedSeatServiceTax;
 
@@ -39,7 +39,7 @@ namespace GARVANEX.Views
                 BindingContext = busBookingViewModel;
                 vm = busBookingViewModel;
                 LstSelectedSeats = new List<KeyValuePair<string, double>>();
-                LstSelectedSeatOperatoor = new List<KeyValuePair<string, double>>();
+                LstSelectedSeatOperator = new List<KeyValuePair<string, double>>();
                 LstSelectedSeatBaseFare = new List<KeyValuePair<string, double>>();
                 LstSelectedSeatServiceTax = new List<KeyValuePair<string, double>>();
                 if (busBookingViewModel != null && busBookingViewModel.SelectedBusSeat != null && busBookingViewModel.SelectedBusSeat.SeatStructure != null)
@@ -197,14 +197,14 @@ namespace GARVANEX.Views
                                                     // touch all four, or the totals pushed to the view
                                                     // model stop matching the seats picked.
                                                     LstSelectedSeats.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstLowerSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).seatFare));
-                                                    LstSelectedSeatOperatoor.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstLowerSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceCharge));
+                                                    LstSelectedSeatOperator.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstLowerSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceCharge));
                                                     LstSelectedSeatBaseFare.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstLowerSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).baseFare));
                                                     LstSelectedSeatServiceTax.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstLowerSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceTax));
                                                 }
                                                 else if (LstUpperSeats != null && LstUpperSeats.Any(i => i.seatNumber == SelectedSeatNo))
                                                 {
                                                     LstSelectedSeats.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstUpperSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).seatFare));
-                                                    LstSelectedSeatOperatoor.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstUpperSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceCharge));
+                                                    LstSelectedSeatOperator.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstUpperSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceCharge));
                                                     LstSelectedSeatBaseFare.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstUpperSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).baseFare));
                                                     LstSelectedSeatServiceTax.Add(new KeyValuePair<string, double>(SelectedSeatNo, LstUpperSeats.FirstOrDefault(i => i.seatNumber == SelectedSeatNo).operatorServiceTax));
                                                 }
@@ -230,7 +230,7 @@ namespace GARVANEX.Views
                                                     viewModel.TotalFare = LstSelectedSeats.Sum(i => i.Value);
                                                     // ServiceCharge is the sum of operatorServiceTax.
                                                     // The operator service charges collected in
-                                                    // LstSelectedSeatOperatoor are never summed into the
+                                                    // LstSelectedSeatOperator are never summed into the
                                                     // view model.
                                                     viewModel.BaseFare = LstSelectedSeatBaseFare.Sum(i => i.Value);
                                                     viewModel.ServiceCharge = LstSelectedSeatServiceTax.Sum(i => i.Value);
@@ -248,18 +248,18 @@ namespace GARVANEX.Views
                                             // deck that holds the seat, looking at the lower deck
                                             // first, as the fare lookup does.
                                             var deckSeats = (LstUpperSeats == null || LstLowerSeats.Any(seat => seat.seatNumber == SelectedSeatNo)) ? LstLowerSeats : LstUpperSeats;
-                                            var loxer = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatStatus.ToString());
-                                            var loxer1 = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatType.ToString());
+                                            var seatStatuses = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatStatus.ToString());
+                                            var seatTypes = deckSeats.Where(seat => seat.seatNumber == SelectedSeatNo).Select(seat => seat.seatType.ToString());
                                             string gender = null, seaterType = null;
 
-                                            foreach (var item in loxer)
+                                            foreach (var item in seatStatuses)
                                             {
                                                 if (item != null)
                                                 {
                                                     gender = item.ToString();
                                                 }
                                             }
-                                            foreach (var item in loxer1)
+                                            foreach (var item in seatTypes)
                                             {
                                                 if (item != null)
                                                 {
@@ -291,7 +291,7 @@ namespace GARVANEX.Views
                                             // a default pair with a null key, and Remove finds
                                             // nothing and does nothing.
                                             LstSelectedSeats.Remove(LstSelectedSeats.FirstOrDefault(i => i.Key == SelectedSeatNo));
-                                            LstSelectedSeatOperatoor.Remove(LstSelectedSeatOperatoor.FirstOrDefault(i => i.Key == SelectedSeatNo));
+                                            LstSelectedSeatOperator.Remove(LstSelectedSeatOperator.FirstOrDefault(i => i.Key == SelectedSeatNo));
                                             LstSelectedSeatBaseFare.Remove(LstSelectedSeatBaseFare.FirstOrDefault(i => i.Key == SelectedSeatNo));
                                             LstSelectedSeatServiceTax.Remove(LstSelectedSeatServiceTax.FirstOrDefault(i => i.Key == SelectedSeatNo));
                                             double Fare = Convert.ToDouble(LstSelectedSeats.Sum(i => i.Value).ToString());

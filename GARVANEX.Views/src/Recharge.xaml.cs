@@ -53,47 +53,47 @@ namespace GARVANEX.Views
                                       RechargeHere rechargeHere = (RechargeHere)this.CurrentPage;
                                       rechargeHere.EnableCustomerName();
                                   }
-                                  var htstVM = this.CurrentPage.BindingContext as RechargeHereViewModel;
-                                  htstVM.IsDthCustomerIdVisible = false;
+                                  var rechargeHereViewModel = this.CurrentPage.BindingContext as RechargeHereViewModel;
+                                  rechargeHereViewModel.IsDthCustomerIdVisible = false;
                                   // The entity is replaced here, so the field resets further down
                                   // must stay after this line or they would be lost.
-                                  htstVM.SelectedEntity = new jalleLio.Domain.Entities.Recharge();
-                                  htstVM.IsCreditPayment = false;
+                                  rechargeHereViewModel.SelectedEntity = new jalleLio.Domain.Entities.Recharge();
+                                  rechargeHereViewModel.IsCreditPayment = false;
                                   // Puts the placeholder titles back while the selections are
                                   // cleared.
-                                  htstVM.OperatorName = htstVM.operatorTitle;
-                                  htstVM.SelectedCircle = null;
-                                  htstVM.CircleName = htstVM.circleTitle;
-                                  htstVM.CircleLabel = string.Empty;
-                                  htstVM.OperatorLabel = string.Empty;
-                                  htstVM.SelectedOperator = null;
-                                  htstVM.CircleErrorMessage = string.Empty;
-                                  htstVM.IsCirclePickerEnabled = false;
-                                  htstVM.OperatorErrorMessage = string.Empty;
-                                  htstVM.SelectedEntity.CustomerMobileNo = string.Empty;
-                                  htstVM.SelectedEntity.IsEnabledCustomerNameEntry = true;
-                                  htstVM.RCusIdErrorMessage = string.Empty;
-                                  if (htstVM != null)
+                                  rechargeHereViewModel.OperatorName = rechargeHereViewModel.operatorTitle;
+                                  rechargeHereViewModel.SelectedCircle = null;
+                                  rechargeHereViewModel.CircleName = rechargeHereViewModel.circleTitle;
+                                  rechargeHereViewModel.CircleLabel = string.Empty;
+                                  rechargeHereViewModel.OperatorLabel = string.Empty;
+                                  rechargeHereViewModel.SelectedOperator = null;
+                                  rechargeHereViewModel.CircleErrorMessage = string.Empty;
+                                  rechargeHereViewModel.IsCirclePickerEnabled = false;
+                                  rechargeHereViewModel.OperatorErrorMessage = string.Empty;
+                                  rechargeHereViewModel.SelectedEntity.CustomerMobileNo = string.Empty;
+                                  rechargeHereViewModel.SelectedEntity.IsEnabledCustomerNameEntry = true;
+                                  rechargeHereViewModel.RCusIdErrorMessage = string.Empty;
+                                  if (rechargeHereViewModel != null)
                                   {
                                       if (Constant.IndexOfRechargeTab == 0)
                                       {
-                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Mobile;
+                                          rechargeHereViewModel.serviceSubType = (int)RechargeTypeEnum.Mobile;
                                           // Operators are loaded after the reset, so the new list
                                           // arrives in an empty form.
-                                          htstVM.GetOperatorsList();
+                                          rechargeHereViewModel.GetOperatorsList();
                                       }
                                       else if (Constant.IndexOfRechargeTab == 1)
                                       {
                                           // The DTH customer-id field is hidden above for every
                                           // tab and shown again only here.
-                                          htstVM.IsDthCustomerIdVisible = true;
-                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Dth;
-                                          htstVM.GetOperatorsList();
+                                          rechargeHereViewModel.IsDthCustomerIdVisible = true;
+                                          rechargeHereViewModel.serviceSubType = (int)RechargeTypeEnum.Dth;
+                                          rechargeHereViewModel.GetOperatorsList();
                                       }
                                       else
                                       {
-                                          htstVM.serviceSubType = (int)RechargeTypeEnum.Registraion;
-                                          htstVM.GetOperatorsList();
+                                          rechargeHereViewModel.serviceSubType = (int)RechargeTypeEnum.Registraion;
+                                          rechargeHereViewModel.GetOperatorsList();
                                       }
                                   }
                               }
