@@ -171,10 +171,7 @@ namespace GARVANEX.Views
                                         if (fileImage.File.Equals("busseat1.png") || fileImage.File.Equals("busseatL.png") || fileImage.File.Equals("sleeper1.png") || fileImage.File.Equals("sleeperL.png"))
                                         {
                                             // The limit is checked before a seat is added, so at
-                                            // most MaxSeatCount (10) seats can be picked. The
-                                            // message in the else branch repeats the number 10 as
-                                            // literal text, so it has to be edited by hand if
-                                            // MaxSeatCount changes.
+                                            // most MaxSeatCount (10) seats can be picked.
                                             if (LstSelectedSeats.Count < MaxSeatCount)
                                             {
                                                 if (fileImage.File.Equals("busseat1.png") || fileImage.File.Equals("busseatL.png"))
@@ -216,13 +213,11 @@ namespace GARVANEX.Views
                                                 this.BtnProceed.Text = "Book";
                                                 this.gridProceed.BackgroundColor = Color.FromHex("#09384c");
                                                 lblSeatCount.Text = LstSelectedSeats.Count.ToString();
-                                                // Converting the sum to a string and back to a
-                                                // double gives back the same value. The total is
-                                                // shown with grouping and two decimals in invariant
+                                                // The total is shown with grouping and two decimals in invariant
                                                 // culture, for example 1234.5 becomes "1,234.50".
                                                 // The "0,0" pattern keeps at least two integer
                                                 // digits, so 5 is shown as "05.00".
-                                                double Fare = Convert.ToDouble(LstSelectedSeats.Sum(i => i.Value).ToString());
+                                                double Fare = LstSelectedSeats.Sum(i => i.Value);
                                                 lblTotalAmt.Text = "₹ " + string.Format(CultureInfo.InvariantCulture, "{0:0,0.00}", Fare);
                                                 if (viewModel != null)
                                                 {
@@ -239,7 +234,7 @@ namespace GARVANEX.Views
                                             }
                                             else
                                             {
-                                                Zendabex.MessageHandler.ZendabexMessage.ShowInformation("Maximum 10 seats are allowed to book", string.Empty);
+                                                Zendabex.MessageHandler.ZendabexMessage.ShowInformation("Maximum " + MaxSeatCount + " seats are allowed to book", string.Empty);
                                             }
                                         }
                                         else if (fileImage.File.Equals("sleeper2.png") || fileImage.File.Equals("busseat2.png"))
@@ -256,14 +251,14 @@ namespace GARVANEX.Views
                                             {
                                                 if (item != null)
                                                 {
-                                                    gender = item.ToString();
+                                                    gender = item;
                                                 }
                                             }
                                             foreach (var item in seatTypes)
                                             {
                                                 if (item != null)
                                                 {
-                                                    seaterType = item.ToString();
+                                                    seaterType = item;
                                                 }
                                             }
 
@@ -294,7 +289,7 @@ namespace GARVANEX.Views
                                             LstSelectedSeatOperator.Remove(LstSelectedSeatOperator.FirstOrDefault(i => i.Key == SelectedSeatNo));
                                             LstSelectedSeatBaseFare.Remove(LstSelectedSeatBaseFare.FirstOrDefault(i => i.Key == SelectedSeatNo));
                                             LstSelectedSeatServiceTax.Remove(LstSelectedSeatServiceTax.FirstOrDefault(i => i.Key == SelectedSeatNo));
-                                            double Fare = Convert.ToDouble(LstSelectedSeats.Sum(i => i.Value).ToString());
+                                            double Fare = LstSelectedSeats.Sum(i => i.Value);
                                             lblTotalAmt.Text = "₹ " + string.Format(CultureInfo.InvariantCulture, "{0:0,0.00}", Fare);
                                             lblSeatCount.Text = LstSelectedSeats.Count.ToString();
 
