@@ -622,6 +622,11 @@ namespace GARVANEX.ViewModel
             }
         }
 
+        /// <summary>
+        /// The "One Subject" plan needs a subject before either plan path may pay.
+        /// </summary>
+        private bool IsSubjectMissing => SelectedPlan != null && SelectedPlan.PlanName == "One Subject" && SelectedSubject == null;
+
         public string PlanHeading
         {
             get { return planHeading; }
@@ -1190,7 +1195,7 @@ namespace GARVANEX.ViewModel
                         // On the "One Subject" plan, a missing subject shows its message above
                         // and also blocks payment.
                         if (SelectedEntity.ValidateProperties()
-                            && (SelectedPlan == null || SelectedPlan.PlanName != "One Subject" || SelectedSubject != null)
+                            && !IsSubjectMissing
                             && string.IsNullOrEmpty(MobileNumberErrorMessage)
                             && string.IsNullOrEmpty(CustomerNameErrorMessage)
                             && string.IsNullOrEmpty(ReEnterPasswordValidation)
@@ -1290,7 +1295,7 @@ namespace GARVANEX.ViewModel
                             }
                         }
                         if (SelectedEntity.ValidateProperties()
-                            && (SelectedPlan == null || SelectedPlan.PlanName != "One Subject" || SelectedSubject != null))
+                            && !IsSubjectMissing)
                         {
                             // Empty customer fields are sent as empty text instead of null,
                             // because an upgrading customer may not have filled them in.
