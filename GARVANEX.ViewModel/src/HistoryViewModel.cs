@@ -824,6 +824,17 @@ namespace GARVANEX.ViewModel
             }
         }
 
+        /// <summary>
+        /// Opens a link-like value: as it stands when it is an absolute URI, else with an http
+        /// scheme in front; a value that still cannot form a URI is not opened.
+        /// </summary>
+        public static void OpenLink(string value)
+        {
+            Uri uri;
+            if (Uri.TryCreate(value, UriKind.Absolute, out uri) || Uri.TryCreate("http://" + value, UriKind.Absolute, out uri))
+                Device.OpenUri(uri);
+        }
+
         public async void ExecuteRefreshPaymentStatus()
         {
             try
@@ -1050,19 +1061,14 @@ namespace GARVANEX.ViewModel
                                         for (int i = 0; i < SelectedHistory.AdditionalInfo.Count; i++)
                                         {
                                             // The pattern is not anchored, so any value that
-                                            // contains something link-like matches. A match that
-                                            // is not an absolute URI is opened with an http scheme
-                                            // in front, and one that still cannot form a URI is
-                                            // not opened.
+                                            // contains something link-like matches.
                                             Regex ItemRegex = new Regex("(?i)(http(s)?:\\/\\/)?(\\w{2,25}\\.)+\\w{3}([a-z0-9\\-?=$-_.+!*()]+)(?i)", RegexOptions.Singleline);
 
                                             if (ItemRegex.IsMatch(SelectedHistory.AdditionalInfo[i].FieldValue))
                                             {
                                                 // Every matching field is opened, so a transaction
                                                 // with two link-like values opens two pages.
-                                                Uri uri;
-                                                if (Uri.TryCreate(SelectedHistory.AdditionalInfo[i].FieldValue, UriKind.Absolute, out uri) || Uri.TryCreate("http://" + SelectedHistory.AdditionalInfo[i].FieldValue, UriKind.Absolute, out uri))
-                                                    Device.OpenUri(uri);
+                                                OpenLink(SelectedHistory.AdditionalInfo[i].FieldValue);
                                             }
                                         }
                                     }

@@ -334,7 +334,7 @@ namespace GARVANEX.Views
                                 {
                                     var downloadUrl = tempHistory.AdditionalInfo[i].FieldValue;
                                     lbl1.TextColor = Color.FromHex("#00A0E3");
-                                    lbl1.GestureRecognizers.Add(new TapGestureRecognizer() { Command = new Command(() => { Uri uri; if (Uri.TryCreate(downloadUrl, UriKind.Absolute, out uri) || Uri.TryCreate("http://" + downloadUrl, UriKind.Absolute, out uri)) Device.OpenUri(uri); }) });
+                                    lbl1.GestureRecognizers.Add(new TapGestureRecognizer() { Command = new Command(() => HistoryViewModel.OpenLink(downloadUrl)) });
                                 }
                                 Grid.SetRow(lbl1, RowIndex + 8);
                                 Grid.SetColumn(lbl1, 3);
