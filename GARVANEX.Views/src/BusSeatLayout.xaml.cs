@@ -213,8 +213,9 @@ namespace GARVANEX.Views
                                                 this.BtnProceed.Text = "Book";
                                                 this.gridProceed.BackgroundColor = Color.FromHex("#09384c");
                                                 lblSeatCount.Text = LstSelectedSeats.Count.ToString();
-                                                // The total is shown with grouping and two decimals in invariant
-                                                // culture, for example 1234.5 becomes "1,234.50".
+                                                // The total is shown with grouping and two
+                                                // decimals in invariant culture, for example
+                                                // 1234.5 becomes "1,234.50".
                                                 // The "0,0" pattern keeps at least two integer
                                                 // digits, so 5 is shown as "05.00".
                                                 double Fare = LstSelectedSeats.Sum(i => i.Value);
