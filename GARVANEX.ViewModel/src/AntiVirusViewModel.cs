@@ -464,12 +464,11 @@ namespace GARVANEX.ViewModel
                     ZendabexLogger.LogException(exception, $"Class - {StrClassName}, Method - ExecuteRechargeMethod()");
                     ZendabexMessage.ShowException(exception);
                 } 
+                // Only the tap that ran the purchase sets the gate back to true, one second after
+                // its request; a tap ignored meanwhile leaves it closed.
+                await Task.Delay(1000);
+                IsBusy = true;  
             }
-            // Every tap, including one that was ignored, comes here and sets the gate back to true
-            // after one second. So a second tap made after that second can start another purchase
-            // while the first request is still running.
-            await Task.Delay(1000);
-            IsBusy = true;  
         }
 
         #endregion

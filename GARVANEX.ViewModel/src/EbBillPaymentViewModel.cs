@@ -582,7 +582,7 @@ namespace GARVANEX.ViewModel
             try
             {
                 // If a submit is already in progress, the tap is ignored. The flag is reset only
-                // after the one second delay below, so rapid taps within that second are dropped
+                // one second after the attempt ends, so rapid taps within that second are dropped
                 // too.
                 if (ISBusy)
                 {
@@ -675,11 +675,11 @@ namespace GARVANEX.ViewModel
                         ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - ExecuteSubmitCommand()");
                         ZendabexMessage.ShowException(ex, "");
                     }
+                    // Holds the busy state for a second after every attempt, including validation
+                    // failures. An ignored tap leaves the flag to the attempt in progress.
+                    await Task.Delay(1000);
+                    ISBusy = true;
                 }
-                // Holds the busy state for a second after every attempt, including validation
-                // failures.
-                await Task.Delay(1000);
-                ISBusy = true;
             }
             catch (Exception ex)
             {
@@ -691,8 +691,8 @@ namespace GARVANEX.ViewModel
         #endregion
 
         /// <summary>
-        /// Formats a number with no dash and more than nine characters as three groups of three,
-        /// e.g. "1234567890" becomes "123-456-789". Any characters past the ninth are dropped.
+        /// Formats a number with no dash and more than nine characters as two groups of three and
+        /// the rest, e.g. "1234567890" becomes "123-456-7890". No character is dropped.
         /// </summary>
         public void GetEbServiceNo()
         {
@@ -706,7 +706,7 @@ namespace GARVANEX.ViewModel
                     {
                         string fist = EbServiceno.Substring(0, 3);
                         string second = EbServiceno.Substring(3, 3);
-                        string third = EbServiceno.Substring(6, 3);
+                        string third = EbServiceno.Substring(6);
                         SelectedEntity.EbServiceNo = fist + "-" + second + "-" + third;
                     }
                 }

@@ -206,7 +206,7 @@ namespace GARVANEX.ViewModel
         #region Command Methods
         /// <summary>
         /// ISBusy acts as a re-entry gate: it is cleared on entry and set again one second after
-        /// the call returns, so taps within that window are ignored.
+        /// the payment post returns, so taps until then are ignored.
         /// </summary>
         private async void ExecuteUpiStatusCommand()
         {
@@ -221,10 +221,10 @@ namespace GARVANEX.ViewModel
                         try
                         {
                             UserDialogs.Instance.ShowLoading();
-                            // The post runs inside a main-thread callback, so the method returns
-                            // before the payment completes; the outer catch cannot see failures
-                            // inside the callback, which has its own catch.
-                            Device.BeginInvokeOnMainThread(async () =>
+                            // The post runs inside a main-thread callback, which the method awaits,
+                            // so the gate stays closed until the payment completes; the outer catch
+                            // cannot see failures inside the callback, which has its own catch.
+                            await Device.InvokeOnMainThreadAsync(async () =>
                             {
                                 try
                                 {
@@ -285,11 +285,10 @@ namespace GARVANEX.ViewModel
                     ZendabexLogger.LogException(ex, "Class - " + StrClassName + ", Method - " + "ExecuteUpiStatusCommand()");
                     ZendabexMessage.ShowException(ex, string.Empty);
                 }
+                // Only the tap that closed the gate opens it again, one second after its attempt.
+                await Task.Delay(1000);
+                ISBusy = true;
             }
-            // This delay also runs when the gate was already closed, so the one-second lockout
-            // ends one second after the latest tap.
-            await Task.Delay(1000);
-            ISBusy = true;
         }
         /// <summary>
         /// Requests a transaction reference from the server, then hands it with the amount to the

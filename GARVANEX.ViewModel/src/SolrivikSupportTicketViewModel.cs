@@ -157,12 +157,12 @@ namespace GARVANEX.ViewModel
                     IsAttachedImageVisibleVisible = true;
                     ReadFully(file.GetStream());
                     ByteArrAttachedImage = ReadFully(file.GetStream());
-                }
 
-                // The flag is held for one more second after the pick, so a quick repeat tap is
-                // still ignored.
-                await Task.Delay(1000);
-                IsBusyIndicatorLoading = false;
+                    // The flag is held for one more second after the pick, so a quick repeat tap is
+                    // still ignored, and an ignored tap leaves it to the pick or submit in progress.
+                    await Task.Delay(1000);
+                    IsBusyIndicatorLoading = false;
+                }
             }
             catch (Exception exception)
             {
@@ -210,10 +210,10 @@ namespace GARVANEX.ViewModel
                     IsAttachedImageVisibleVisible = true;
                     ReadFully(file.GetStream());
                     ByteArrAttachedImage = ReadFully(file.GetStream());
-                }
 
-                await Task.Delay(1000);
-                IsBusyIndicatorLoading = false;
+                    await Task.Delay(1000);
+                    IsBusyIndicatorLoading = false;
+                }
             }
             catch (Exception exception)
             {
@@ -280,12 +280,11 @@ namespace GARVANEX.ViewModel
                     ZendabexLogger.LogException(exception, "Class - " + StrClassName + ", Methods - ExecuteCmdSubmit()");
                     ZendabexMessage.ShowException(exception);
                 }
-            }
 
-            // This runs whether or not a submit started, so the busy flag always ends up cleared
-            // after the short delay.
-            await Task.Delay(50);
-            IsBusyIndicatorLoading = false;
+                // Only the tap that started the submit clears the busy flag, after the short delay.
+                await Task.Delay(50);
+                IsBusyIndicatorLoading = false;
+            }
         }
 
         public async void ExecuteCmdDeleteImage()

@@ -105,5 +105,24 @@ namespace jalleLio.Tests
         public void Type(string text, string value, string after = null) => Do(Find(text, after) + " " + value);
 
         public void Pick(string text, int item, string after = null) => Do(Find(text, after) + " " + item);
+
+        /// <summary>
+        /// Taps the element three times, 1.2 seconds apart, while the server is slow: it answers no
+        /// request until the last tap is done. Then waits for the answers.
+        /// </summary>
+        public void TapThriceWhileTheServerIsSlow(string text)
+        {
+            var element = Find(text).ToString();
+            lock (Server)
+            {
+                for (int tap = 0; tap < 3; tap++)
+                {
+                    Screen.Render();
+                    Screen.Handle(element);
+                    Platform.RunUntil(() => false, 1200);
+                }
+            }
+            Platform.Settle();
+        }
     }
 }

@@ -94,8 +94,10 @@ namespace jalleLio.Tests
             Assert.Contains("Maximum limit of Rs50000", phone.Show());
             phone.Tap("button OK");
             phone.Tap("checkbox");
-            phone.Tap("movenext.png");
+            var payments = Payments(phone);
+            phone.TapThriceWhileTheServerIsSlow("movenext.png");
             ShowsStatus(phone, "Meena Sundaram", "9000011111", "₹845.00", "0123456789", "EB Payment");
+            Assert.Equal(payments + 1, Payments(phone));
             Assert.Single(phone.Show().Split('\n'), line => line.Contains("0123456789"));
             string paid;
             lock (phone.Server)

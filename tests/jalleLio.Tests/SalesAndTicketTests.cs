@@ -23,8 +23,10 @@ namespace jalleLio.Tests
             phone.Type("Mobile Number", "9840012345");
             Assert.Contains("Lakshmi Narayanan", phone.Show());
             phone.Type("Email", "lakshmi@mail.example");
-            phone.Tap("movenext");
+            var count = phone.Server.Transactions.Count;
+            phone.TapThriceWhileTheServerIsSlow("movenext");
 
+            Assert.Equal(count + 1, phone.Server.Transactions.Count);
             var sale = phone.Server.Transactions.Last();
             Assert.Equal(4, sale.ServiceType);
             Assert.Contains("Payment Status", phone.Show());
@@ -119,8 +121,10 @@ namespace jalleLio.Tests
             phone.Tap("deletered.png");
             Assert.DoesNotContain("deletered.png", phone.Show());
             Attach(phone, photo);
-            phone.Tap("movenext");
+            var count = phone.Server.Transactions.Count;
+            phone.TapThriceWhileTheServerIsSlow("movenext");
 
+            Assert.Equal(count + 1, phone.Server.Transactions.Count);
             var ticket = phone.Server.Transactions.Last();
             Assert.Equal((11, "pending"), (ticket.ServiceType, ticket.TransactionStatus));
             Assert.Contains("Bill paid twice", phone.Show());

@@ -32,9 +32,11 @@ namespace jalleLio.Tests
             phone.Tap("UPI");
             phone.Type("Amount", "500");
             phone.Type("Description", "stock");
-            phone.Tap("movenext.png");
+            var count = phone.Server.Transactions.Count;
+            phone.TapThriceWhileTheServerIsSlow("movenext.png");
             Assert.True(phone.Shows("pending") && phone.Shows("₹500.00"), phone.Show());
             Assert.Equal(before, phone.Server.Balance);
+            Assert.Equal(count + 1, phone.Server.Transactions.Count);
 
             var txn = phone.Server.Transactions.Last();
             Assert.True(phone.Server.MarkTopUpPaid(txn.TransactionId));
