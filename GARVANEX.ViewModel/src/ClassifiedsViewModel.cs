@@ -1738,9 +1738,6 @@ namespace GARVANEX.ViewModel
                             Amount = 0,
                             Charges = 0
                         };
-                        // The picked images are cleared once the request is built, whatever the
-                        // outcome, so a failed post needs new photos.
-                        LstCameraGalleryImages.Clear();
                         var credentialsParameter = new { Credentials = Constant.Credentials, Parameter = trans };
                         var postAd = await GenericService<History>.Post(ServiceEndPoint + "/Pay", credentialsParameter);
                         // The status is lower-cased before it is compared with
@@ -1748,6 +1745,9 @@ namespace GARVANEX.ViewModel
                         if (postAd != null && postAd.Result != null && postAd.Result.TransactionStatus.ToLower().Equals(Constant.SuccessStatus))
                         {
                             ZendabexMessage.ShowInformation(postAd.Result.TransactionStatus, "");
+                            // The picked images are cleared only after a successful post, so a
+                            // failed one can be sent again with the same photos.
+                            LstCameraGalleryImages.Clear();
                             var objects = new object[]
                              {
                             "Payment Status",
@@ -1761,6 +1761,11 @@ namespace GARVANEX.ViewModel
                             selectedClassifiedSubCategory = null;
                             TempClassifiedCity = null;
                             TempClassifiedCategory = null;
+                        }
+                        else if (postAd != null && postAd.Result != null)
+                        {
+                            // A null Result has had its message shown by the service already.
+                            ZendabexMessage.ShowInformation(postAd.Result.TransactionStatus, "");
                         }
                         UserDialogs.Instance.HideLoading();
                     }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using PhoneHost;
 using Xunit;
@@ -87,6 +89,21 @@ namespace jalleLio.Tests
             phone.Tap("StreamImageSource");
             phone.Tap("tap: x");
             Assert.Contains("\"City\": Chennai", phone.Show());
+            // The network is down for the first post (nothing listens on the port): the photo stays for the retry.
+            var serverUrl = jalleLio.Common.Constant.ApiServerUrl;
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            jalleLio.Common.Constant.ApiServerUrl = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/api/{0}";
+            closed.Stop();
+            try
+            {
+                Assert.Contains(jalleLio.Resources.ErrorMessageResources.ErrorMessage.UnreachableService, Phone.Told(() => phone.Tap("movenext.png")));
+            }
+            finally
+            {
+                jalleLio.Common.Constant.ApiServerUrl = serverUrl;
+            }
+            Assert.Contains("StreamImageSource", phone.Show());
             phone.Tap("movenext.png");
 
             Assert.True(Platform.RunUntil(() => Platform.ShownPage() is GARVANEX.Views.PaymentStatus), phone.Show());
