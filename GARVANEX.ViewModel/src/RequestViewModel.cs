@@ -87,7 +87,7 @@ namespace GARVANEX.ViewModel
                 var param = new
                 {
                     Credentials = new { CustomerId = session.CustomerId, SessionID = session.SessionID, LangCode = Constant.LangCode},
-                    Admin = new { ServiceId = "5306", ServiceName = Constant.ServiceName }
+                    Admin = new { ServiceId = "5306", ServiceName = Constant.ServiceName, selectedEntity.EboId }
                 };
 
                 var fetch = await GenericService<Agent>.GetEntityList(Constant.ServiceRequest, param);
