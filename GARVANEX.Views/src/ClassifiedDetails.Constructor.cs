@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using jalleLio.CustomRenderer.CustomControls;
 namespace GARVANEX.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClassifiedDetails : ContentPage
     {
         /// <summary>

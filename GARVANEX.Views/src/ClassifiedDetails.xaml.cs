@@ -13,7 +13,7 @@ namespace GARVANEX.Views
     {
         string StrClassName = string.Empty;
         /// <summary>
-        /// Page has no parameterless constructor, so XAML navigation cannot create it.
+        /// Takes the binding source; the parameterless constructor leaves it unset.
         /// </summary>
         public ClassifiedDetails(object obj)
         {
